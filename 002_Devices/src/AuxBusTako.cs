@@ -1,0 +1,6 @@
+using Devices.CplParameters;
+using CplClient;
+
+namespace Devices
+{
+}

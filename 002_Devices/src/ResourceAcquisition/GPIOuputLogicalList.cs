@@ -1,0 +1,14 @@
+using CplClient;
+using Devices.CplList;
+
+namespace Devices.ResourceAcquisition
+{
+    public class GPIOuputLogicalList : DesiredSuiteDeviceList
+    {
+        public GPIOuputLogicalList()
+            : base(CPLHelper.EncodeDIDGPIOutputMap())
+        {
+
+        }
+    }
+}

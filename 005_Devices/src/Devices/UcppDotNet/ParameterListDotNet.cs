@@ -1,0 +1,124 @@
+using System;
+using System.Runtime.InteropServices;
+using System.Security;
+
+using ParameterList_t = global::ParameterList;
+
+namespace Devices.UcppDotNet
+{
+    /// <summary>
+    /// A class that allows applications and controllers to exchange a list of named parameter value pairs.
+    /// </summary>
+    public partial class ParameterListDotNet
+    {
+        /// <summary>
+        /// Native list this wrapper reads and writes; it is never released here, so whoever created
+        /// it keeps ownership.
+        /// </summary>
+        private unsafe ParameterList_t* parameterList;
+        internal unsafe ParameterListDotNet(ParameterList_t* value)
+        {
+            this.parameterList = value;
+        }
+
+        /// <summary>
+        /// Initializes a new instance of the ParameterList class.
+        /// </summary>
+        public unsafe ParameterListDotNet()
+        {
+            // Raw 16-byte native allocation that Module1.wx then constructs in place; both sizes
+            // must match the native type.
+            ParameterList_t* memory = (ParameterList_t*)Module1.@new(16u);
+            bool constructed = false;
+            try
+            {
+                this.parameterList = memory != null ? Module1.wx(memory) : null;
+                constructed = true;
+            }
+            finally
+            {
+                // Frees the raw block only when construction threw; on success the constructed
+                // object owns the memory.
+                if (!constructed)
+                {
+                    Module1.delete((void*)memory);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Adds a parameter value object to the parameter list.
+        /// </summary>
+        /// <param name="name">The name of the parameter</param>
+        /// <param name="value">The value of the parameter</param>
+        public void AddValue(string name, object value)
+        {
+            // Throws NullReferenceException on a null value, and types other than Int32, Boolean,
+            // Single and String are ignored silently.
+            Type type = value.GetType();
+            // Matches on the short type name, so any type named "Int32" in another namespace also
+            // reaches the cast and fails there.
+            if (type.Name.Equals("Int32"))
+            {
+                AddNumeric(name, (Int32)value);
+            }
+            else if (type.Name.Equals("Boolean"))
+            {
+                AddBoolean(name, (Boolean)value);
+            }
+            else if (type.Name.Equals("Single"))
+            {
+                AddFloat(name, (Single)value);
+            }
+            else if (type.Name.Equals("String"))
+            {
+                AddString(name, value.ToString());
+            }
+        }
+
+        /// <summary>
+        /// Serializes the parameter list into a binary stream.
+        /// </summary>
+        /// <param name="buffer">The pointer to the buffer into which the data will be saved</param>
+        /// <returns>Number of bytes placed into the buffer, 0 if the parameter list is empty. If buffer size is insufficient, -1 will be returned together with 
+        /// the number of bytes that need to be allocated for the stream (use a negative buffer size to retrieve the required number of bytes)</returns>
+        public unsafe Int32 GetBinary(ref String buffer, Int32 bufferSize)
+        {
+            // The native call is given a null buffer, so only the size result comes back; a
+            // negative bufferSize asks for the required byte count.
+            Int32 ret = Module1.wr(this.parameterList, null, bufferSize);
+            var intptr = new IntPtr(0);
+            // PtrToStringAnsi on a zero pointer returns null, so buffer always comes back null
+            // here.
+            buffer = Marshal.PtrToStringAnsi(intptr);
+            return ret;
+        }
+
+        /// <summary>
+        /// Constructs a parameter list from a binary representation of an UCPP parameter list.
+        /// </summary>
+        /// <param name="data">The pointer to the buffer containing the UCPP parameter list</param>
+        /// <returns>Number of bytes read from the buffer, 0 if there was a parsing error</returns>
+        public unsafe Int32 CreateFromBinary(ref String data, Int32 size)
+        {
+            // Passes a null data pointer, so the parse result depends only on how the native side
+            // handles null input with this size.
+            Int32 num = Module1.wq(this.parameterList, null, size);
+            var intptr = new IntPtr(0);
+            // Sets data to null, whatever was passed in.
+            data = Marshal.PtrToStringAnsi(intptr);
+            return num;
+        }
+
+        /// <summary>
+        /// Exposes the raw pointer to other wrapper classes, which must not outlive this object's
+        /// native list.
+        /// </summary>
+        internal unsafe ParameterList_t* GetParameterList()
+        {
+            return this.parameterList;
+        }
+
+
+    }
+}
