@@ -14,7 +14,7 @@ namespace Devices
         private Devices.CplList.ListUpdateHandler<CplClient.AcqMEItem> listHandler = new Devices.CplList.ListUpdateHandler<CplClient.AcqMEItem>();
 
         public AcquireMEList()
-            : base(CplClient.E_LID.kListAcquireME, CPLHelper.EncodeDIDME(eLogicalMEId.kLogicalME0) | CplClient.E_DID.EVERY, 1, CplClient.E_SubscribeFlags.receive_all_list_items_eflag)
+            : base(CplClient.E_LID.kLIDListAcquireME, CPLHelper.EncodeDIDME(eLogicalMEId.kLogicalME0) | CplClient.E_DID.EVERY, 1, CplClient.E_SubscribeFlags.receive_all_list_items_eflag)
         {
             listHandler.SetObserver(this);
             listSub.ReceiveAcquireSourceEvent += new CPLListSubscription.ReceiveAcquireSourceEventHandler(OnReceiveAcquireSourceEvent);

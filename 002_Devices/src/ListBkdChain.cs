@@ -46,7 +46,7 @@ namespace Devices
 			{
 				switch (e.Status)
 				{
-					case E_ListItemStatusStates.ListItemStatusStates_Clear:
+					case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
 						if (bkdChainItemList != null)
 						{
 							bkdChainItemList.Clear();
@@ -58,15 +58,15 @@ namespace Devices
 						break;
 					// Display items are rebuilt only here, so adds, changes and removals stay
 					// invisible until the next ListReady.
-					case E_ListItemStatusStates.ListItemStatusStates_ListReady:
+					case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
 						OnListReady();
 						break;
-					case E_ListItemStatusStates.ListItemStatusStates_ItemAdded:
+					case E_ListItemStatusStates.CPL_ITEM_NEW:
 						bkdChainItemList.Add(e.Item);
 						break;
 					// The item is replaced at its own index, so its position in the list does not
 					// change.
-					case E_ListItemStatusStates.ListItemStatusStates_ItemChanged:
+					case E_ListItemStatusStates.CPL_ITEM_MODIFY:
 						for (int i = 0; i < bkdChainItemList.Count; i++)
 						{
 							if (bkdChainItemList[i].ItemHandle == e.Item.ItemHandle)
@@ -76,7 +76,7 @@ namespace Devices
 							}
 						}
 						break;
-					case E_ListItemStatusStates.ListItemStatusStates_ItemRemoved:
+					case E_ListItemStatusStates.CPL_ITEM_DELETE:
 						for (int i = 0; i < bkdChainItemList.Count; i++)
 						{
 							if (bkdChainItemList[i].ItemHandle == e.Item.ItemHandle)

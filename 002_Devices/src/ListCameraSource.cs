@@ -317,7 +317,7 @@ namespace Devices
         /// subscription is live.
         /// </summary>
         public ListCameraSource()
-            : base(E_LID.eCameraSource, E_DID.eCamSrcMaster, 1, E_SubscribeFlags.eUseControlList)
+            : base(E_LID.kLIDListCameraSource, E_DID.eCamSrcMaster, 1, E_SubscribeFlags.eUseControlList)
         {
             try
             {
@@ -354,26 +354,26 @@ namespace Devices
                 switch (e.Status)
                 {
 
-                    case E_ListItemStatusStates.eItemStatus_Start:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         Clear();
                         break;
 
-                    case E_ListItemStatusStates.eItemStatus_Complete:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         ProcessCameraSourceItem();
                         break;
 
-                    case E_ListItemStatusStates.eItemStatus_Added:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         Add(e.Item);
                         break;
 
-                    case E_ListItemStatusStates.eItemStatus_Update:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         // Modify assumes the handle is already present. An unknown handle gives
                         // FindIndex -1, the indexer throws, and the handler logs and drops the
                         // update.
                         Modify(e.Item);
                         break;
 
-                    case E_ListItemStatusStates.eItemStatus_Delete:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         Delete(e.Item);
                         break;
 
@@ -818,7 +818,7 @@ namespace Devices
         {
             try
             {
-                item.ItemStatus = (ushort) E_ListItemStatusStates.eItemStatus_Update;
+                item.ItemStatus = (ushort) E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 listSub.SetCameraSourceItem(DID, LID, 1, item);
             }
             catch (Exception ex)

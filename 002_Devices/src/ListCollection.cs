@@ -16,7 +16,7 @@ namespace Devices
 
         public IItemList PanelConnections
         {
-            get { return listState[E_LID.kLID_PanelConnections]; }
+            get { return listState[E_LID.kLIDPanelConnections]; }
         }
 
         public IItemList LogicalSources
@@ -26,17 +26,17 @@ namespace Devices
 
         public IItemList SourcesAdjust
         {
-            get { return listState[E_LID.kLID_SourcesAdjust]; }
+            get { return listState[E_LID.kLIDListSourceAdjust]; }
         }
 
         public IItemList SoftwareOptions
         {
-            get { return listState[E_LID.kLID_SoftwareOptions]; }
+            get { return listState[E_LID.kLIDSoftwareOptions]; }
         }
 
         public IItemList RouterExtDev
         {
-            get { return listState[E_LID.kLID_RouterExDev]; }
+            get { return listState[E_LID.kLIDRoutableExternalDevices]; }
         }
 
         public IItemList RouterSources
@@ -51,7 +51,7 @@ namespace Devices
 
         public IItemList DesiredLogicalDevices
         {
-            get { return listState[E_LID.kLID_DesiredLogicalDevices]; }
+            get { return listState[E_LID.kLIDListSuiteDesiredDevices]; }
         }
 
         /// <summary>
@@ -59,37 +59,37 @@ namespace Devices
         /// </summary>
         public IItemList MatchSetDefScalars
         {
-            get { return listState[E_LID.kLID_DesiredLogicalDevices]; }
+            get { return listState[E_LID.kLIDListSuiteDesiredDevices]; }
         }
 
         public IItemList SWPWSources
         {
-            get { return listState[E_LID.kLID_DesiredLogicalDevices]; }
+            get { return listState[E_LID.kLIDListSuiteDesiredDevices]; }
         }
 
         public IItemList UInt32List
         {
-            get { return listState[E_LID.kLID_UInt32List]; }
+            get { return listState[E_LID.kLIDListScalarSetting]; }
         }
 
         public IItemList SourceAliasSourceColors
         {
-            get { return listState[E_LID.kLID_SourceAliasSourceColors]; }
+            get { return listState[E_LID.kLIDListSourceAliasSourceColors]; }
         }
 
         public IItemList JobList
         {
-            get { return listState[E_LID.kLID_JobList]; }
+            get { return listState[E_LID.kLIDJobs]; }
         }
         
         public IItemList EMEMNames
         {
-            get { return listState[E_LID.kLID_EMEMNames]; }
+            get { return listState[E_LID.kLIDMatPNames]; }
         }
 
         public IItemList ResourceAllocation
         {
-            get { return listState[E_LID.kLID_ResourceAllocation]; }
+            get { return listState[E_LID.kLIDListSuiteResourceAllocation]; }
         }
 
         public IItemList ModularBoardStatus
@@ -103,26 +103,26 @@ namespace Devices
             {
                 // The "as" cast returns null if the stored list is not a ListCameraSource. The
                 // same applies to the other typed getters below.
-                ListCameraSource list = listState[E_LID.kLID_CameraSourceList] as ListCameraSource;
+                ListCameraSource list = listState[E_LID.kLIDListCameraSource] as ListCameraSource;
                 return list;
             }
         }
 
         public IItemList KeyChainList
         {
-            get { return listState[E_LID.kLID_KeyChainList]; }
+            get { return listState[E_LID.kLIDListKeyChain]; }
         }
 
         public IItemList BkdChainList
         {
-            get { return listState[E_LID.kLID_BkdChainList]; }
+            get { return listState[E_LID.kLIDListBkgdChain]; }
         }
 
         public ListMacroName MacroNameList
         {
             get
             {
-                ListMacroName list = listState[E_LID.kLID_MacroNameList] as ListMacroName;
+                ListMacroName list = listState[E_LID.kLIDListMacroName] as ListMacroName;
                 return list;
             } 
         }
@@ -131,7 +131,7 @@ namespace Devices
         {
             get
             {
-                ListEngSource list = listState[E_LID.kLID_EngSourceList] as ListEngSource;
+                ListEngSource list = listState[E_LID.kLIDListAuxBusMapping] as ListEngSource;
                 return list;
             }
         }
@@ -140,14 +140,14 @@ namespace Devices
         {
             get
             {
-                AcquireMEList list = listState[E_LID.kLID_AcquireMEList] as AcquireMEList;
+                AcquireMEList list = listState[E_LID.kLIDListAcquireME] as AcquireMEList;
                 return list;
             }
         }
 
         public IItemList DPMList
         {
-            get { return listState[E_LID.kLID_DPMList]; }
+            get { return listState[E_LID.kLIDListDirectPlaybackDevice]; }
         }
 
 

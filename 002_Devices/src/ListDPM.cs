@@ -52,21 +52,21 @@ namespace Devices
                 {
                     // New items are added without rebuilding the display; the display is rebuilt
                     // only on eListReady.
-                    case CplClient.E_ListItemStatusStates.eBeginList:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
 
                         this.DPMList.Clear();
                         break;
 
-                    case CplClient.E_ListItemStatusStates.eListReady:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         this.OnListReady();
                         break;
 
-                    case CplClient.E_ListItemStatusStates.eNewItem:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_NEW:
 
                         this.DPMList.Add(e.Item);
                         break;
 
-                    case CplClient.E_ListItemStatusStates.eItemChanged:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_MODIFY:
 
                         // The whole display is rebuilt even when no handle matched.
                         for (int i = 0; i < this.DPMList.Count; i++)
@@ -82,7 +82,7 @@ namespace Devices
 
                         break;
 
-                    case CplClient.E_ListItemStatusStates.eOutOfRange:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_DELETE:
                         for (int i = 0; i < this.DPMList.Count; i++)
                         {
                             if (this.DPMList[i].ItemHandle == e.Item.ItemHandle)

@@ -81,7 +81,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case E_ListItemStatusStates.CLIENT_ITEM_STATUS_FIRST:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         {
                             // FIRST starts a fresh round from the device, so items from the
                             // previous round are dropped.
@@ -89,7 +89,7 @@ namespace Devices
                                 itemList.Clear();
                             break;
                         }
-                    case E_ListItemStatusStates.CLIENT_ITEM_STATUS_DONE:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         {
                             OnListReady();
                             if (OnSubLevelListIsReady != null)
@@ -98,7 +98,7 @@ namespace Devices
                         }
                     // Any other status, such as modify or delete, falls through and is ignored
                     // here.
-                    case E_ListItemStatusStates.CLIENT_ITEM_STATUS_ADD:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         {
                             AddSubLevelItem(e.Item);
                             break;

@@ -120,7 +120,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case CplClient.E_ListItemStatusStates.eBeginList:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // A new list is made after the clear, so older references to the previous
                         // list keep an empty list.
                         if (this.ememNameItemList != null)
@@ -130,18 +130,18 @@ namespace Devices
                         ememNameItemList = new List<CplClient.EMEMNamesItem>();
                         break;
 
-                    case CplClient.E_ListItemStatusStates.eListReady:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         this.OnListReady();
                         break;
 
-                    case CplClient.E_ListItemStatusStates.eNewItem:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_NEW:
 
                         // ememNameItemList stays null until eBeginList, so an item that comes
                         // before it throws, and the exception is logged.
                         this.ememNameItemList.Add(e.Item);
                         break;
 
-                    case CplClient.E_ListItemStatusStates.eItemChanged:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_MODIFY:
 
                         for (int i = 0; i < this.ememNameItemList.Count; i++)
                         {
@@ -158,7 +158,7 @@ namespace Devices
 
                     // Out-of-range items are removed without a display rebuild; the display keeps
                     // them until the next change or ready event.
-                    case CplClient.E_ListItemStatusStates.eOutOfRange:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_DELETE:
                         for (int i = 0; i < this.ememNameItemList.Count; i++)
                         {
                             if (this.ememNameItemList[i].ItemHandle == e.Item.ItemHandle)
@@ -206,7 +206,7 @@ namespace Devices
             CplClient.EMEMNamesItem item = GetEMEMNamesItem(reg);
             if (item != null)
             {
-                item.ItemStatus = (ushort)CPLClientDotNet.CplClient.E_ListItemStatusStates.eItemChanged;
+                item.ItemStatus = (ushort)CplClient.E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 item.eMEMName = name;
                 this.listSub.SetEMEMNamesItem(DID, LID, this.ListNumber, item);
             }
@@ -218,7 +218,7 @@ namespace Devices
             CplClient.EMEMNamesItem item = GetEMEMNamesItem(reg);
             if (item != null)
             {
-                item.ItemStatus = (ushort)CPLClientDotNet.CplClient.E_ListItemStatusStates.eItemChanged;
+                item.ItemStatus = (ushort)CplClient.E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 item.eMEMComment = comment;
                 this.listSub.SetEMEMNamesItem(DID, LID, this.ListNumber, item);
             }

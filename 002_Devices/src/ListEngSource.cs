@@ -353,27 +353,27 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_FIRST_ITEM:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         this.Clear();
                         //Will be called each time we receive the FIRST item (ListSub.List is multi-receive).
                         break;
 
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_END_OF_LIST:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         //Will be called each time we receive the a LIST_DONE (ListSub.List is multi-receive).
                         ProcessEngSourceItem();
                         break;
 
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_ITEM_CREATE:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_NEW:
                         //Will be called when a new Eng Source Item is created in the List.
                         Add(e.Item);
                         break;
 
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_ITEM_MODIFY:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         //Will be called when a ListEngSource is modified.
                         Modify(e.Item);
                         break;
 
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_ITEM_DELETE:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_DELETE:
                         //Will be called when a ListEngSource is deleted.
                         Delete(e.Item);
                         break;

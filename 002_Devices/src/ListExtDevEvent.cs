@@ -82,7 +82,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_FIRST_ITEM:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // Drops pending thumbnail work for the old list before a new one starts.
                         itemQueue.Clear();
 
@@ -91,10 +91,10 @@ namespace Devices
 
                         extDevEventList = new List<ExtDevEventItem>();
                         break;
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_END_OF_LIST:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         OnListReady();
                         break;
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_ITEM_CREATE:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_NEW:
                         // In case there is only one item in the list.
                         if (extDevEventList.Count == 0)
                         {
@@ -138,7 +138,7 @@ namespace Devices
 
                         }
                         break;
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_ITEM_MODIFY:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         // Replaces in place so order is kept. Every entry with the handle is
                         // replaced, not only the first.
                         for (int i = 0; i < extDevEventList.Count; i++)
@@ -153,7 +153,7 @@ namespace Devices
                         // list.
                         ProcessExtDevEventItem();
                         break;
-                    case CplClient.E_ListItemStatusStates.LISTSTAT_ITEM_DELETE:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_DELETE:
                         for (int i = 0; i < extDevEventList.Count; i++)
                         {
                             if (extDevEventList[i].ItemHandle == e.Item.ItemHandle)
@@ -299,7 +299,7 @@ namespace Devices
             {
                 if (extDevEventList.Count != 0 && extDevEventList.Count > index)
                     itemToAdd.NextItemHandle = extDevEventList[index].ItemHandle;
-                itemToAdd.ItemStatus = (ushort)E_ListItemStatusStates.LISTSTAT_ITEM_CREATE;
+                itemToAdd.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_NEW;
                 ProcessItem(itemToAdd);
 
 
@@ -320,7 +320,7 @@ namespace Devices
             try
             {
                 itemToModify.NextItemHandle = extDevEventList[index].ItemHandle;
-                itemToModify.ItemStatus = (ushort)E_ListItemStatusStates.LISTSTAT_ITEM_MODIFY;
+                itemToModify.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 ProcessItem(itemToModify);
 
                 return true;
@@ -342,7 +342,7 @@ namespace Devices
                 ExtDevEventDispItem item = itemList[index];
                 // For a delete, the next handle is set to the item's own handle.
                 item.NextItemHandle = item.ItemHandle;
-                item.ItemStatus = (ushort)E_ListItemStatusStates.LISTSTAT_ITEM_DELETE;
+                item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
                 ProcessItem(item);
 
                 return true;

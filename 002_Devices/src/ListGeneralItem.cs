@@ -42,7 +42,7 @@ namespace Devices
 
                     // ItemsCleared is raised even when itemList is null. The other statuses assume
                     // itemList is non-null.
-                    case E_ListItemStatusStates.eItemStatus_Start:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         if (itemList != null)
                         {
                             itemList.Clear();
@@ -55,11 +55,11 @@ namespace Devices
 
                         break;
 
-                    case E_ListItemStatusStates.eItemStatus_Complete:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         OnListReady();
                         break;
 
-                    case E_ListItemStatusStates.eItemStatus_Added:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         itemList.Add(e.Item);
 
                         if (ItemAdded != null)
@@ -69,7 +69,7 @@ namespace Devices
         
                         break;
 
-                    case E_ListItemStatusStates.eItemStatus_Update:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         // The loop does not stop at the first match, so every entry with the
                         // handle is replaced and ItemChanged fires once for each.
                         for (int i = 0; i < itemList.Count; i++)
@@ -87,7 +87,7 @@ namespace Devices
                         }
                         break;
 
-                    case E_ListItemStatusStates.eItemStatus_Delete:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         // Removing at i without stepping back skips the element that moves into
                         // slot i. Of two adjacent duplicates, only the first is removed.
                         for (int i = 0; i < itemList.Count; i++)

@@ -689,7 +689,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case E_ListItemStatusStates.LIST_START:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // A second LIST_START means the whole list is being resent: the previous
                         // entries are moved to oldImageMetaDataList, and ItemsCleared is raised at
                         // the next LIST_END.
@@ -707,7 +707,7 @@ namespace Devices
                     // The display list is rebuilt first, so that the new item passed to
                     // ItemChanged below is looked up in the rebuilt list and carries the new
                     // values.
-                    case E_ListItemStatusStates.LIST_END:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         // Make UIList
                         this.OnListReady();
 
@@ -779,7 +779,7 @@ namespace Devices
                         this.oldImageMetaDataList.Clear();
                         break;
 
-                    case E_ListItemStatusStates.LIST_ADD:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         // The new item is appended to the end of the list and is not shown until
                         // LIST_END rebuilds the display list.
                         this.imageMetaDataList.Add(e.Item);
@@ -787,7 +787,7 @@ namespace Devices
                         this.addedItem = e.Item;
                         break;
 
-                    case E_ListItemStatusStates.LIST_CHANGED:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         // Items are matched by ItemHandle rather than ImageID, because a change
                         // may give an item a new ImageID.
                         for (int i = 0; i < this.imageMetaDataList.Count; i++)
@@ -816,7 +816,7 @@ namespace Devices
 
                         break;
 
-                    case E_ListItemStatusStates.LIST_REMOVED:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         // The display item is captured before the source entry is removed, so
                         // ItemsRemoved can report what was shown. A handle that is not in the
                         // source list is ignored.
@@ -1147,7 +1147,7 @@ namespace Devices
             // list changes when the panel reports LIST_ADD.
             ImageMetaItem item = new ImageMetaItem();
 
-            item.ItemStatus = (ushort)E_ListItemStatusStates.LIST_ADD;
+            item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_NEW;
             item.ImageID = imageItem.ImageID;
             item.ImageComponents = imageItem.ImageComponents;
             item.ImageLineRate = imageItem.ImageLineRate;
@@ -1192,7 +1192,7 @@ namespace Devices
 
             if (item != null)
             {
-                item.ItemStatus = (ushort)E_ListItemStatusStates.LIST_CHANGED;
+                item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 item.ImageName = imageName;
 
                 listSub.SetImageMetadata(DID, LID, ListNumber, item);
@@ -1207,7 +1207,7 @@ namespace Devices
         {
             ImageMetaItem item = this.GetImageItem(imageID);
 
-            item.ItemStatus = (ushort)E_ListItemStatusStates.LIST_REMOVED;
+            item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
 
             listSub.SetImageMetadata(DID, LID, ListNumber, item);
         }
@@ -1220,7 +1220,7 @@ namespace Devices
         {
             ImageMetaItem item = this.GetImageItemByHandle(itemHandle);
 
-            item.ItemStatus = (ushort)E_ListItemStatusStates.LIST_REMOVED;
+            item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
 
             listSub.SetImageMetadata(DID, LID, ListNumber, item);
         }
@@ -1234,7 +1234,7 @@ namespace Devices
             // The cached source entry itself is changed and then sent as a LIST_CHANGED request;
             // ImageID is the lookup key and is not overwritten.
             ImageMetaItem item = this.GetImageItem(imageItem.ImageID);
-            item.ItemStatus = (ushort)E_ListItemStatusStates.LIST_CHANGED;
+            item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
 
             item.ImageComponents = imageItem.ImageComponents;
             item.ImageLineRate = imageItem.ImageLineRate;

@@ -103,14 +103,14 @@ namespace Devices
                     // Starts a fresh list for each refresh. GET_LIST_ITEM, CHANGE and CLEAR all
                     // assume jobList is non-null, so any of them arriving before the first
                     // GET_LIST_BEGIN throws and is only logged.
-                    case E_ListItemStatusStates.GET_LIST_BEGIN:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         if(jobList != null)
                         {
                             jobList.Clear();
                         }
                         jobList = new List<JobItem>();
                         break;
-                    case E_ListItemStatusStates.GET_LIST_READY:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         // The base ListReady handler rebuilds itemList first, so subscribers to
                         // the events below see the updated display list.
                         OnListReady();
@@ -142,10 +142,10 @@ namespace Devices
                             JobListReady();
                         }
                         break;
-                    case E_ListItemStatusStates.GET_LIST_ITEM:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         jobList.Add(e.Item);
                         break;
-                    case E_ListItemStatusStates.CHANGE:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         for (int i=0; i<jobList.Count; i++)
                         {
                             // The loop keeps going after a match, so if a handle appears twice,
@@ -158,7 +158,7 @@ namespace Devices
                         }
                         ProcessJobItem();
                         break;
-                    case E_ListItemStatusStates.CLEAR:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         for (int i=0; i<jobList.Count; i++)
                         {
                             if (jobList[i].ItemHandle == e.Item.ItemHandle)

@@ -79,7 +79,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case E_ListItemStatusStates.GET_LIST_BEGIN:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // Reuses the same list across refreshes, so earlier references to it see
                         // it emptied.
                         if (this.keyChainItemList != null)
@@ -91,13 +91,13 @@ namespace Devices
                             this.keyChainItemList = new List<KeyChainItem>();
                         }
                         break;
-                    case E_ListItemStatusStates.GET_LIST_READY:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         this.OnListReady();
                         break;
-                    case E_ListItemStatusStates.GET_LIST_ITEM:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         this.keyChainItemList.Add(e.Item);
                         break;
-                    case E_ListItemStatusStates.CHANGE:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         for (int i = 0; i < keyChainItemList.Count; i++)
                         {
                             if (keyChainItemList[i].ItemHandle == e.Item.ItemHandle)
@@ -107,7 +107,7 @@ namespace Devices
                             }
                         }
                         break;
-                    case E_ListItemStatusStates.CLEAR:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         // No break after RemoveAt, so the loop carries on. The entry that slides
                         // into index i is then skipped, and one of two adjacent duplicates can
                         // survive.

@@ -98,7 +98,7 @@ namespace Devices
 				{
 					// Both lists are emptied together, and the raw list is created here, so
 					// STS_NEW before the first STS_CLEARLIST would throw and be logged.
-					case E_ListItemStatusStates.STS_CLEARLIST:
+					case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
 						if (muViewerInputItemList != null)
 						{
 							muViewerInputItemList.Clear();
@@ -109,17 +109,17 @@ namespace Devices
 
 						break;
 
-               case E_ListItemStatusStates.STS_COMPLETE:
+               case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                   OnListReady();
                   break;
 
 					// Adds to both lists so index i refers to the same input in each.
-					case E_ListItemStatusStates.STS_NEW:
+					case E_ListItemStatusStates.CPL_ITEM_NEW:
 						AddMuViewerInputItem(e.Item);
 						muViewerInputItemList.Add(e.Item);
 						break;
 
-					case E_ListItemStatusStates.STS_UPDATE:
+					case E_ListItemStatusStates.CPL_ITEM_MODIFY:
 						ModifyMuViewerInputItem(e.Item);
 
 						// Raw entries are matched by ItemHandle and replaced in place to keep

@@ -60,7 +60,7 @@ namespace Devices
 				{
 					// The raw list is created only on a clear, so items received first would throw
 					// and be logged.
-					case E_ListItemStatusStates.STS_CLEARLIST:
+					case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
 						if (NameIntItemList != null)
 						{
 							NameIntItemList.Clear();
@@ -71,18 +71,18 @@ namespace Devices
 
 						break;
 
-					case E_ListItemStatusStates.STS_COMPLETE:
+					case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
 						OnListReady();
 						break;
 
-					case E_ListItemStatusStates.STS_NEW:
+					case E_ListItemStatusStates.CPL_ITEM_NEW:
 						AddNameIntItem(e.Item);
 						NameIntItemList.Add(e.Item);
 						break;
 
 					// The display item is found by number and the raw item by ItemHandle, which is
 					// replaced in place.
-					case E_ListItemStatusStates.STS_UPDATE:
+					case E_ListItemStatusStates.CPL_ITEM_MODIFY:
 						ModifyNameIntItem(e.Item);
 
 						for (int i = 0; i < itemList.Count; ++i)

@@ -314,7 +314,7 @@ namespace Devices
 				{
 					// The frame starts each list transfer with LIST_CLEAR. A LIST_ADD that arrives
 					// before any LIST_CLEAR hits a null list, and the exception is logged.
-					case E_ListItemStatusStates.LIST_CLEAR:
+					case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
 						if (versionItemList != null)
 						{
 							versionItemList.Clear();
@@ -322,15 +322,15 @@ namespace Devices
 						versionItemList = new List<VersionItem>();
 						break;
 
-					case E_ListItemStatusStates.LIST_READY:
+					case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
 						OnListReady();
 						break;
 
-					case E_ListItemStatusStates.LIST_ADD:
+					case E_ListItemStatusStates.CPL_ITEM_NEW:
 						versionItemList.Add(e.Item);
 						break;
 
-					case E_ListItemStatusStates.LIST_MODIFY:
+					case E_ListItemStatusStates.CPL_ITEM_MODIFY:
 						for (int i = 0; i < versionItemList.Count; i++)
 						{
 							// The loop keeps scanning after a match, so every entry with the same
@@ -343,7 +343,7 @@ namespace Devices
 						}
 						break;
 
-					case E_ListItemStatusStates.LIST_REMOVE:
+					case E_ListItemStatusStates.CPL_ITEM_DELETE:
 						for (int i = 0; i < versionItemList.Count; i++)
 						{
 							// After RemoveAt(i), i still advances, so the entry that just moved

@@ -107,7 +107,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_INITIALIZED:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // Reused across re-initialization so a second initialized notice starts an
                         // empty list without a new allocation.
                         if (phyRsrcItemList != null)
@@ -116,15 +116,15 @@ namespace Devices
                             phyRsrcItemList = new List<PhysicalResourceItem>();
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_READY:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         ProcessItem();
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_ADD:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         phyRsrcItemList.Add(e.Item);
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_SET:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         // Every entry with a matching handle is replaced in place, so the item
                         // keeps its position. With no match the notice is silently dropped.
                         for (int i = 0; i < phyRsrcItemList.Count; i++)
@@ -137,7 +137,7 @@ namespace Devices
                         }
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_DELETE:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         // After RemoveAt the loop still advances i, so of two adjacent entries
                         // with the same handle the second is skipped.
                         for (int i = 0; i < phyRsrcItemList.Count; i++)

@@ -187,22 +187,22 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_INITIALIZED:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         if (rsrcAllocationItemList != null)
                             rsrcAllocationItemList.Clear();
                         else
                             rsrcAllocationItemList = new List<ResourceAllocateItem>();
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_READY:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         ProcessItem();
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_ADD:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         rsrcAllocationItemList.Add(e.Item);
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_SET:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         for (int i = 0; i < rsrcAllocationItemList.Count; i++)
                         {
                             if (rsrcAllocationItemList[i].ItemHandle == e.Item.ItemHandle)
@@ -213,7 +213,7 @@ namespace Devices
                         }
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_DELETE:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         for (int i = 0; i < rsrcAllocationItemList.Count; i++)
                         {
                             if (rsrcAllocationItemList[i].ItemHandle == e.Item.ItemHandle)

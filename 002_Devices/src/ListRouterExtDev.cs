@@ -70,7 +70,7 @@ namespace Devices
 			{
 				switch (e.Status)
 				{
-					case E_ListItemStatusStates.LIST_CLEAR:
+					case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
 						if (rtrSrcAndExtDevList != null)
 						{
 							rtrSrcAndExtDevList.Clear();
@@ -78,15 +78,15 @@ namespace Devices
 						rtrSrcAndExtDevList = new List<RtrSrcAndExtDevItem>();
 						break;
 
-					case E_ListItemStatusStates.LIST_READY:
+					case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
 						OnListReady();
 						break;
 
-					case E_ListItemStatusStates.LIST_ADD:
+					case E_ListItemStatusStates.CPL_ITEM_NEW:
 						rtrSrcAndExtDevList.Add(e.Item);
 						break;
 
-					case E_ListItemStatusStates.LIST_MODIFY:
+					case E_ListItemStatusStates.CPL_ITEM_MODIFY:
 						for (int i = 0; i < rtrSrcAndExtDevList.Count; i++)
 						{
 							if (rtrSrcAndExtDevList[i].ItemHandle == e.Item.ItemHandle)
@@ -99,7 +99,7 @@ namespace Devices
 						// LIST_READY.
 						ProcessRtrSrcAndExtDevItem();
 						break;
-					case E_ListItemStatusStates.LIST_REMOVE:
+					case E_ListItemStatusStates.CPL_ITEM_DELETE:
 						for (int i = 0; i < rtrSrcAndExtDevList.Count; i++)
 						{
 							if (rtrSrcAndExtDevList[i].ItemHandle == e.Item.ItemHandle)
@@ -150,7 +150,7 @@ namespace Devices
 		{
 			RtrSrcAndExtDevItem item = new RtrSrcAndExtDevItem();
 			
-			item.ItemStatus = (ushort)E_ListItemStatusStates.LIST_ADD;
+			item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_NEW;
 			// Handle and size are 0 because the frame assigns them. The new row appears when the
 			// frame sends the item back.
 			item.ItemHandle = 0;
@@ -171,7 +171,7 @@ namespace Devices
 			// no catch here.
 			RtrSrcAndExtDevItem item = GetItem(entryID);
 			
-			item.ItemStatus = (ushort)E_ListItemStatusStates.LIST_REMOVE;
+			item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
 
 			listSub.SetRtrExtDevItem(DID, LID, (UInt16)E_ListUpdateTrigger.ON_ADD_MODIFY, item);
 		}
@@ -182,7 +182,7 @@ namespace Devices
 			// the frame confirms them.
 			RtrSrcAndExtDevItem item = GetItem(entryID);
 			
-			item.ItemStatus = (ushort)E_ListItemStatusStates.LIST_MODIFY;
+			item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
 			item.ExtDevID = extDevID;
 			item.ExtDevType = extDevType;
 			item.RtrSrcName = routerSourceName;

@@ -75,7 +75,7 @@ namespace Devices
                 // Values outside the cases below are ignored.
                 switch ((E_ListItemStatusStates)e.Status)
                 {
-                    case E_ListItemStatusStates.First:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // Starts a fresh list for a new full transfer. Any rows already shown stay
                         // in itemList until the next rebuild.
                         if (softwareOptItemList != null)
@@ -86,13 +86,13 @@ namespace Devices
                         break;
                     // Marks the end of a full transfer. The rebuild happens through the ListReady
                     // handler attached in the constructor.
-                    case E_ListItemStatusStates.Last:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         this.OnListReady();
                         break;
-                    case E_ListItemStatusStates.Added:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         softwareOptItemList.Add(e.Item);
                         break;
-                    case E_ListItemStatusStates.Changed:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         {
                             // Replaces, in place, every entry with the same handle as the changed
                             // item, so its position in the list is kept. The loop does not stop
@@ -110,7 +110,7 @@ namespace Devices
                             ProcessSoftwareOptItem();
                         }
                         break;
-                    case E_ListItemStatusStates.Deleted:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         // Removes only the first entry with a matching handle. Unlike Changed, it
                         // does not rebuild the rows, so the deleted option stays visible until the
                         // next rebuild.

@@ -62,7 +62,7 @@ namespace Devices
 				{
 					// The raw list is only created here, so items received before the first clear
 					// would throw and be logged.
-					case E_ListItemStatusStates.STS_CLEARLIST:
+					case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
 						if (SrcMemoryLearnedItemList != null)
 						{
 							SrcMemoryLearnedItemList.Clear();
@@ -73,16 +73,16 @@ namespace Devices
 
 						break;
 
-               case E_ListItemStatusStates.STS_COMPLETE:
+               case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
 						OnListReady();
 						break;
 
-					case E_ListItemStatusStates.STS_NEW:
+					case E_ListItemStatusStates.CPL_ITEM_NEW:
 						SrcMemoryLearnedItemList.Add(e.Item);
 						AddSrcMemoryLearnedItem(e.Item);
 						break;
 
-					case E_ListItemStatusStates.STS_UPDATE:
+					case E_ListItemStatusStates.CPL_ITEM_MODIFY:
 						ModifySrcMemoryLearnedItem(e.Item);
 
 						// Replaces the raw entry with the same ItemHandle in place, keeping both
@@ -99,7 +99,7 @@ namespace Devices
 						break;
 
 					// Removes the same index from both lists so their positions stay matched.
-					case E_ListItemStatusStates.STS_DELETED:
+					case E_ListItemStatusStates.CPL_ITEM_DELETE:
 						for (int i = 0; i < SrcMemoryLearnedItemList.Count; ++i)
 						{
 							if (SrcMemoryLearnedItemList[i].ItemHandle == e.Item.ItemHandle)

@@ -238,7 +238,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_INITIALIZED:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // prepare the plain list
                         if (sourceList == null)
                         {
@@ -254,15 +254,15 @@ namespace Devices
 
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_READY:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         OnListReady();
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_ADD:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         updateItem(e.Item);
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_SET:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         updateItem(e.Item);
                         break;
                 }
@@ -337,7 +337,7 @@ namespace Devices
                 // Only the first six values of vData are sent, and fewer than six throws. The
                 // local copy changes only when the switcher echoes a set notice back.
                 Array.Copy(vData, e.RulesAr, 6);
-                e.ItemStatus = Convert.ToUInt16(E_ListItemStatusStates.CPL_LISTSTATUS_SET);
+                e.ItemStatus = Convert.ToUInt16(E_ListItemStatusStates.CPL_ITEM_MODIFY);
                 listSub.SetSourceRulesItem(DID, LID, ListNumber, e);
             }
         }
@@ -356,7 +356,7 @@ namespace Devices
                 e.ItemHandle = srcrule_elm.Handle;
 
                 e.RulesAr[idxData] = vData;
-                e.ItemStatus = Convert.ToUInt16(E_ListItemStatusStates.CPL_LISTSTATUS_SET);
+                e.ItemStatus = Convert.ToUInt16(E_ListItemStatusStates.CPL_ITEM_MODIFY);
                 listSub.SetSourceRulesItem(DID, LID, ListNumber, e);
             }
 

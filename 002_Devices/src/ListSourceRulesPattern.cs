@@ -99,7 +99,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_INITIALIZED:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // prepare the plain list
                         if (sourceRulesPatternList == null)
                         {
@@ -114,16 +114,16 @@ namespace Devices
                         }
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_READY:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         // prepare the observable list to be bound to a GUI component
                         OnListReady();
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_ADD:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         UpdateItem(e.Item);
                         break;
 
-                    case E_ListItemStatusStates.CPL_LISTSTATUS_SET:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         UpdateItem(e.Item);
                         break;
                 }
@@ -187,7 +187,7 @@ namespace Devices
             // KeyNotFoundException in the lookup.
             e.RulesAr = srcRulesArr;
             e.PatternName = patternName;
-            e.ItemStatus = Convert.ToUInt16(E_ListItemStatusStates.CPL_LISTSTATUS_SET);
+            e.ItemStatus = Convert.ToUInt16(E_ListItemStatusStates.CPL_ITEM_MODIFY);
             listSub.SetSourceRulesPatternItem(DID, LID, ListNumber, e);
         }
 

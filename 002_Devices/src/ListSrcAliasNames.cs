@@ -103,7 +103,7 @@ namespace Devices
             {
                 switch ((E_ListItemStatusStates)e.Status)
                 {
-                    case E_ListItemStatusStates.First:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // Clears both the raw list and the display rows, so that the next run of
                         // Added items rebuilds them from index 0 in the same order.
                         if (sourceAliasItemList != null)
@@ -113,16 +113,16 @@ namespace Devices
                         }
                         sourceAliasItemList = new System.Collections.Generic.List<CplClient.SourceAliasItem>();
                         break;
-                    case E_ListItemStatusStates.Last:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         this.OnListReady();
                         break;
-                    case E_ListItemStatusStates.Added:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         // The display row is added before the raw item. If AddSourceAliasItem
                         // fails, it logs and returns, so the two lists can lose step.
                         AddSourceAliasItem(e.Item);
                         sourceAliasItemList.Add(e.Item);
                         break;
-                    case E_ListItemStatusStates.Changed:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         // The display row is located by SourceAliasID minus 1, while the raw entry
                         // is located by handle.
                         ModifySourceAliasItem(e.Item);
@@ -771,7 +771,7 @@ namespace Devices
             {
                 // The status is marked Changed so the switcher overwrites the existing alias that
                 // has the same ItemHandle.
-                itm.ItemStatus = (ushort)E_ListItemStatusStates.Changed;
+                itm.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 listSub.SetSourceAliasItem(DID, LID, (ushort)1, itm);
             }    
             catch (Exception ex)

@@ -99,21 +99,21 @@ namespace Devices
         {
           // READY raises ListReady, which rebuilds the display list through
           // OnSourceAliasItemListReady.
-          case E_ListItemStatusStates.READY:
+          case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
             OnListReady();
             break;
           // Inserts only fill the local cache; the display is rebuilt once READY arrives rather
           // than per item.
-          case E_ListItemStatusStates.INSERT:
+          case E_ListItemStatusStates.CPL_ITEM_NEW:
             updateItem(e.Item);
             break;
           // A single change after load is applied to the display right away.
-          case E_ListItemStatusStates.CHANGED:
+          case E_ListItemStatusStates.CPL_ITEM_MODIFY:
             updateItem(e.Item);
             prepareInternalList();
             break;
           // Removals are ignored, so a removed alias keeps its last cached values.
-          case E_ListItemStatusStates.REMOVE:
+          case E_ListItemStatusStates.CPL_ITEM_DELETE:
             break;
         }
       }
@@ -210,7 +210,7 @@ namespace Devices
 					SourceAliasPanelDisplayItem item = sourceList[AliasID];
 					newItem.ItemHandle = item.ItemHandle;
           newItem.ItemSize = item.ItemSize;
-          newItem.ItemStatus = (UInt16)E_ListItemStatusStates.CHANGED;
+          newItem.ItemStatus = (UInt16)E_ListItemStatusStates.CPL_ITEM_MODIFY;
           newItem.NextItemHandle = item.NextItemHandle;
           newItem.SourceAliasID = item.SourceAliasID;
           newItem.Invert = item.Invert;
@@ -237,7 +237,7 @@ namespace Devices
           SourceAliasPanelDisplayItem item = sourceList[AliasID];
           newItem.ItemHandle = item.ItemHandle;
           newItem.ItemSize = item.ItemSize;
-          newItem.ItemStatus = (UInt16)E_ListItemStatusStates.CHANGED;
+          newItem.ItemStatus = (UInt16)E_ListItemStatusStates.CPL_ITEM_MODIFY;
           newItem.NextItemHandle = item.NextItemHandle;
           newItem.SourceAliasID = item.SourceAliasID;
           
@@ -273,7 +273,7 @@ namespace Devices
           SourceAliasPanelDisplayItem item = sourceList[AliasID];
           newItem.ItemHandle = item.ItemHandle;
           newItem.ItemSize = item.ItemSize;
-          newItem.ItemStatus = (UInt16)E_ListItemStatusStates.CHANGED;
+          newItem.ItemStatus = (UInt16)E_ListItemStatusStates.CPL_ITEM_MODIFY;
           newItem.NextItemHandle = item.NextItemHandle;
           newItem.SourceAliasID = item.SourceAliasID;
           

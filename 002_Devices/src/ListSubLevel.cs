@@ -226,7 +226,7 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case CplClient.E_ListItemStatusStates.NEW_LIST:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // Both lists are cleared only when itemList exists, so a new list restarts
                         // collection from empty. SubLevelList itself is not cleared here; it is
                         // reconciled when the list is ready.
@@ -237,7 +237,7 @@ namespace Devices
                         }
                         break;
 
-                    case CplClient.E_ListItemStatusStates.LIST_DONE:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         // OnListReady runs before OnSubLevelListIsReady is raised, so subscribers
                         // to OnSubLevelListIsReady run after it returns.
                         OnListReady();
@@ -247,7 +247,7 @@ namespace Devices
                         }
                         break;
 
-                    case CplClient.E_ListItemStatusStates.ITEM_ADD:
+                    case CplClient.E_ListItemStatusStates.CPL_ITEM_NEW:
                         AddSubLevelItem(e.Item);
                         break;
 
@@ -296,7 +296,7 @@ namespace Devices
                     // that did.
                     if (did != (E_DID)0)
                     {
-                        Frame.Instance.KFTimelineMgr.CreateKF(E_LID.E_LID_COLOR_KF_TIMELINE, did, E_SubscribeFlags.CPL_SUBSCRIBE_FLAG_SYNC | E_SubscribeFlags.CPL_SUBSCRIBE_FLAG_ASYNC);
+                        Frame.Instance.KFTimelineMgr.CreateKF(E_LID.LID_KEYFRAME_DATA, did, E_SubscribeFlags.CPL_SUBSCRIBE_FLAG_SYNC | E_SubscribeFlags.CPL_SUBSCRIBE_FLAG_ASYNC);
                         item.KfData = Frame.Instance.KFTimelineMgr.KfTimeDictionary[did].KFTimelineList;
                         Frame.Instance.KFTimelineMgr.Subscribe((E_DID)did);
                     }

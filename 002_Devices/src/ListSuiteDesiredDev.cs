@@ -44,22 +44,22 @@ namespace Devices
                 {
                     // A reset starts a fresh list; events that arrive before the first reset find
                     // the list null and throw, which is logged by the catch below.
-                    case E_ListItemStatusStates.ListReset:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         if (suiteDesiredDevList != null)
                             suiteDesiredDevList.Clear();
                         suiteDesiredDevList = new List<SuiteDesiredDevItem>();
                         break;
-                    case E_ListItemStatusStates.ListReady:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         // Raises ListReady, whose handler rebuilds the display items from
                         // everything added since the reset.
                         OnListReady();
                         break;
                     // Adds only store the item; the display list is not rebuilt until ListReady
                     // arrives.
-                    case E_ListItemStatusStates.ItemAdd:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         suiteDesiredDevList.Add(e.Item);
                         break;
-                    case E_ListItemStatusStates.ItemModify:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         // Every entry with a matching handle is replaced in place, keeping its
                         // position; a handle that is not found changes nothing.
                         for (int i = 0; i < suiteDesiredDevList.Count; i++)
@@ -72,7 +72,7 @@ namespace Devices
                         }
                         ProcessSuiteDesiredDevItem();
                         break;
-                    case E_ListItemStatusStates.ItemDelete:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         // Only the first entry with a matching handle is removed, then the loop
                         // stops.
                         for (int i = 0; i < suiteDesiredDevList.Count; i++)
@@ -131,7 +131,7 @@ namespace Devices
         public void AddItem(uint extLogDID, uint extIsDesired)
         {
             SuiteDesiredDevItem item = new SuiteDesiredDevItem();
-            item.ItemStatus = (ushort)E_ListItemStatusStates.ItemAdd;
+            item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_NEW;
             item.ItemHandle = 0;
             item.ItemSize = 0;
             item.NewDataHandle = 0;
@@ -152,7 +152,7 @@ namespace Devices
                 return;
             // This changes the status on the cached item itself, so it stays marked ItemDelete
             // until the device's delete event removes it.
-            item.ItemStatus = (ushort)E_ListItemStatusStates.ItemDelete;
+            item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
             listSub.SetSuiteDesiredDevItem(DID, LID, ListNumber, item);
         }
 
@@ -170,7 +170,7 @@ namespace Devices
             SuiteDesiredDevItem temp = GetItem(entryID);
             if (temp != null)
             {
-                item.ItemStatus = (ushort)E_ListItemStatusStates.ItemModify;
+                item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 item.ItemHandle = temp.ItemHandle;
                 item.ItemSize = temp.ItemSize;
                 item.NewDataHandle = temp.NewDataHandle;

@@ -94,24 +94,24 @@ namespace Devices
             {
                 switch (e.Status)
                 {
-                    case E_ListItemStatusStates.CLIENT_ITEM_STATUS_FIRST:
+                    case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         {
                             // Only the raw list is cleared here. The display items are rebuilt
                             // once DONE arrives.
                             UInt32List.Clear();
                             break;
                         }
-                    case E_ListItemStatusStates.CLIENT_ITEM_STATUS_DONE:
+                    case E_ListItemStatusStates.CPL_ITEM_ENDLIST:
                         {
                              OnListReady();
                             break;
                         }
-                    case E_ListItemStatusStates.CLIENT_ITEM_STATUS_ADD:
+                    case E_ListItemStatusStates.CPL_ITEM_NEW:
                         {
                             UInt32List.Add(e.Item);
                             break;
                         }
-                    case E_ListItemStatusStates.CLIENT_ITEM_STATUS_MODIFY:
+                    case E_ListItemStatusStates.CPL_ITEM_MODIFY:
                         {
                             // Every entry with a matching handle is replaced, because there is no
                             // break, while DELETE below removes only the first match. An unknown
@@ -129,7 +129,7 @@ namespace Devices
                             ProcessUInt32Item();
                             break;
                         }
-                    case E_ListItemStatusStates.CLIENT_ITEM_STATUS_DELETE:
+                    case E_ListItemStatusStates.CPL_ITEM_DELETE:
                         {
                             for (int i = 0; i < UInt32List.Count; i++)
                             {
@@ -183,7 +183,7 @@ namespace Devices
             UInt32Item item = GetItem(entryID);
             if (item != null)
             {
-                item.ItemStatus = (ushort)E_ListItemStatusStates.CLIENT_ITEM_STATUS_MODIFY;
+                item.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 item.Value = (UInt32)value;
                 listSub.SetUInt32Item(DID, LID, ListNumber, item);
             }

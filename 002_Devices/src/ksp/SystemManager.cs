@@ -296,7 +296,7 @@ namespace Devices.ksp
                     // zero, whether or not the ME ID was in range.
                     if (StateChanged != null)
                     {
-                        if ((e.Status == E_ListItemStatusStates.eLIST_ITEM_STATUS_ADDED) || (e.Status == E_ListItemStatusStates.eLIST_ITEM_STATUS_UPDATED))
+                        if ((e.Status == E_ListItemStatusStates.CPL_ITEM_NEW) || (e.Status == E_ListItemStatusStates.CPL_ITEM_MODIFY))
                         {
                             if (e.Item.NewDataHandle == 0)
                                 StateChanged(this, CPLStateEventType.Initialize);

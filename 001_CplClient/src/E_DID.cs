@@ -1,0 +1,43 @@
+// Device IDs of the frame. The values are this project's own; the bit layout follows CPLHelper's decoders.
+namespace CplClient
+{
+    public enum E_DID
+    {
+        DID_UNKNOWN = 0,
+        CPL_INVALID_DEVICE_ID = 1,
+        DEV_SUITE_1_KEYER_P1 = 2,
+        DID_ACQUIRE = 3,
+        DID_AUX_BACKGROUND_GEN = 4,
+        DID_ME_Wild = 5,
+        DID_PATH_1_BKGD_A_RESIZER_STRETCH_STEERING = 6,
+        DID_PBUS = 7,
+        E_DID_FllScrnIn1_A = 8,
+        E_DID_XfrmIn1_A = 9,
+        eCamSrcMaster = 10,
+        EVERY = 11,
+        HALCK_ELEMENT_BASE = 12,
+        kAux1BusNameStringSourceDid = 13,
+        kDIDAuxMixerDev2 = 14,
+        kDIDEDPM1Base = 15,
+        kDIDEDPM1Partition1CleanFeedOutputUcppBitmask = 16,
+        kDIDEDPM1Partition1ProgramUcppBitmask = 17,
+        kDIDEDPM1Partition2CleanFeedOutputUcppBitmask = 18,
+        kDIDEDPM1Partition2ProgramUcppBitmask = 19,
+        kDIDEDPMMasterEMEMLevel = 20,
+        kDIDExtDevDomainMsg = 21,
+        kDIDMasterEffects = 22,
+        kDIDMEKeyerPriorities = 23,
+        kDIDMEPrimaryFrame1ColorCorrection = 24,
+        kDIDSystemSwitcher1 = 25,
+        kDIDZero = 26,
+        kKeyerBus = 27,
+        kOldCRP = 28,
+        kSurfaceAuxPanel = 29,
+        kTransition = 30,
+        MacroSystem = 31,
+        SourceAlias = 32,
+        SurfacePanel = 33,
+        SYSTEM = 34,
+        TojamSwitcher_Global = 35,
+    }
+}
