@@ -81,13 +81,13 @@ namespace KSP.Utility
             rowModes.Add(KSPPanelRow.Row2, RowMode.Source);
             rowModes.Add(KSPPanelRow.Row3, RowMode.Source);
  
-            // Partitions are seeded for ME1 to ME5 only. Any other bank has no partition entry.
+            // Partitions are seeded for every bank: ME1 to ME4 and PGM.
             delegationMEPartitions = new Dictionary<MEBank, Partition>();
             delegationMEPartitions.Add(MEBank.ME1, Partition.Primary);
             delegationMEPartitions.Add(MEBank.ME2, Partition.Primary);
             delegationMEPartitions.Add(MEBank.ME3, Partition.Primary);
             delegationMEPartitions.Add(MEBank.ME4, Partition.Primary);
-            delegationMEPartitions.Add(MEBank.ME5, Partition.Primary);
+            delegationMEPartitions.Add(MEBank.PGM, Partition.Primary);
 
             rowAuxDelgations = new Dictionary<KSPPanelRow, DelegationBus>();
             rowAuxDelgations.Add(KSPPanelRow.Row1, DelegationBus.Nothing);
@@ -201,7 +201,7 @@ namespace KSP.Utility
         /// <summary>
         /// Gets the MEBus value that is currently stored based on the parameters.  This logic includes
         /// also a check to see if there are no entries for values requested and will return
-        /// MEBus.Nothing if no datagram was processed yet.
+        /// MEBus.None if no datagram was processed yet.
         /// </summary>
         /// <param name="bank">MEBanks 1-4, these equate to pages P28/P30/P32/P34</param>
         /// <param name="partition">Primary - OF, Secondary - PF</param>
@@ -209,12 +209,12 @@ namespace KSP.Utility
         /// <returns></returns>
         public MEBus GetBus(MEBank bank, Partition partition, KSPPanelRow row)
         {
-            // A missing level at any depth yields MEBus.Nothing rather than an exception, so
+            // A missing level at any depth yields MEBus.None rather than an exception, so
             // reading before any datagram has been stored is allowed.
             if (base.ContainsKey(bank) && base[bank].ContainsKey(partition) && base[bank][partition].ContainsKey(row))
                 return base[bank][partition][row];
             else
-                return MEBus.Nothing;
+                return MEBus.None;
         }
     }
 }
