@@ -1,7 +1,6 @@
 namespace Devices
 {
     using CplClient;
-    using NewtonDotNet;
     using UcppDotNet;
 
     /// <summary>

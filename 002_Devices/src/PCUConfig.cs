@@ -1,6 +1,5 @@
 using System;
 using UcppDotNet;
-using NewtonDotNet;
 using LogNut;
 using CPLBase.Frame;
 using SwitcherApp.Standalone;

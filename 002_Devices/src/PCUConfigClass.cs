@@ -6,7 +6,6 @@ using CPLBase.Frame;
 using SwitcherApp.Standalone;
 using UcppDotNet;
 using Devices.UcppDotNet;
-using NewtonDotNet;
 
 namespace Devices
 {
