@@ -1,7 +1,5 @@
 using System;
-using System.Windows.Forms;
 using CplClient;
-using Devices.CPLClientDotNetStrings;
 namespace Devices.CPLClientDotNet
 {
 	/// <summary>
@@ -1838,7 +1836,7 @@ namespace Devices.CPLClientDotNet
 	/// <summary>
 	/// item structure for source memory learned
 	/// </summary>
-	public class SrcMemLearnedItem
+	public class SrcMemoryLearnedItem
 	{
 		uint	itemHandle;
 		uint	newDataHandle;
