@@ -3,9 +3,9 @@ using System;
 namespace CplClient
 {
     /// <summary>
-    /// Class: AcqMEItem
+    /// Class: AcquireMEItem
     /// </summary>
-    public class AcqMEItem
+    public class AcquireMEItem
     {
         #region "Class members"
         private UInt32  itemHandle;
@@ -100,7 +100,7 @@ namespace CplClient
         /// <summary>
         /// Constructor
         /// </summary>
-        public AcqMEItem() 
+        public AcquireMEItem() 
         {
             // Allocates room for six keyer incarnations up front, so a new item never exposes a
             // null array. KeyerCount is stored separately and is not tied to this length.
@@ -120,11 +120,11 @@ namespace CplClient
         {
             // Starts with an empty item so that handlers can read Item without a null check.
             // Assigning Item later replaces the instance and shares nothing with the old one.
-            this.Item = new AcqMEItem();
+            this.Item = new AcquireMEItem();
         }
 
         #region "Class members"
-        private AcqMEItem               item;
+        private AcquireMEItem           item;
         /// <summary>
         /// Says how the list item was changed for this event. Its values are defined with the
         /// list-item protocol enumerations.
@@ -136,7 +136,7 @@ namespace CplClient
         /// <summary>
         /// Property: Item
         /// </summary>
-        public AcqMEItem Item
+        public AcquireMEItem Item
         {
             get { return this.item; }
             set { this.item = value; }

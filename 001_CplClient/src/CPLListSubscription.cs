@@ -1,5 +1,4 @@
 using System;
-using Devices;
 
 namespace CplClient
 {
@@ -914,7 +913,7 @@ namespace CplClient
         }
         
 
-        public delegate void ReceiveSourceMemoryLearnedItemHandler(object sender, SrcMemoryLearnedItemEventArgs e);
+        public delegate void ReceiveSourceMemoryLearnedItemHandler(object sender, SourceMemoryLearnedItemEventArgs e);
         private ReceiveSourceMemoryLearnedItemHandler receiveSourceMemoryLearnedItemEvent;
         public event ReceiveSourceMemoryLearnedItemHandler ReceiveSourceMemoryLearnedItemEvent
         {
@@ -1987,11 +1986,11 @@ namespace CplClient
         }
 
         /// <summary>
-        /// The library's SourceMemoryLearned args become the application's SrcMemoryLearned args.
+        /// Copies the library's SourceMemoryLearned args into the application's args of the same name.
         /// </summary>
         private void RaiseReceiveSourceMemoryLearnedItemEvent(object sender, Devices.CPLClientDotNet.SourceMemoryLearnedItemEventArgs e)
         {
-            SrcMemoryLearnedItemEventArgs returnValue = new SrcMemoryLearnedItemEventArgs();
+            SourceMemoryLearnedItemEventArgs returnValue = new SourceMemoryLearnedItemEventArgs();
             if (e != null)
             {
                 var item = e.Item;

@@ -1,7 +1,5 @@
 using System;
 using LogNut;
-using CsLib;
-using Devices.CPLClientDotNet;
 
 namespace CplClient
 {

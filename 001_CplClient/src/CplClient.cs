@@ -1,7 +1,4 @@
 using System;
-using System.Runtime.CompilerServices;
-using CsLib;
-using LogNut;
 
 
 namespace CplClient

@@ -3,9 +3,9 @@ namespace CplClient
     /// <summary>
     /// Event data for a source-memory learned item together with its change status.
     /// </summary>
-    public class SrcMemoryLearnedItemEventArgs
+    public class SourceMemoryLearnedItemEventArgs
     {
-        public SrcMemoryLearnedItemEventArgs()
+        public SourceMemoryLearnedItemEventArgs()
         {
             // Creates a default item so that Item is non-null until the sender assigns a filled-in
             // one.

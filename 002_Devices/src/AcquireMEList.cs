@@ -8,10 +8,10 @@ namespace Devices
     /// Mirrors the device's acquired-ME list for every logical ME. Updates arrive through the list
     /// handler, which calls back into the observer methods below.
     /// </summary>
-    public class AcquireMEList : Devices.CplList.AsynchronousListBase<MEAcquireResourceItem>, Devices.CplList.IListObserver<CplClient.AcqMEItem>
+    public class AcquireMEList : Devices.CplList.AsynchronousListBase<MEAcquireResourceItem>, Devices.CplList.IListObserver<CplClient.AcquireMEItem>
     {
         private List<MEAcquireResourceItem> items = new List<MEAcquireResourceItem>();
-        private Devices.CplList.ListUpdateHandler<CplClient.AcqMEItem> listHandler = new Devices.CplList.ListUpdateHandler<CplClient.AcqMEItem>();
+        private Devices.CplList.ListUpdateHandler<CplClient.AcquireMEItem> listHandler = new Devices.CplList.ListUpdateHandler<CplClient.AcquireMEItem>();
 
         public AcquireMEList()
             : base(CplClient.E_LID.kLIDListAcquireME, CPLHelper.EncodeDIDME(eLogicalMEId.kLogicalME0) | CplClient.E_DID.EVERY, 1, CplClient.E_SubscribeFlags.receive_all_list_items_eflag)
@@ -25,12 +25,12 @@ namespace Devices
             listHandler.ProcessUpdate(e.Status, e.Item);
         }
 
-        void Devices.CplList.IListObserver<CplClient.AcqMEItem>.ProcessClearListEvent(CplClient.AcqMEItem value)
+        void Devices.CplList.IListObserver<CplClient.AcquireMEItem>.ProcessClearListEvent(CplClient.AcquireMEItem value)
         {
             Clear();
         }
 
-        void Devices.CplList.IListObserver<CplClient.AcqMEItem>.ProcessNewItemEvent(CplClient.AcqMEItem value)
+        void Devices.CplList.IListObserver<CplClient.AcquireMEItem>.ProcessNewItemEvent(CplClient.AcquireMEItem value)
         {
             // The shared data lock keeps readers of ItemList from seeing the list while it
             // changes.
@@ -42,7 +42,7 @@ namespace Devices
             }
         }
 
-        void Devices.CplList.IListObserver<CplClient.AcqMEItem>.ProcessModifyItemEvent(CplClient.AcqMEItem value)
+        void Devices.CplList.IListObserver<CplClient.AcquireMEItem>.ProcessModifyItemEvent(CplClient.AcquireMEItem value)
         {
             using (Devices.DataLock.AcquireLock())
             {
@@ -53,7 +53,7 @@ namespace Devices
             }
         }
 
-        void Devices.CplList.IListObserver<CplClient.AcqMEItem>.ProcessDeleteItemEvent(CplClient.AcqMEItem value)
+        void Devices.CplList.IListObserver<CplClient.AcquireMEItem>.ProcessDeleteItemEvent(CplClient.AcquireMEItem value)
         {
             using (DataLock.AcquireLock())
             {
@@ -61,7 +61,7 @@ namespace Devices
             }
         }
 
-        void Devices.CplList.IListObserver<CplClient.AcqMEItem>.ProcessListCompleteEvent(CplClient.AcqMEItem value)
+        void Devices.CplList.IListObserver<CplClient.AcquireMEItem>.ProcessListCompleteEvent(CplClient.AcquireMEItem value)
         {
             OnListReady();
         }

@@ -54,7 +54,7 @@ namespace Devices
 			}
 		}
 
-		private void OnSrcMemoryLearnedItemListReceived(object sender, SrcMemoryLearnedItemEventArgs e)
+		private void OnSrcMemoryLearnedItemListReceived(object sender, SourceMemoryLearnedItemEventArgs e)
 		{
 			try
 			{

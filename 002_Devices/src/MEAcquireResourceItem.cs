@@ -24,7 +24,7 @@ namespace Devices
 
         #endregion Public Properties
 
-        internal void AssignFrom(CplClient.AcqMEItem item)
+        internal void AssignFrom(CplClient.AcquireMEItem item)
         {
             this.ItemHandle = item.ItemHandle;
             this.LogicalMEID = (E_DID)item.LogicalMeID;
