@@ -7,8 +7,14 @@ namespace Stubs
     {
         public static int Main(string[] args)
         {
-            Console.Error.WriteLine("usage: Stubs.exe frame <port> [initial-values-file]");
-            return 2;
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "frame":
+                    return Frame.FrameServer.Run(args);
+                default:
+                    Console.Error.WriteLine("usage: Stubs.exe frame <port> [initial-values-file]");
+                    return 2;
+            }
         }
     }
 }
