@@ -1,0 +1,112 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using CplClient;
+using LogNut;
+
+namespace Devices.CPLClientDotNet
+{
+    /// <summary>
+    /// Subscriptions to parameters of the frame. Each Subscribe asks the frame for the parameter's
+    /// value and its later changes; each arrives as Receive, after the calling method has returned, in
+    /// order, posted to the SynchronizationContext current at creation (or on the client's delivery
+    /// thread when there was none).
+    /// </summary>
+    public class CPLSubscription : IDisposable
+    {
+        public delegate void ReceiveEventHandler(object sender, EventNameEventArgs e);
+
+        public event ReceiveEventHandler Receive;
+
+        /// <summary>
+        /// Parameters whose readers unbox a unit type. The frame holds them as floats; Percent travels
+        /// divided by 100 (CPLHelper.SetProperty), so it is multiplied back here.
+        /// </summary>
+        static readonly Dictionary<E_PID, Func<float, object>> UnitValues = new Dictionary<E_PID, Func<float, object>>
+        {
+            { E_PID.kTransProgress, v => new Percent(v * 100) },
+            { (E_PID)E_SystemSurfaceResourceControllerPIDs.kPID_ButtonDisplayIntensity, v => new Percent(v * 100) },
+        };
+
+        readonly CPLClient client;
+        readonly SynchronizationContext context;
+        readonly int id;
+        readonly object sync = new object();
+        volatile bool subscribed;
+
+        internal CPLSubscription(CPLClient client)
+        {
+            this.client = client;
+            context = SynchronizationContext.Current;
+            id = client.NextId();
+        }
+
+        /// <summary>Asks the frame for the parameter's value and its later changes (the flags are not used).</summary>
+        public void Subscribe(E_PID PID, E_DID DID, E_SubscribeFlags flags)
+        {
+            lock (sync)
+            {
+                subscribed = true;
+                client.Register(id, this);
+            }
+            client.Send(CplWire.Message(CplOp.Subscribe, w =>
+            {
+                w.Write(id);
+                w.Write((int)PID);
+                w.Write((int)DID);
+            }));
+        }
+
+        /// <summary>Drops every parameter of this subscription; nothing more is delivered. Can be repeated, from any thread.</summary>
+        public void Unsubscribe()
+        {
+            lock (sync)
+            {
+                if (!subscribed)
+                    return;
+                subscribed = false;
+                client.Unregister(id);
+            }
+            client.Send(CplWire.Message(CplOp.Unsubscribe, w => w.Write(id)));
+        }
+
+        public void Destroy()
+        {
+            Unsubscribe();
+        }
+
+        public void Dispose()
+        {
+            Unsubscribe();
+        }
+
+        /// <summary>A value pushed by the frame (on the reader thread): delivered later, never null.</summary>
+        internal void Deliver(E_PID pid, E_DID did, object value)
+        {
+            if (value == null)
+                return;
+            if (value is float f && UnitValues.TryGetValue(pid, out Func<float, object> unit))
+                value = unit(f);
+            var args = new EventNameEventArgs { PID = pid, DID = did, Value = value };
+            client.Post(context, () =>
+            {
+                if (!subscribed)
+                    return;
+                ReceiveEventHandler handlers = Receive;
+                if (handlers == null)
+                    return;
+                foreach (ReceiveEventHandler handler in handlers.GetInvocationList())
+                {
+                    try
+                    {
+                        handler(this, args);
+                    }
+                    catch (Exception ex)
+                    {
+                        LogManager.LogException("in CPLSubscription.Receive, PID=" + pid + ", DID=" + did, ex);
+                    }
+                }
+            });
+        }
+    }
+}
