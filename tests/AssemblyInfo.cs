@@ -1,2 +1,4 @@
-// Frame.Instance and CPLClient.The are process-wide: the tests run one at a time.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+using Xunit;
+
+// Frame.Instance and CPLClient.The are process-wide, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
