@@ -110,7 +110,7 @@ namespace Tests
             Assert.Equal(E_ListItemStatusStates.CPL_ITEM_NEW, added.Status);
             Assert.Equal(30u, added.Item.Value);
             uint third = added.Item.ItemHandle;
-            Assert.DoesNotContain(third, new[] { 0, first, second });
+            Assert.DoesNotContain(third, new[] { 0u, first, second });
             Expect(E_ListItemStatusStates.CPL_ITEM_ENDLIST);
             list.SetUInt32Item(Did, lid, 1, new UInt32Item { ItemHandle = first, ItemStatus = 2, Value = 11 });
             Expect(E_ListItemStatusStates.CPL_ITEM_MODIFY, first, second, 11);
