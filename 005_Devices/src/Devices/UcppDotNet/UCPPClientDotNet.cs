@@ -10,7 +10,7 @@ namespace Devices.UcppDotNet
     /// Client-side wrapper that passes native trigger, state and connection-status callbacks to
     /// .NET events.
     /// </summary>
-    public class UCPPClientDotNet
+    public partial class UCPPClientDotNet
     {
         /// <summary>
         /// Represents a method called when the controller changes the value of a responder's parameter.

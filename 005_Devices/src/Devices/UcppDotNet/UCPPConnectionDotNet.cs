@@ -8,7 +8,7 @@ namespace Devices.UcppDotNet
     /// <summary>
     /// The UCPPConnection class manages the connection between UCPP components.
     /// </summary>
-    public class UCPPConnectionDotNet
+    public partial class UCPPConnectionDotNet
     {
         /// <summary>
         /// Borrowed native connection from the connector callback; this wrapper never frees it.
