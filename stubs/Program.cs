@@ -7,6 +7,11 @@ namespace Stubs
     {
         public static int Main(string[] args)
         {
+            switch (args.Length > 0 ? args[0] : "")
+            {
+                case "panel":
+                    return Panel.ControlPanel.Run(args);
+            }
             Console.Error.WriteLine("usage: Stubs.exe frame <port> [initial-values-file]");
             return 2;
         }
