@@ -11,8 +11,10 @@ namespace Stubs
             {
                 case "frame":
                     return Frame.FrameServer.Run(args);
+                case "panel":
+                    return Panel.ControlPanel.Run(args);
                 default:
-                    Console.Error.WriteLine("usage: Stubs.exe frame <port> [initial-values-file]");
+                    Console.Error.WriteLine("usage: Stubs.exe frame <port> [initial-values-file] | Stubs.exe panel <port>");
                     return 2;
             }
         }
