@@ -53,6 +53,20 @@ namespace CsLib
             set => Write(nameof(KSPAppName), value);
         }
 
+        /// <summary>The transport of the operational panel link (1: stream).</summary>
+        public static int PanelUcppTransport
+        {
+            get => Read(nameof(PanelUcppTransport), 1);
+            set => Write(nameof(PanelUcppTransport), value);
+        }
+
+        /// <summary>The transport of the panel configuration link (1: stream).</summary>
+        public static int PanelConfigUcppTransport
+        {
+            get => Read(nameof(PanelConfigUcppTransport), 1);
+            set => Write(nameof(PanelConfigUcppTransport), value);
+        }
+
         private static T Read<T>(string name, T fallback)
         {
             using (RegistryKey key = Registry.CurrentUser.OpenSubKey(KeyPath))
