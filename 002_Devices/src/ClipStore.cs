@@ -1871,7 +1871,7 @@ namespace Devices
         }
 
         /// <summary>
-        /// "KeyFillPlayer" maps to PlayOnly. Any other string, including "KeyFillPlayerRecorder"
+        /// "KeyFillPlayer" maps to E_Player. Any other string, including "KeyFillPlayerRecorder"
         /// and null, gives UnitiallizedChannel.
         /// </summary>
         public E_K2SummitChannelType GetChannelTypeEnum(int chanIndex)
@@ -1881,19 +1881,19 @@ namespace Devices
             switch (channelDef)
             {
                 case "Default":
-                    return E_K2SummitChannelType.DefaultChannel;
+                    return E_K2SummitChannelType.E_General;
 
                 case "KeyFillPlayer":
-                    return E_K2SummitChannelType.PlayOnly;
+                    return E_K2SummitChannelType.E_Player;
 
                 case "KeyFillRecorder":
-                    return E_K2SummitChannelType.KeyFillRecorder;
+                    return E_K2SummitChannelType.E_Recorder;
 
                 case "MultiCamRecorder":
-                    return E_K2SummitChannelType.MultiCamRecOnly;
+                    return E_K2SummitChannelType.E_MultiCamRecorder;
 
                 case "SloMoRecorder":
-                    return E_K2SummitChannelType.SloMoRecorder;
+                    return E_K2SummitChannelType.E_SloMoRecorder;
 
                 default:
                     return E_K2SummitChannelType.UnitiallizedChannel;

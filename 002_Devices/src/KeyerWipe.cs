@@ -1,4 +1,3 @@
-using MediaInfo = MediaServerChannelControllerGlobals.MediaInfo;
 using Devices.CplParameters;
 using CplClient;
 
