@@ -1,3 +1,4 @@
+using System;
 using CplClient;
 using SwitcherMenuShared.DataStructures;
 
