@@ -34,7 +34,7 @@ namespace Devices
         {
             // The shared data lock keeps readers of ItemList from seeing the list while it
             // changes.
-            using (Devices.DataLock.AcquireLock())
+            using (DataLock.AcquireLock())
             {
                 MEAcquireResourceItem item = new MEAcquireResourceItem();
                 item.AssignFrom(value);
@@ -44,7 +44,7 @@ namespace Devices
 
         void Devices.CplList.IListObserver<CplClient.AcqMEItem>.ProcessModifyItemEvent(CplClient.AcqMEItem value)
         {
-            using (Devices.DataLock.AcquireLock())
+            using (DataLock.AcquireLock())
             {
                 // Every entry with the handle is updated, so duplicate handles stay in step; an
                 // unknown handle changes nothing.
