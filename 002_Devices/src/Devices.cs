@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Collections.ObjectModel;
 using System.Windows;
 using Devices;
-using MediaServerChannelController;
 namespace Devices
 {
     /// <summary>

@@ -1,6 +1,5 @@
 using System;
 using CplClient;
-using CplClient.Properties;
 using CPLClientDotNet;
 using Devices.CPLClientDotNet;
 using Devices.CplParameters;

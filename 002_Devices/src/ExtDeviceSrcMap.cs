@@ -5,7 +5,6 @@ using System.ComponentModel;
 using CplClient;
 using Devices.CPLClientDotNet;
 using Devices.CplParameters;
-using Devices.SwitcherCommon;
 using LogNut; 
 
 namespace Devices

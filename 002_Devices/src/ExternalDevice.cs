@@ -6,7 +6,6 @@ using System.ComponentModel;
 using Devices.CplParameters;
 using Devices.Shared;
 using SwitcherMenuShared;
-using Devices.Model;
 namespace Devices
 {
     public class ExternalDevice : DeviceBase, IPortDevice, IPortNumDevice, IBaudParityDevice

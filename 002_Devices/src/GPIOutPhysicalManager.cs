@@ -1,7 +1,6 @@
 using Devices;
 using Devices.CplParameters;
 using CplClient;
-using CplClient.Properties;
 
 namespace Devices
 {

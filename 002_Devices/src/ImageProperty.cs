@@ -2,7 +2,6 @@ using System.ComponentModel;
 
 using CPLClientDotNet;
 using CplClient;
-using CplClient.Properties;
 
 namespace Devices
 {

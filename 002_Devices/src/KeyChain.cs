@@ -1,5 +1,4 @@
 using Devices.CplParameters;
-using VDCPLPayload;
 using CplClient;
 
 namespace Devices

@@ -5,7 +5,6 @@ using CplClient;
 using LogNut;
 using Devices.CPLClientDotNet;
 using System.Collections.ObjectModel;
-using MediaServerChannelControllerGlobals.GetDataTypes;
 using System.ComponentModel;
 
 namespace Devices

@@ -1,8 +1,6 @@
 using System;
 using CplClient;
-using CplClient.DeviceExtensions;
 using Devices.CplParameters;
-using KSwitch.Configuration;
 using LogNut;
 
 namespace Devices

@@ -1,6 +1,4 @@
 using CplClient;
-using Crosspoint;
-using ucppdotnet;
 using System.Collections.ObjectModel;
 
 namespace Devices

@@ -2,7 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using LogNut;
 using Devices.CPLClientDotNet;
-using Devices.SwitcherCommon;
 using Devices.CplParameters;
 using CplClient;
 

@@ -2,8 +2,6 @@ using System;
 using UcppDotNet;
 using NewtonDotNet;
 using LogNut;
-using CPLBase.Frame;
-using SwitcherApp.Standalone;
 
 namespace Devices
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using LogNut;
-using CPLBase.Frame;
-using SwitcherApp.Standalone;
 using UcppDotNet;
 using Devices.UcppDotNet;
 using NewtonDotNet;

@@ -4,7 +4,6 @@ using System.Linq;
 
 using LogNut;
 using CplClient;
-using ChannelController;
 using System.Text.RegularExpressions;
 
 namespace Devices

@@ -1,6 +1,5 @@
 using CplClient;
 
-using APE;
 
 namespace Devices
 {

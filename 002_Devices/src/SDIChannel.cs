@@ -5,7 +5,6 @@ using LogNut;
 using Devices.CplParameters;
 using Devices.Shared;
 using SwitcherMenuShared;
-using Devices.Model;
 
 namespace Devices
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Net;
 using CplClient;
-using CplClient.Components;
 
 using System.Collections.ObjectModel;
 
