@@ -1,10 +1,9 @@
-using AuxBus;
 using CplClient;
 using Devices.CplParameters;
 using Devices.Shared;
 using System.Windows.Threading;
 using System.Windows;
-using AuxBus.AuxVVK;
+using static Devices.AuxBus.AuxVVK;
 
 namespace Devices
 {

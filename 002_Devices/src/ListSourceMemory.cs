@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Windows.Threading;
 using CplClient;
 using Devices.CplList;
+using Devices.CplParameters;
 
 namespace Devices
 {

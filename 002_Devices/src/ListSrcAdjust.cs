@@ -1,7 +1,5 @@
 using CplClient;
-using CsLib.UIUtils;
 using Devices.CplParameters;
-using Frame;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -34,7 +32,7 @@ namespace Devices
                 if (listSub != null)
                 {
                     listSub.ReceiveSourceAdjustEvent += new CplClient.CPLListSubscription.ReceiveSourceAdjustEventHandler(OnSrcAdjustNamesListReceived);
-                    DeviceProperty WhatSuiteAmI = Frame.Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
+                    DeviceProperty WhatSuiteAmI = Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
                     // A change of suite means a different set of items, so the list is subscribed
                     // again rather than patched in place.
                     WhatSuiteAmI.PropertyChanged += new PropertyChangedEventHandler(OnWhatSuiteAmIChanged);

@@ -9,7 +9,7 @@ using System.Collections.ObjectModel;
 using LogNut;
 using Devices.CplParameters;
 using Devices.CplList;
-using ListSrcAliasNames;
+using static Devices.ListSrcAliasNames;
 
 namespace Devices
 {

@@ -12,7 +12,7 @@ namespace Devices
 		{
 			// While this handler is attached, the global WhatSuiteAmI object holds a reference to
 			// this instance.
-			Frame.Instance.Surface_Global.WhatSuiteAmI.PropertyChanged += new PropertyChangedEventHandler(OnWhatSuiteAmIPropertyChanged);
+			(Frame.Instance.Surface_Global.WhatSuiteAmI as INotifyPropertyChanged).PropertyChanged += new PropertyChangedEventHandler(OnWhatSuiteAmIPropertyChanged);
 			SubscribeToRouterAcquireList();
 		}
 

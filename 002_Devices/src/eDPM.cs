@@ -46,7 +46,7 @@ namespace Devices
             }
         }
 
-        public Devices.CplParameters.IProperty Type
+        public Devices.IProperty Type
         {
             get
             {
@@ -54,7 +54,7 @@ namespace Devices
             }
         }
 
-        public Devices.CplParameters.IProperty HoldSet
+        public Devices.IProperty HoldSet
         {
             get
             {
@@ -62,7 +62,7 @@ namespace Devices
             }
         }
 
-        public Devices.CplParameters.IProperty IsChecked
+        public Devices.IProperty IsChecked
         {
             get
             {

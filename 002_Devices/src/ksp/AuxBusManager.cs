@@ -30,7 +30,7 @@ namespace Devices.ksp
         {
             this.bus = bus;
 
-            if (this.bus >= DelegationBus.A1 && this.bus <= DelegationBus.A15)
+            if (this.bus >= DelegationBus.AUX1 && this.bus <= DelegationBus.AUX15)
             {
                 this.type = BusType.AUX;
             }
@@ -38,7 +38,7 @@ namespace Devices.ksp
             {
                 this.type = BusType.ImageStore;
             }
-            else if (this.bus >= DelegationBus.SK1 && this.bus <= DelegationBus.GBH2)
+            else if (this.bus >= DelegationBus.eDPM1 && this.bus <= DelegationBus.eDPMBUSLAST)
             {
                 this.type = BusType.eDPM;
             }
@@ -69,7 +69,7 @@ namespace Devices.ksp
         {
             this.kfBus = bus;
 
-            if (bus >= KFrameDelegationBus.A1 && bus <= KFrameDelegationBus.A96)
+            if (bus >= KFrameDelegationBus.AUX1 && bus <= KFrameDelegationBus.AUX96)
             {
                 this.type = BusType.AUX;
             }
@@ -77,7 +77,7 @@ namespace Devices.ksp
             {
                 this.type = BusType.ImageStore;
             }
-            else if (bus >= KFrameDelegationBus.SK1 && bus <= KFrameDelegationBus.GBH2)
+            else if (bus >= KFrameDelegationBus.eDPM1 && bus <= KFrameDelegationBus.eDPMBUSLAST)
             {
                 this.type = BusType.eDPM;
             }
@@ -281,8 +281,8 @@ namespace Devices.ksp
         {
             if (Frame.Instance.KSPCplManager.ManagerSystem.IsEnchilada)
             {
-                // The K-Frame eDPM channel index is the bus value minus 98. This assumes SK1 has
-                // the enum value 98, so SK1 maps to channel 0. The unsubscribe code uses the same
+                // The K-Frame eDPM channel index is the bus value minus 98. This assumes eDPM1 has
+                // the enum value 98, so eDPM1 maps to channel 0. The unsubscribe code uses the same
                 // offset and must stay in step with this line.
                 int edpmIndex = (int)kfBus - 98;
                 DeviceProperty bh = Frame.Instance.EDPM[0].Channel[edpmIndex].IsBusHeld as DeviceProperty;
@@ -373,7 +373,7 @@ namespace Devices.ksp
         {
             // The range check uses kfBus even on the classic path, so which branch runs depends on
             // the default value kfBus holds there.
-            if (this.kfBus >= KFrameDelegationBus.SK1 && this.kfBus <= KFrameDelegationBus.GBH2)
+            if (this.kfBus >= KFrameDelegationBus.eDPM1 && this.kfBus <= KFrameDelegationBus.eDPMBUSLAST)
             {
                 if (Frame.Instance.KSPCplManager.ManagerSystem.IsEnchilada)
                 {
@@ -532,7 +532,7 @@ namespace Devices.ksp
                     {
                         case BusType.eDPM:
                             //return the bits designated to identify what eDPM channel this is
-                            bus = (KFrameDelegationBus)((((did & 0xF0) >> 4) + (int)KFrameDelegationBus.SK1));
+                            bus = (KFrameDelegationBus)((((did & 0xF0) >> 4) + (int)KFrameDelegationBus.eDPM1));
                             break;
                         case BusType.ImageStore:
                             // return the bits designated to identify what ImageStore bus this is

@@ -328,9 +328,9 @@ namespace Devices.ksp
                     {
                         if (kfAuxBusMgrs != null)
                         {
-                            // Walks the enum from AUX1 to AUX104 inclusive with ++. This relies on
+                            // Walks the enum from AUX1 to eDPMBUSLAST inclusive with ++. This relies on
                             // those enum values being contiguous.
-                            for (KFrameDelegationBus i = KFrameDelegationBus.AUX1; i <= KFrameDelegationBus.AUX104; ++i)
+                            for (KFrameDelegationBus i = KFrameDelegationBus.AUX1; i <= KFrameDelegationBus.eDPMBUSLAST; ++i)
                             {
                                 AuxBusManager auxBusMgr = new AuxBusManager(i);
                                 auxBusMgr.StateChanged += StateObject_StateChanged;
@@ -343,7 +343,7 @@ namespace Devices.ksp
                         if (auxBusMgr != null)
                         {
                             // Create all AuxBusses a Classic KFrame supports.
-                            for (DelegationBus i = DelegationBus.AUX1; i <= DelegationBus.AUXLOWERFILL; ++i)
+                            for (DelegationBus i = DelegationBus.AUX1; i <= DelegationBus.eDPMBUSLAST; ++i)
                             {
                                 AuxBusManager auxBusMgr = new AuxBusManager(i);
                                 auxBusMgr.StateChanged += StateObject_StateChanged;

@@ -313,9 +313,9 @@ namespace Devices.ksp
                         int SourceID = int.Parse(Frame.Instance.ME[(int)me].Bkgds[Si].Sources.Near.ID.Property.ToString());
                         int index = 0;
                         // Finds the background bus whose bussArray entry equals the device index
-                        // Si. The range stops before DSK, and the last match wins. When nothing
+                        // Si. The range stops before MAX, and the last match wins. When nothing
                         // matches, index stays 0, so the value is stored under bus A.
-                        for (MEBackgroundBus Ibkgd = MEBackgroundBus.A; Ibkgd < MEBackgroundBus.DSK; ++Ibkgd)
+                        for (MEBackgroundBus Ibkgd = MEBackgroundBus.A; Ibkgd < MEBackgroundBus.MAX; ++Ibkgd)
                         {
                             if (MEBkgdBus.bussArray[(int)Ibkgd] == Si)
                             {

@@ -53,7 +53,7 @@ namespace Devices.ksp
 
             // Assigned through the property rather than the field, so IsEnchilada is derived from
             // the initial model.
-            SystemModel = ksp.Frame.Instance.SystemModel;
+            SystemModel = Frame.Instance.SystemModel;
 
             auxBusCount = Frame.Instance.NumberOfAuxBusses;
 
@@ -159,7 +159,7 @@ namespace Devices.ksp
                                       E_DID.TojamSwitcher_Global,
                                       E_SubscribeFlags.SSUB_RECUR_LIST);
 
-                    CplParameters.DeviceProperty systemModel = ksp.Frame.Instance.SystemSwitcher_Global.SystemModel as CplParameters.DeviceProperty;
+                    CplParameters.DeviceProperty systemModel = Frame.Instance.SystemSwitcher_Global.SystemModel as CplParameters.DeviceProperty;
                     systemModel.PropertyChanged += new PropertyChangedEventHandler(OnSystemModelChanged);
                     // One periodic subscription per button, from Row0Col0 through Row1Col6
                     // inclusive.
@@ -184,7 +184,7 @@ namespace Devices.ksp
                 subList.Unsubscribe();
                 sub.Receive -= new CPLSubscription.ReceiveEventHandler(sub_Receive);
                 subList.ReceiveResourceAllocateEvent -= new CPLListSubscription.ReceiveResourceAllocateEventHandler(subList_ReceiveResourceAllocateEvent);
-                CplParameters.DeviceProperty systemModel = ksp.Frame.Instance.SystemSwitcher_Global.SystemModel as CplParameters.DeviceProperty;
+                CplParameters.DeviceProperty systemModel = Frame.Instance.SystemSwitcher_Global.SystemModel as CplParameters.DeviceProperty;
                 systemModel.PropertyChanged -= new PropertyChangedEventHandler(OnSystemModelChanged);
                 sub = null;
                 subList = null;
@@ -201,19 +201,19 @@ namespace Devices.ksp
         }
 
         /// <summary>
-        /// Starts with the identity mapping bus N to N. On non-Enchilada models, E is then folded
-        /// onto C and F onto D.
+        /// Starts with the identity mapping bus N to N. On non-Enchilada models, U1 is then folded
+        /// onto C and U2 onto D.
         /// </summary>
         public void customizeBusses()
         {
             // set default settings
-            for (MEBackgroundBus index = MEBackgroundBus.A; index < MEBackgroundBus.Max; index++)
+            for (MEBackgroundBus index = MEBackgroundBus.A; index < MEBackgroundBus.MAX; index++)
                 MEBkgdBus.bussArray[(int)index] = (int)index;
 
             if (!this.IsEnchilada)
             {
-                MEBkgdBus.bussArray[(int)MEBackgroundBus.E] = (int)MEBackgroundBus.C;
-                MEBkgdBus.bussArray[(int)MEBackgroundBus.F] = (int)MEBackgroundBus.D;
+                MEBkgdBus.bussArray[(int)MEBackgroundBus.U1] = (int)MEBackgroundBus.C;
+                MEBkgdBus.bussArray[(int)MEBackgroundBus.U2] = (int)MEBackgroundBus.D;
             }
         }
         #endregion
