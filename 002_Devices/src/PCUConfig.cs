@@ -1,8 +1,6 @@
 using System;
 using UcppDotNet;
 using LogNut;
-using CPLBase.Frame;
-using SwitcherApp.Standalone;
 
 namespace Devices
 {
