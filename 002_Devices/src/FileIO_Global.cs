@@ -1,6 +1,6 @@
 using System;
 using CplClient;
-using CPLClientDotNet;
+using Devices.CPLClientDotNet;
 using LogNut;
 using System.ComponentModel;
 using Devices.CplParameters;

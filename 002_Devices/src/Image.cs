@@ -3,7 +3,7 @@ using System.Collections.Generic;
 
 using CplClient;
 using Devices.CplParameters;
-using CPLClientDotNet;
+using Devices.CPLClientDotNet;
 using LogNut;
 
 namespace Devices

@@ -1,6 +1,6 @@
 using System.ComponentModel;
 
-using CPLClientDotNet;
+using Devices.CPLClientDotNet;
 using CplClient;
 
 namespace Devices

@@ -5,6 +5,8 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using System.Collections.Generic;
 using Devices.CPLClientDotNet;
+using CPLSubscription = CplClient.CPLSubscription;
+using EventNameEventArgs = CplClient.EventNameEventArgs;
 
 namespace Devices
 {

@@ -4,7 +4,7 @@ using System.Collections.ObjectModel;
 using System.ComponentModel;
 using CplClient;
 using Devices.CplParameters;
-using UcppDotNet;
+using Devices.UcppDotNet;
 using LogNut;
 using MediaServerChannelControllerGlobals;
 using Devices;

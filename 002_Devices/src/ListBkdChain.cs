@@ -5,6 +5,8 @@ namespace Devices
 	using System.ComponentModel;
 	using CPLClientDotNet;
 	using CplClient;
+	using BkdChainEventArgs = CplClient.BkdChainEventArgs;
+	using BkdChainItem = CplClient.BkdChainItem;
 	using LogNut;
 	using CplList;
 

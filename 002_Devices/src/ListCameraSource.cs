@@ -5,6 +5,8 @@ using System.ComponentModel;
 using System.Windows.Documents;
 using Devices.CplList;
 using Devices.CPLClientDotNet;
+using CameraSourceEventArgs = CplClient.CameraSourceEventArgs;
+using CameraSourceItem = CplClient.CameraSourceItem;
 using Devices.Shared;
 using CPLDeviceIdEncoder = Devices.CPLClientDotNet.CPLDeviceIdEncoder;
 using eCameraID = Devices.CPLClientDotNet.eCameraID;

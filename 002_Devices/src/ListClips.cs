@@ -1,7 +1,7 @@
 using System;
 using System.Linq;
 using System.Threading;
-using CPLClientDotNet;
+using Devices.CPLClientDotNet;
 using LogNut;
 
 namespace Devices

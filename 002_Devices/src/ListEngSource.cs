@@ -5,6 +5,7 @@ using CplClient;
 using Devices.CplParameters;
 using LogNut;
 using Devices.CPLClientDotNet;
+using EngSourceItem = CplClient.EngSourceItem;
 using System.Windows;
 
 namespace Devices

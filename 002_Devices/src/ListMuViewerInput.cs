@@ -6,6 +6,8 @@ using CplClient;
 using Devices.CplList;
 using Devices.CplParameters;
 using Devices.CPLClientDotNet;
+using MuViewerInputItem = CplClient.MuViewerInputItem;
+using MuViewerInputItemEventArgs = CplClient.MuViewerInputItemEventArgs;
 using LogNut;
 
 namespace Devices

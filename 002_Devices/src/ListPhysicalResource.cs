@@ -4,7 +4,7 @@ using System.Windows.Controls;
 using System.Windows;
 
 using CplClient;
-using CPLClientDotNet;
+using Devices.CPLClientDotNet;
 using LogNut;
 using Devices.CplList;
 

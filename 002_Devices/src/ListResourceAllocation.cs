@@ -5,7 +5,7 @@ using System.Windows;
 using System.ComponentModel;
 
 
-using CPLClientDotNet;
+using Devices.CPLClientDotNet;
 using LogNut;
 using Devices.CplList;
 using CplClient;

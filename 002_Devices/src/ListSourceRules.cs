@@ -7,7 +7,7 @@ using System.ComponentModel;
 
 
 using CplClient;
-using CPLClientDotNet;
+using Devices.CPLClientDotNet;
 using LogNut;
 using Devices.CplList;
 

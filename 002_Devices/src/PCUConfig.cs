@@ -1,5 +1,5 @@
 using System;
-using UcppDotNet;
+using Devices.UcppDotNet;
 using LogNut;
 
 namespace Devices

@@ -2,7 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using System.Linq;
 using LogNut;
-using UcppDotNet;
+using Devices.UcppDotNet;
 using Devices.UcppDotNet;
 
 namespace Devices

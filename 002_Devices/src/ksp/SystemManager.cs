@@ -4,6 +4,12 @@ using System.Linq;
 using CplClient;
 using System.ComponentModel;
 using Devices.CPLClientDotNet;
+using CPLClient = CplClient.CPLClient;
+using CPLListSubscription = CplClient.CPLListSubscription;
+using CPLSubscription = CplClient.CPLSubscription;
+using EventNameEventArgs = CplClient.EventNameEventArgs;
+using ResourceAllocateItemEventArgs = CplClient.ResourceAllocateItemEventArgs;
+using SoftwareOptItemMisEventArgs = CplClient.SoftwareOptItemMisEventArgs;
 
 namespace Devices.ksp
 {

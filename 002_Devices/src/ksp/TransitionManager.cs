@@ -1,6 +1,7 @@
 using Devices.CPLClientDotNet;
 using Devices.CplParameters;
 using CplClient;
+using EventNameEventArgs = CplClient.EventNameEventArgs;
 using LogNut;
 using System;
 using System.Collections.Generic;
