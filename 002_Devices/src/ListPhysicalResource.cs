@@ -5,6 +5,8 @@ using System.Windows;
 
 using CplClient;
 using Devices.CPLClientDotNet;
+using PhysicalResourceItem = CplClient.PhysicalResourceItem;
+using PhysicalResourceItemEventArgs = CplClient.PhysicalResourceItemEventArgs;
 using LogNut;
 using Devices.CplList;
 

@@ -9,6 +9,8 @@ using Devices.CPLClientDotNet;
 using LogNut;
 using Devices.CplList;
 using CplClient;
+using ResourceAllocateItem = CplClient.ResourceAllocateItem;
+using ResourceAllocateItemEventArgs = CplClient.ResourceAllocateItemEventArgs;
 
 
 
