@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using CplClient;
 using Devices.CPLClientDotNet;
+using CPLListSubscription = CplClient.CPLListSubscription;
 using AcquireMEEventArgs = CplClient.AcquireMEEventArgs;
 
 namespace Devices

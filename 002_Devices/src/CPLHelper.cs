@@ -3,6 +3,13 @@ using CplClient;
 using System.Diagnostics;
 
 using Devices.CPLClientDotNet;
+using CPLCommand = CplClient.CPLCommand;
+using Degree = CplClient.Degree;
+using Float = CplClient.Float;
+using IRE = CplClient.IRE;
+using Percent = CplClient.Percent;
+using SPercent = CplClient.SPercent;
+using SecFrame = CplClient.SecFrame;
 using CsLib;
 using LogNut;
 

@@ -275,7 +275,7 @@ namespace Devices
                     // passes false. The same 525 test picks the Ntsc or Pal timecode helpers
                     // throughout this class. An exception from GetVideoRefStandard leaves
                     // InitializeConnection and ends the calling thread's work.
-                    if (VideoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+                    if (VideoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
                     {
                         TCSTD.SetDefault(true, false, false);
                     }
@@ -867,7 +867,7 @@ namespace Devices
             int markInVal = 0;
             int markOutVal = 0;
 
-            if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+            if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
             {
                 markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                 markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);
@@ -886,7 +886,7 @@ namespace Devices
             int markInVal = 0;
             int markOutVal = 0;
 
-            if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+            if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
             {
                 markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                 markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);
@@ -904,7 +904,7 @@ namespace Devices
         {
             int markVal = 0;
 
-            if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+            if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
             {
                 markVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(thumbnailMark);
             }
@@ -928,7 +928,7 @@ namespace Devices
         {
             int mark = 0;
             _controller.GetCurrentClipMarkIn(GetURI(strClip), out mark);
-            if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+            if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
             {
                 return MediaServerChannelControllerWrapper.NtscTimecodeConverter(mark);
             }
@@ -942,7 +942,7 @@ namespace Devices
         {
             int mark = 0;
             _controller.GetCurrentClipMarkOut(GetURI(strClip), out mark);
-            if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+            if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
             {
                 return MediaServerChannelControllerWrapper.NtscTimecodeConverter(mark);
             }
@@ -1085,7 +1085,7 @@ namespace Devices
             int markOutVal = Int32.MaxValue;
             int audioOffsetVal = 0;
 
-            if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+            if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
             {
                 markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                 markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);
@@ -1112,7 +1112,7 @@ namespace Devices
             int markOutVal = Int32.MaxValue;
             int audioOffsetVal = 0;
 
-            if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+            if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
             {
                 markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                 markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);
@@ -1652,7 +1652,7 @@ namespace Devices
                 int markInVal = 0;
                 int markOutVal = 0;
 
-                if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+                if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
                 {
                     markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                     markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);
@@ -1681,7 +1681,7 @@ namespace Devices
                 int markInVal = 0;
                 int markOutVal = 0;
 
-                if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+                if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
                 {
                     markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                     markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);
@@ -1709,7 +1709,7 @@ namespace Devices
             {
                 int markVal = 0;
 
-                if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+                if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
                 {
                     markVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(thumbnailMark);
                 }
@@ -1736,7 +1736,7 @@ namespace Devices
                 int markOutVal = Int32.MaxValue;
                 int audioOffsetVal = 0;
 
-                if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+                if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
                 {
                     markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                     markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);
@@ -1769,7 +1769,7 @@ namespace Devices
                 int markOutVal = Int32.MaxValue;
                 int audioOffsetVal = 0;
 
-                if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+                if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
                 {
                     markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                     markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);
@@ -1814,7 +1814,7 @@ namespace Devices
                 int markInVal = 0;
                 int markOutVal = 0;
 
-                if (_videoRefStandard == (int)VideoRefStandardType.VideoFormat_525_Inc)
+                if (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1)
                 {
                     markInVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markIn);
                     markOutVal = MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut);

@@ -9,7 +9,8 @@ namespace Devices
         None,
         Interpolated,
         Interlaced,
-        LineDouble = 0
+        LineDouble = 0,
+        NOTFOUND = -1
     }
 
     /// <summary>
@@ -21,7 +22,8 @@ namespace Devices
         Bars,
         Crop,
         HalfBars,
-        Stretch
+        Stretch,
+        NonValid
     }
 
     /// <summary>

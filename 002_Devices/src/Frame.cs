@@ -9,6 +9,7 @@ using LogNut;
 using CsLib;
 using System.Diagnostics;
 using Devices.CPLClientDotNet;
+using CPLSubscription = CplClient.CPLSubscription;
 using EventNameEventArgs = CplClient.EventNameEventArgs;
 using Devices.CPLClientDotNet.DIDEnums;
 

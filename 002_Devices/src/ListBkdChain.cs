@@ -5,6 +5,7 @@ namespace Devices
 	using System.ComponentModel;
 	using CPLClientDotNet;
 	using CplClient;
+	using CPLListSubscription = CplClient.CPLListSubscription;
 	using BkdChainEventArgs = CplClient.BkdChainEventArgs;
 	using BkdChainItem = CplClient.BkdChainItem;
 	using LogNut;

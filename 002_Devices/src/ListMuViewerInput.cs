@@ -6,6 +6,7 @@ using CplClient;
 using Devices.CplList;
 using Devices.CplParameters;
 using Devices.CPLClientDotNet;
+using CPLListSubscription = CplClient.CPLListSubscription;
 using MuViewerInputItem = CplClient.MuViewerInputItem;
 using MuViewerInputItemEventArgs = CplClient.MuViewerInputItemEventArgs;
 using LogNut;

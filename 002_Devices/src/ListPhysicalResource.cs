@@ -5,6 +5,7 @@ using System.Windows;
 
 using CplClient;
 using Devices.CPLClientDotNet;
+using CPLListSubscription = CplClient.CPLListSubscription;
 using PhysicalResourceItem = CplClient.PhysicalResourceItem;
 using PhysicalResourceItemEventArgs = CplClient.PhysicalResourceItemEventArgs;
 using LogNut;

@@ -9,6 +9,7 @@ using Devices.CPLClientDotNet;
 using LogNut;
 using Devices.CplList;
 using CplClient;
+using CPLListSubscription = CplClient.CPLListSubscription;
 using ResourceAllocateItem = CplClient.ResourceAllocateItem;
 using ResourceAllocateItemEventArgs = CplClient.ResourceAllocateItemEventArgs;
 

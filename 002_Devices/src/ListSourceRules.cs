@@ -8,6 +8,7 @@ using System.ComponentModel;
 
 using CplClient;
 using Devices.CPLClientDotNet;
+using CPLListSubscription = CplClient.CPLListSubscription;
 using SourceRulesEventArgs = CplClient.SourceRulesEventArgs;
 using LogNut;
 using Devices.CplList;

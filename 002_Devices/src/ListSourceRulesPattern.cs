@@ -7,6 +7,7 @@ using System.ComponentModel;
 
 using CplClient;
 using Devices.CPLClientDotNet;
+using CPLListSubscription = CplClient.CPLListSubscription;
 using SourceRulesPatternEventArgs = CplClient.SourceRulesPatternEventArgs;
 using LogNut;
 using Devices.CplList;

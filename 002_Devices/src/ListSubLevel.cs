@@ -4,6 +4,7 @@ using System.Linq;
 using CplClient;
 using LogNut;
 using Devices.CPLClientDotNet;
+using CPLListSubscription = CplClient.CPLListSubscription;
 using SubLevelListItemEventArgs = CplClient.SubLevelListItemEventArgs;
 using System.Collections.ObjectModel;
 using System.ComponentModel;

@@ -2,6 +2,7 @@ using System;
 using System.Collections.ObjectModel;
 using CplClient;
 using Devices.CPLClientDotNet;
+using CPLCommand = CplClient.CPLCommand;
 using Devices.CplParameters;
 using LogNut;
 

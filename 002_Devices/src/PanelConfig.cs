@@ -369,11 +369,11 @@ namespace Devices
             {
                 switch (e)
                 {
-                    case EConnStatusDotNet.ECSDN_CONNECTED:
+                    case EConnStatusDotNet.kConnected:
                         isConnected.ModifyProperty(true);
                         LogManager.Log("Panel Config Connection Status: Connected");
                         break;
-                    case EConnStatusDotNet.ECSDN_DISCONNECTED:
+                    case EConnStatusDotNet.kDisconnected:
                         isConnected.ModifyProperty(false);
                         // ClearConnection is skipped while a reconnect is in progress.
                         if(!isTryingToConnect)

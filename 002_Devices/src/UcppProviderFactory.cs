@@ -12,8 +12,8 @@ namespace Devices
         /// These TCP defaults are overwritten by the static constructor with the registry values
         /// before either instance can be built.
         /// </summary>
-        static ETransportDotNet panelUcppTransport = ETransportDotNet.ETRANSPORT_TCP;
-        static ETransportDotNet panelConfigUcppTransport = ETransportDotNet.ETRANSPORT_TCP;
+        static ETransportDotNet panelUcppTransport = ETransportDotNet.kStream;
+        static ETransportDotNet panelConfigUcppTransport = ETransportDotNet.kStream;
         static UCPPProviderClass panelInstance;
         static UCPPProviderClass panelConfigInstance;
 

@@ -27,8 +27,8 @@ namespace Devices
             // thread.
             try
             {
-                ConnectionProvider.Connection.SetSendMode(UcppDotNet.EConnModeDotNet.ERELIABLE);
-                ConnectionProvider.Connection.SetReceiveMode(UcppDotNet.EConnModeDotNet.ERELIABLE);
+                ConnectionProvider.Connection.SetSendMode(UcppDotNet.EConnModeDotNet.kConnModeReliable);
+                ConnectionProvider.Connection.SetReceiveMode(UcppDotNet.EConnModeDotNet.kConnModeReliable);
             }
             catch (Exception ex)
             { 

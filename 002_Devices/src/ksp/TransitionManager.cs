@@ -1,6 +1,7 @@
 using Devices.CPLClientDotNet;
 using Devices.CplParameters;
 using CplClient;
+using Percent = CplClient.Percent;
 using EventNameEventArgs = CplClient.EventNameEventArgs;
 using LogNut;
 using System;
