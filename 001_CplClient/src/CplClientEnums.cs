@@ -37,7 +37,7 @@ namespace CplClient
 
     public enum E_Constants
     {
-        kConstEDPM1Base = 0,
+        kConstEDPM1Base = (int)E_DID.kDIDEDPM1Base,
     }
 
     public enum E_CopySwapAction
@@ -77,6 +77,7 @@ namespace CplClient
         Diamond_256 = 3,
         Diamond_330 = 4,
         Karrera_320 = 5,
+        eAuxBusDelegation = 6,
     }
 
     public enum E_CtrlSurfaceIDType
@@ -94,10 +95,10 @@ namespace CplClient
 
     public enum e_DeviceDid
     {
-        CNTRLPT_BUF_SIZE_DID = 0,
-        PATH_DID = 1,
-        PATH_HEAD_DID = 2,
-        PATH_VIEW_DID = 3,
+        CNTRLPT_BUF_SIZE_DID = 0x5D000000,
+        PATH_DID = 0x5A000000,
+        PATH_HEAD_DID = 0x5B000000,
+        PATH_VIEW_DID = 0x5C000000,
     }
 
     public enum E_doubleResetBusses
@@ -456,18 +457,18 @@ namespace CplClient
 
     public enum E_FlatPanelColumnOffset
     {
-        eKeyerPaneOffset = 0,
+        eKeyerPaneOffset = 0x00100000,
     }
 
     public enum E_FlatPanelKeyerPaneOffset
     {
-        eChromaCKPrimaryOffset = 0,
-        eChromaCKSecondaryOffset = 1,
+        eChromaCKPrimaryOffset = 0x00200000,
+        eChromaCKSecondaryOffset = 0x00300000,
     }
 
     public enum E_FlatPanelSubMenuOffset
     {
-        eVideoProcPaneOffset = 0,
+        eVideoProcPaneOffset = 0x00400000,
     }
 
     public enum E_ImageComponents
@@ -476,15 +477,15 @@ namespace CplClient
 
     public enum E_KeyerPIDID
     {
-        kDIDKeyerPIDiDPMSubLevelEnable = 0,
-        kDIDKeyerPIDKeyerWipeSubLevelEnable = 1,
-        kDIDKeyerPIDSubLevelEnable = 2,
+        kDIDKeyerPIDiDPMSubLevelEnable = 0xF2,
+        kDIDKeyerPIDKeyerWipeSubLevelEnable = 0xF1,
+        kDIDKeyerPIDSubLevelEnable = 0xF0,
     }
 
     public enum E_KeyerWipeGen
     {
-        kKeyerWipeGen2 = 0,
-        kNumKeyerWipeGens = 1,
+        kKeyerWipeGen2 = 2,
+        kNumKeyerWipeGens = 2,
     }
 
     public enum E_LID
@@ -557,8 +558,8 @@ namespace CplClient
 
     public enum E_Lite1RMEFlatPanelKeyerPaneOffset
     {
-        eMatFillWashOffset = 0,
-        ePstPtnWashOffset = 1,
+        eMatFillWashOffset = 0x00700000,
+        ePstPtnWashOffset = 0x00800000,
     }
 
     public enum E_MachineDeviceType
@@ -617,15 +618,15 @@ namespace CplClient
 
     public enum E_MixEffectKeyerPanelOffset
     {
-        eKeyerPaneBoxgenOffset = 0,
-        eKeyerPaneChromaOffset = 1,
-        eKeyerPaneGlowOffset = 2,
-        eKeyerPaneOpacityOffset = 3,
-        eKeyerPanePositionOffset = 4,
-        eKeyerPanePtnBorderOffset = 5,
-        eKeyerPanePtnOffset = 6,
-        eKeyerPaneSetupOffset = 7,
-        eKeyerPaneShadowOffset = 8,
+        eKeyerPaneBoxgenOffset = 0x00010000,
+        eKeyerPaneChromaOffset = 0x00020000,
+        eKeyerPaneGlowOffset = 0x00030000,
+        eKeyerPaneOpacityOffset = 0x00040000,
+        eKeyerPanePositionOffset = 0x00050000,
+        eKeyerPanePtnBorderOffset = 0x00060000,
+        eKeyerPanePtnOffset = 0x00070000,
+        eKeyerPaneSetupOffset = 0x00080000,
+        eKeyerPaneShadowOffset = 0x00090000,
     }
 
     public enum E_MulticamEngineeringPIDs
@@ -648,12 +649,12 @@ namespace CplClient
 
     public enum E_MyMixEffectOffset
     {
-        eMyMixEffectFillOffset = 0,
+        eMyMixEffectFillOffset = 0x00900000,
     }
 
     public enum E_MyMixEffectPanelOffset
     {
-        eMyMixEffectPanelVideoProcOffset = 0,
+        eMyMixEffectPanelVideoProcOffset = 0x00010000,
     }
 
     public enum E_OptPID
@@ -847,7 +848,13 @@ namespace CplClient
 
     public enum E_SystemComponents
     {
-        kSuite = 0,
+        kSystemSwitcher = 1,
+        kSystemFileIO = 2,
+        kSystemFrame = 3,
+        kSystemSourceMachinePool = 4,
+        systemFileOpsManager = 5,
+        kSuite = 6,
+        kSystemEngineeringSetup = 7,
     }
 
     public enum E_SystemModel
@@ -918,7 +925,7 @@ namespace CplClient
 
     public enum E_SystemType
     {
-        kSystemListBase = 0,
+        kSystemListBase = 0x01000000,
     }
 
     public enum E_VideoFrameRate
@@ -930,8 +937,8 @@ namespace CplClient
 
     public enum E_VideoProcAMFVAMatteOffset
     {
-        eMaskSetupForceOffset = 0,
-        eMaskSetupInhibitOffset = 1,
+        eMaskSetupForceOffset = 0x00500000,
+        eMaskSetupInhibitOffset = 0x00600000,
     }
 
     public enum eCopySwapAction
@@ -944,15 +951,15 @@ namespace CplClient
 
     public enum EncodedPath
     {
-        eAllEncoded = 0,
-        eChromaEncoded = 1,
-        eLinearEncoded = 2,
-        eLumaEncoded = 3,
+        eAllEncoded = 8,
+        eChromaEncoded = 2,
+        eLinearEncoded = 4,
+        eLumaEncoded = 1,
     }
 
     public enum MixEffectAvatar
     {
-        eFillPane = 0,
-        eKeyerPane = 1,
+        eFillPane = 1,
+        eKeyerPane = 0,
     }
 }
