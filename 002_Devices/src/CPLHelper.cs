@@ -745,7 +745,7 @@ namespace Devices
 
         static E_DID EncodePBUSOutputID(int subLevelID, int eMemLevel)
         {
-            E_DID refDID = (E_DID)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode((ePBus2NumberType)subLevelID, eEMemLevel.Current);
+            E_DID refDID = (E_DID)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode((ePBus2NumberType)subLevelID, eEMemLevel.EMEMLEVEL1);
             return refDID;
         }
 
@@ -754,7 +754,7 @@ namespace Devices
         /// </summary>
         static E_DID EncodeStillOutputID(int subLevelID, int eMemLevel)
         {
-            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eImageStoreChannelType)subLevelID + 1, eImageStoreOutputType.Output, (eEMemLevel)eMemLevel);
+            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eImageStoreChannelType)subLevelID + 1, eImageStoreOutputType.FrameOutput, (eEMemLevel)eMemLevel);
             return refDID;
         }
 
@@ -862,31 +862,31 @@ namespace Devices
         {
             // Always encodes the Dual1 wipe at the Current level, whatever slot the caller has in
             // mind.
-            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (KeyerIDType)subLevelID, eDualKeyWipeID.Dual1, eEMemLevel.Current);
+            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (KeyerIDType)subLevelID, eDualKeyWipeID.Dual1, eEMemLevel.EMEMLEVEL1);
             return refDID;
         }
 
         public static E_DID EncodeGlobelResizerSubLevelID(int subLevelID, int ME)
         {
-            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (eMEPartitionType)subLevelID, eResizerType.GlobalResizer, eEMemLevel.Current);
+            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (eMEPartitionType)subLevelID, eResizerType.GlobalResizer, eEMemLevel.EMEMLEVEL1);
             return refDID;
         }
 
         public static E_DID EncodeKeyerResizerSubLevelID(int subLevelID, int ME)
         {
-            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (KeyerIDType)subLevelID, eResizerType.KeyerResizer, eEMemLevel.Current);
+            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (KeyerIDType)subLevelID, eResizerType.KeyerResizer, eEMemLevel.EMEMLEVEL1);
             return refDID;
         }
 
         public static E_DID EncodeBkgdResizerSubLevelID(int subLevelID, int ME)
         {
-            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (BkgdIDType)subLevelID, eResizerType.BkgdResizer, eEMemLevel.Current);
+            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (BkgdIDType)subLevelID, eResizerType.BkgdResizer, eEMemLevel.EMEMLEVEL1);
             return refDID;
         }
 
         static E_DID EncodeBkgdBusPairSubLevelID(int subLevelID, int ME)
         {
-            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (BkgdBusPairIDType)subLevelID, eEMemLevel.Current);
+            E_DID refDID = (E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (BkgdBusPairIDType)subLevelID, eEMemLevel.EMEMLEVEL1);
             return refDID;
         }
 

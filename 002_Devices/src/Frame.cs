@@ -1072,14 +1072,14 @@ namespace Devices
                     // 35 children whose button IDs are the casts of 0 to 34.
                     for (int i = 0; i < 3; i++)
                     {
-                        E_DID kDID = (E_DID)CPLDeviceIdEncoder.Encode((CrossbarTypes)i, eAuxBusDelegationButton.kAuxBusDelegButton1, eAuxBusDelegSection.kAuxBusDelegMap);
+                        E_DID kDID = (E_DID)CPLDeviceIdEncoder.Encode((E_CrossbarTypes)i, eAuxBusDelegationButton.kAuxBusDelegButton1, eAuxBusDelegSection.kAuxBusDelegMap);
                         AuxBusDelegation delegObj = new AuxBusDelegation($"AuxBusDelegation {i}", kDID);
 
                         for (int iPanelID = 0; iPanelID < 35; iPanelID++)
                         {
                             string name = $"AuxBusDelegation {iPanelID} Button {i + 1}";
 
-                            E_DID surfaceDID = (E_DID)CPLDeviceIdEncoder.Encode((CrossbarTypes)i, (eAuxBusDelegationButton)iPanelID, eAuxBusDelegSection.kAuxBusDelegMap);
+                            E_DID surfaceDID = (E_DID)CPLDeviceIdEncoder.Encode((E_CrossbarTypes)i, (eAuxBusDelegationButton)iPanelID, eAuxBusDelegSection.kAuxBusDelegMap);
                             AuxBusDelegation buttonObj = new AuxBusDelegation(name, surfaceDID);
 
                             delegObj.AddAuxBusDelegation(buttonObj);
@@ -1130,12 +1130,12 @@ namespace Devices
                     // model change therefore replaces them, and code that kept an earlier
                     // reference still holds the old object.
                     this.RemAuxMapButton = new Devices.RemAuxMapButton("RemAuxMapButton", (E_DID)0x47000000);
-                    this.SystemFrame = new Devices.SystemFrame("SystemFrame", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(Devices.CPLClientDotNet.eSystemComponents.kSystemFrame, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
+                    this.SystemFrame = new Devices.SystemFrame("SystemFrame", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(E_SystemComponents.kSystemFrame, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
                     this.AuxBus = new Devices.AuxBus();
                     this.SourceAdjust = new Devices.SourceAdjust("SourceAdjust", (E_DID)0x1B000000);
                     this.ExtDeviceEditor = new Devices.ExtDeviceEditor("ExtDevEditor");
                     ExtDeviceSourceMaps = new Devices.ExtDeviceSrcMaps();
-                    this.SystemSwitcher = new Devices.SystemSwitcher("SystemSwitcher", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(Devices.CPLClientDotNet.eSystemComponents.kSystemSwitcher, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
+                    this.SystemSwitcher = new Devices.SystemSwitcher("SystemSwitcher", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(E_SystemComponents.kSystemSwitcher, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
                     // SurfaceCtlPoints[0] is the same object as the SurfaceCtlPoint property.
                     // SurfaceCtlPoints[1] uses the next DID up, the suite preference DID plus 1.
                     this.SurfaceCtlPoint = new Devices.SurfaceCtlPoint("SuiteSurfaceCtlPoint", CPLHelper.EncodeDIDSuitePreference());
@@ -1143,18 +1143,18 @@ namespace Devices
                     this.SurfaceCtlPoints.Add(this.SurfaceCtlPoint);
                     SurfaceCtlPoint psurfaceCtlPts = new Devices.SurfaceCtlPoint("SuiteSurfaceCtlPoint1", (E_DID)(CPLHelper.EncodeDIDSuitePreference()+1));
                     this.SurfaceCtlPoints.Add(psurfaceCtlPts);
-                    this.FileIO = new Devices.FileIO("FileIO", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(Devices.CPLClientDotNet.eSystemComponents.kSystemFileIO, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
+                    this.FileIO = new Devices.FileIO("FileIO", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(E_SystemComponents.kSystemFileIO, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
                     this.FileIO_Global = new FileIO_Global();
                     EngSetups_Global = new EngSetup_Global();
-                    EngSetups = new EngSetup("EngSetup", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(Devices.CPLClientDotNet.eSystemComponents.kSystemEngineeringSetup, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
+                    EngSetups = new EngSetup("EngSetup", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(E_SystemComponents.kSystemEngineeringSetup, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
                     this.Tally = new Devices.Tally("Tally", (E_DID)0x40000009);
                     this.RemoteAuxPanel = new Devices.RemoteAuxPanel("Remote Aux Panel", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(Devices.CPLClientDotNet.eRemAuxPanelDevice.kRemAuxPanelsA)));
                 
                     EmemPrefs = new EMemPrefs("EMEMPrefs");
-                    this.Sys = new Devices.Sys("System", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(Devices.CPLClientDotNet.eSystemComponents.kSystemSwitcher, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
-                    this.SysResourceMgr = new Devices.SysResourceMgr("SystemResourceMgr", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(Devices.CPLClientDotNet.eSystemComponents.kSystemEngineeringSetup, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
+                    this.Sys = new Devices.Sys("System", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(E_SystemComponents.kSystemSwitcher, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
+                    this.SysResourceMgr = new Devices.SysResourceMgr("SystemResourceMgr", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(E_SystemComponents.kSystemEngineeringSetup, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
                     SystemFileOpsMgr_Global = new SystemFileOpsManager_Global();
-                    this.SystemSourceMachinePool = new Devices.SystemSourceMachinePool("SystemSourceMachinePool", (E_DID)(int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(eSystemComponents.kSystemSourceMachinePool, eCopySwapObjID.kCopySwapObj));
+                    this.SystemSourceMachinePool = new Devices.SystemSourceMachinePool("SystemSourceMachinePool", (E_DID)(int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(E_SystemComponents.kSystemSourceMachinePool, eCopySwapObjID.kCopySwapObj));
 
                     this.SurfacePanelMappingButtons = new Devices.SurfacePanelMappingButtons();
                     this.SurfacePanelOffsets = new Devices.SurfacePanelOffsets();
@@ -1216,7 +1216,7 @@ namespace Devices
                     {
                         string name = $"MatchDef {i+1}";
                         E_DID kDID = (E_DID)(0x7F000000 + i);
-                        CPLDeviceIdEncoder.Encode((eMatchDef)i, eEMemLevel.kEMemLevelMasterPattern);
+                        CPLDeviceIdEncoder.Encode((E_MatchDef)i, eEMemLevel.kEMemLevelMasterPattern);
                         MatchDef def = new MatchDef(name, kDID);
                         MatchDefs.Add(def);
                     }
@@ -1226,7 +1226,7 @@ namespace Devices
                     for (int i = 0; i < 8; i++)
                     {
                         string name = $"SetDef {i+1}";
-                        CPLDeviceIdEncoder.Encode((eSetDefID)i, eEMemLevel.kEMemLevelMasterPattern);
+                        CPLDeviceIdEncoder.Encode((E_SetDefID)i, eEMemLevel.kEMemLevelMasterPattern);
                         E_DID kDID = (E_DID)(0x82000000 + i);
                         SetDef def = new SetDef(name, kDID);
                         SetDefs.Add(def);
@@ -1551,7 +1551,7 @@ namespace Devices
                     EMemLevels = new ObservableCollection<EMemLevel>();
                     // The range is inclusive at both ends, from master pattern through level 32.
                     // CreateTimeline builds the same range again for Levels, as separate objects.
-                    for (eEMemLevels i = eEMemLevels.kEMemLevelMasterPattern; i <= eEMemLevels.kEMemLevel32; i++)
+                    for (eEMemLevel i = eEMemLevel.kEMemLevelMasterPattern; i <= eEMemLevel.kEMemLevel32; i++)
                     {
                         string name = $"EMemLevel {(int)i}";
                         E_DID kDID = (E_DID)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(eEMemLevel.kEMemLevelDefineMasterPattern,i);
@@ -1999,7 +1999,7 @@ namespace Devices
             levels = new ObservableCollection<EMemLevel>();
             edpmLevels = new ObservableCollection<EMemLevel>();
 
-            for (eEMemLevels i = eEMemLevels.kEMemLevelMasterPattern; i <= eEMemLevels.kEMemLevel32; i++)
+            for (eEMemLevel i = eEMemLevel.kEMemLevelMasterPattern; i <= eEMemLevel.kEMemLevel32; i++)
             {
                 E_DID did = (E_DID)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(eEMemLevel.kEMemLevelDefineMasterPattern, i);
                 string name = string.Format("EMemLevel {0}", (int)i);
@@ -2067,7 +2067,7 @@ namespace Devices
                 Instance.SubLevelEnableParam.CreateParam(slenable_did);
             }
 
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
                 for (int i = 0; i < 96; i++)
                 {
@@ -2094,7 +2094,7 @@ namespace Devices
                 E_DID slenable_did = CPLHelper.EncodeSubLevelEnableDID(i, (int)eTimelineObjectList.kDIDSubLevelGPIOutput);
                 Instance.SubLevelEnableParam.CreateParam(slenable_did);
             }
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
                 for (int i = 0; i < 16; i++)
                 {
@@ -2119,7 +2119,7 @@ namespace Devices
                 E_DID slenable_did = CPLHelper.EncodeSubLevelEnableDID(i, (int)eTimelineObjectList.kDIDSubLevelPBusXPt);
                 Instance.SubLevelEnableParam.CreateParam(slenable_did);
             }
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
                 for (int i = 0; i < 8; i++)
                 {
@@ -2146,7 +2146,7 @@ namespace Devices
                 Instance.SubLevelEnableParam.CreateParam(slenable_did);
             }
 
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
                 for (int i = 0; i < 6; i++)
                 {
@@ -2172,7 +2172,7 @@ namespace Devices
                 Instance.SubLevelEnableParam.CreateParam(slenable_did);
             }
 
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
                 for (int i = 0; i < 32; i++)
                 {
@@ -2194,7 +2194,7 @@ namespace Devices
                 E_DID slenable_did = CPLHelper.EncodeSubLevelEnableDID(i, (int)eTimelineObjectList.kDIDSubLevelBkgd);
                 Instance.SubLevelEnableParam.CreateParam(slenable_did);
             }
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
                 for (int i = 0; i < 2; i++)
                 {
@@ -2218,7 +2218,7 @@ namespace Devices
             E_DID slenable_did = CPLHelper.EncodeSubLevelEnableDID(0, (int)eTimelineObjectList.kDIDSubLevelMacro);
             Instance.SubLevelEnableParam.CreateParam(slenable_did);
 
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
 
                 E_DID define_did = ListSubLevel.EncodeDefineEmenDID(0, (int)eTimelineObjectList.kDIDSubLevelMacro, iSuite);
@@ -2237,7 +2237,7 @@ namespace Devices
             E_DID slenable_did = CPLHelper.EncodeSubLevelEnableDID(0, (int)eTimelineObjectList.kDIDSubLevelRouter);
             Instance.SubLevelEnableParam.CreateParam(slenable_did);
 
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
 
                 E_DID define_did = ListSubLevel.EncodeDefineEmenDID(0, (int)eTimelineObjectList.kDIDSubLevelRouter, iSuite);
@@ -2265,7 +2265,7 @@ namespace Devices
             }
 
 
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
                 for (int i = 0; i < 8; i++)
                 {
@@ -2294,7 +2294,7 @@ namespace Devices
             }
 
 
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
                 for (int i = 0; i < 8; i++)
                 {
@@ -2315,7 +2315,7 @@ namespace Devices
             E_DID slenable_did = CPLHelper.EncodeSubLevelEnableDID(0, (int)eTimelineObjectList.kDIDSubLevelCue);
             Instance.SubLevelEnableParam.CreateParam(slenable_did);
 
-            for (int iSuite = 0; iSuite <= (int)eEMemLevels.kEMemLevel32; iSuite++)
+            for (int iSuite = 0; iSuite <= (int)eEMemLevel.kEMemLevel32; iSuite++)
             {
 
                 E_DID define_did = ListSubLevel.EncodeDefineEmenDID(0, (int)eTimelineObjectList.kDIDSubLevelCue, iSuite);

@@ -102,12 +102,12 @@ namespace Devices
 
 
 			_cacheList = new ListImageMetaData(CplClient.E_LID.DwStillMgr,
-												CPLClientDotNet.CPLHelper.EncodeDIDImageStore(),
+												CPLHelper.EncodeDIDImageStore(),
 												(ushort)CplClient.E_SKDSerivesType.SKDServicesType_CacheStillLibrary,
 												CplClient.E_SubscribeFlags.SubscribeLevel_List);
 
 			_reservedList = new ListImageMetaData(CplClient.E_LID.DwStillMgr,
-													CPLClientDotNet.CPLHelper.EncodeDIDImageStore(),
+													CPLHelper.EncodeDIDImageStore(),
 													(ushort)CplClient.E_SKDSerivesType.SKDServicesType_ReservedStillLibrary,
 													CplClient.E_SubscribeFlags.SubscribeLevel_List);
 

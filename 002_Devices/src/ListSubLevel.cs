@@ -1634,7 +1634,7 @@ namespace Devices
 
         private static CplClient.E_DID EncodePBUSOutputID(int subLevelID, int eMemLevel)
         {
-            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((ePBus2NumberType)subLevelID, eEMemLevel.Level1);
+            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((ePBus2NumberType)subLevelID, eEMemLevel.EMEMLEVEL1);
             return did;
         }
 
@@ -1781,28 +1781,28 @@ namespace Devices
         {
             // The ME index and ID are cast to the library's enum types, and the level is fixed at
             // Level1.
-            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (KeyerIDType)subLevelID, eDualKeyWipeID.Key1, eEMemLevel.Level1);
+            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (KeyerIDType)subLevelID, eDualKeyWipeID.Dual1, eEMemLevel.EMEMLEVEL1);
 
             return did;
         }
 
         public static CplClient.E_DID EncodeGlobelResizerSubLevelID(int subLevelID, int ME)
         {
-            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (eMEPartitionType)subLevelID, eResizerType.MEResizer, eEMemLevel.Level1);
+            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (eMEPartitionType)subLevelID, eResizerType.GlobalResizer, eEMemLevel.EMEMLEVEL1);
 
             return did;
         }
 
         public static CplClient.E_DID EncodeKeyerResizerSubLevelID(int subLevelID, int ME)
         {
-            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (KeyerIDType)subLevelID, eResizerType.Keyer, eEMemLevel.Level1);
+            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (KeyerIDType)subLevelID, eResizerType.KeyerResizer, eEMemLevel.EMEMLEVEL1);
 
             return did;
         }
 
         public static CplClient.E_DID EncodeBkgdResizerSubLevelID(int subLevelID, int ME)
         {
-            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (BkgdIDType)subLevelID, eResizerType.Background, eEMemLevel.Level1);
+            CplClient.E_DID did = (CplClient.E_DID)CPLDeviceIdEncoder.Encode((eLogicalMEId)ME, (BkgdIDType)subLevelID, eResizerType.BkgdResizer, eEMemLevel.EMEMLEVEL1);
 
             return did;
         }

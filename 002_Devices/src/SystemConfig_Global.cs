@@ -11,7 +11,7 @@ namespace Devices
         /// <summary>
         /// The global config is bound to Suite 1's DID.
         /// </summary>
-        public SystemConfig_Global() : base("SystemConfig_Global", CPLHelper.EncodeDIDSystemConfigSuite(SuiteIDType.E_SUITE_1) ) { }
+        public SystemConfig_Global() : base("SystemConfig_Global", CPLHelper.EncodeDIDSystemConfigSuite(SuiteIDType.kSuite0) ) { }
 
         protected override DeviceState CreateDeviceState()
         {

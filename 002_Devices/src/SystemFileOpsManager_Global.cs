@@ -9,7 +9,7 @@ namespace Devices
 {
     public class SystemFileOpsManager_Global : DeviceBase
     {
-        public SystemFileOpsManager_Global() : base("SystemFileOpsManager", (E_DID)(int)CPLDeviceIdEncoder.Encode(eSystemComponents.systemFileOpsManager, eCopySwapObjID.GLOBAL_COMPONENT) )
+        public SystemFileOpsManager_Global() : base("SystemFileOpsManager", (E_DID)(int)CPLDeviceIdEncoder.Encode(E_SystemComponents.systemFileOpsManager, eCopySwapObjID.GLOBAL_COMPONENT) )
         { 
             // This requires Frame.Instance.Surface_Global to be constructed first, since the cast
             // result is dereferenced immediately.

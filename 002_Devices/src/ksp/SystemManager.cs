@@ -75,7 +75,7 @@ namespace Devices.ksp
         private static E_DID GetAuxDelegateButtonMappingDID(int button)
         {
             E_DID did = (E_DID) CPLDeviceIdEncoder.Encode(
-                CrossbarTypes.eAuxBusDelegation, (eAuxBusDelegationButton)button, 
+                E_CrossbarTypes.eAuxBusDelegation, (eAuxBusDelegationButton)button, 
                 eAuxBusDelegSection.eSrcIdMapping);
 
             return did;
