@@ -4,7 +4,7 @@ namespace CplClient
     public enum E_PID
     {
         PID_NONE = 0,
-        E_PID__Inc = 1,
+        E_PID__Inc = 16,
         _4058_SR_POU_CLIP = 100,
         _4059_SR_POU_GAIN = 101,
         _4089_POU_BORDER_OFF = 102,
