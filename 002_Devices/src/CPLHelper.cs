@@ -808,7 +808,7 @@ namespace Devices
         static E_DID EncodeMatchDefID(int subLevelID, int eMemLevel)
         {
             E_DID refDID = (E_DID)0;
-            if (Frame.Instance.Surface_Global.WhatSuiteAmI.Property == E_SuiteIDType.Production)
+            if (Convert.ToInt32(Frame.Instance.Surface_Global.WhatSuiteAmI.Property) == (int)E_SuiteIDType.Production)
             {
                 refDID = (E_DID)(0x9F000000 + subLevelID + eMemLevel * 0x10);
             }

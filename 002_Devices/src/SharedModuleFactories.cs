@@ -364,6 +364,9 @@ namespace Devices
 	/// </summary>
 	public class Path
     {
+        // The kinds of path that a path's Type property reports; 0 is none of them.
+        public const int eLuma = 1, eChroma = 2, eLinear = 3, eAll = 4;
+
 		// fields
         private PathControl pathControls;
 
