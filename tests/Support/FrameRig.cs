@@ -28,6 +28,13 @@ namespace Tests
             return Frame.Instance;
         }
 
+        /// <summary>Joins as the soft panel does: InitializeForKSP, which also starts Frame.KSPCplManager.</summary>
+        public Frame InitializeForKSP()
+        {
+            Frame.Instance.InitializeForKSP("127.0.0.1", Server.Port, 0);
+            return Frame.Instance;
+        }
+
         /// <summary>Waits up to 5 s for a condition that a delivery makes true.</summary>
         public static void WaitFor(Func<bool> condition, string what)
         {

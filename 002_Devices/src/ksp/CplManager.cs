@@ -233,8 +233,8 @@ namespace Devices.ksp
         {
             if (type == CPLStateEventType.Initialize)
             {
-                // Runs on each Initialize event. ME managers are added only for banks not yet
-                // present, so repeated runs do not duplicate them.
+                // Runs on each Initialize event. ME and aux managers are added only for banks and
+                // buses not yet present, so repeated runs do not duplicate them.
                 CreateMEandAUXObjects(); // Create the ME and AUXBus Objects incase they where missed during startup.
             }
             else
@@ -245,7 +245,8 @@ namespace Devices.ksp
 
         /// <summary>
         /// systemMgr must be built first, because its IsEnchilada flag picks which aux dictionary
-        /// exists. Only one of kfAuxBusMgrs and auxBusMgr is created; the other stays null.
+        /// exists. Only one of kfAuxBusMgrs and auxBusMgr is created here; CreateMEandAUXObjects
+        /// creates the other if the model the frame reports later changes IsEnchilada.
         /// </summary>
         void CreateStateObjects()
         {
@@ -305,7 +306,6 @@ namespace Devices.ksp
                     // Build a complete list of me managers.
                     foreach (MEBank me in systemMgr.ValidMEs)
                     {
-                        MEManager meMgr = new MEManager(me);
                         bool need2Add = true;
                         // A bank counts as present when an existing manager reports the same ME.
                         // That is checked by scanning the values, not by dictionary key.
@@ -319,6 +319,7 @@ namespace Devices.ksp
                         }
                         if (need2Add)
                         {
+                            MEManager meMgr = new MEManager(me);
                             meMgr.StateChanged += StateObject_StateChanged;
                             meMgrs.Add(me, meMgr);
                         }
@@ -326,12 +327,17 @@ namespace Devices.ksp
 
                     if (systemMgr.IsEnchilada)
                     {
+                        // The frame reports its model after start, so the dictionary follows the model now known.
+                        if (kfAuxBusMgrs == null)
+                            kfAuxBusMgrs = new Dictionary<KFrameDelegationBus, AuxBusManager>();
                         if (kfAuxBusMgrs != null)
                         {
                             // Walks the enum from AUX1 to eDPMBUSLAST inclusive with ++. This relies on
                             // those enum values being contiguous.
                             for (KFrameDelegationBus i = KFrameDelegationBus.AUX1; i <= KFrameDelegationBus.eDPMBUSLAST; ++i)
                             {
+                                if (kfAuxBusMgrs.ContainsKey(i))
+                                    continue;
                                 AuxBusManager auxBusMgr = new AuxBusManager(i);
                                 auxBusMgr.StateChanged += StateObject_StateChanged;
                                 kfAuxBusMgrs.Add(i, auxBusMgr);
@@ -340,11 +346,15 @@ namespace Devices.ksp
                     }
                     else
                     {
+                        if (auxBusMgr == null)
+                            auxBusMgr = new Dictionary<DelegationBus, AuxBusManager>();
                         if (auxBusMgr != null)
                         {
                             // Create all AuxBusses a Classic KFrame supports.
                             for (DelegationBus i = DelegationBus.AUX1; i <= DelegationBus.eDPMBUSLAST; ++i)
                             {
+                                if (this.auxBusMgr.ContainsKey(i))
+                                    continue;
                                 AuxBusManager auxBusMgr = new AuxBusManager(i);
                                 auxBusMgr.StateChanged += StateObject_StateChanged;
                                 this.auxBusMgr.Add(i, auxBusMgr);

@@ -164,6 +164,8 @@ namespace Devices.ksp
                                       (ushort)(1),
                                       E_DID.TojamSwitcher_Global,
                                       E_SubscribeFlags.SSUB_RECUR_LIST);
+                    subList.ReceiveSoftwareOptMisEvent += new CPLListSubscription.ReceiveSoftwareOptMisEventHandler(subList_ReceiveSoftwareOptEvent);
+                    subList.Subscribe(E_LID.kLIDSoftwareOptions, (ushort)1, E_DID.kDIDSystemSwitcher1, E_SubscribeFlags.SSUB_RECUR_LIST);
 
                     CplParameters.DeviceProperty systemModel = Frame.Instance.SystemSwitcher_Global.SystemModel as CplParameters.DeviceProperty;
                     systemModel.PropertyChanged += new PropertyChangedEventHandler(OnSystemModelChanged);
@@ -190,6 +192,7 @@ namespace Devices.ksp
                 subList.Unsubscribe();
                 sub.Receive -= new CPLSubscription.ReceiveEventHandler(sub_Receive);
                 subList.ReceiveResourceAllocateEvent -= new CPLListSubscription.ReceiveResourceAllocateEventHandler(subList_ReceiveResourceAllocateEvent);
+                subList.ReceiveSoftwareOptMisEvent -= new CPLListSubscription.ReceiveSoftwareOptMisEventHandler(subList_ReceiveSoftwareOptEvent);
                 CplParameters.DeviceProperty systemModel = Frame.Instance.SystemSwitcher_Global.SystemModel as CplParameters.DeviceProperty;
                 systemModel.PropertyChanged -= new PropertyChangedEventHandler(OnSystemModelChanged);
                 sub = null;
