@@ -9,7 +9,7 @@ using Devices;
 using Stubs.Frame;
 using Xunit;
 
-namespace Tests.Devices
+namespace Tests
 {
     /// <summary>The device model's jobs from Frame.Instance, against the frame stand-in.</summary>
     public class FrameJobsTests
