@@ -3,7 +3,7 @@ namespace CplClient
 {
     public enum E_BackgroundInputs
     {
-        k704 = 0,
+        k704 = 6,
     }
 
     // Bus numbers of the bus linking slave busses (MultipleBusLinking.CreateSlaveBusses): the aux
