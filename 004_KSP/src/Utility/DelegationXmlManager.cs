@@ -36,7 +36,7 @@ namespace KSP.Utility
 
             // The same path is rebuilt in every method. All of them must agree, or reads and
             // writes hit different files.
-            String filePath = String.Format(@"{0}\{1}", System.Windows.Forms.Application.StartupPath, xmlFileName);
+            String filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xmlFileName);
             try
             {
                 if (File.Exists(filePath))
@@ -65,13 +65,13 @@ namespace KSP.Utility
         }
         
         /// <summary>
-        /// For a simple call to obtain an InnerText value for an XmlNode.  Commonly used for the
-        /// following:
-        /// "CurrentSelectedRow","LastDelegation","RowModesRow1/2/3", "PartitionsME1-4" .. notice the
-        /// lack of the "/" and * SelectedNode * does NOT need to be prefixed by "ME".
+        /// For a simple call to obtain an InnerText value for an XmlNode.  With an empty meBankXMlNode
+        /// input names a child of the root:
+        /// "CurrentSelectedRow","LastDelegation","RowModeRow1/2/3","RowAuxDelegationRow1/2/3",
+        /// "RowKFAuxDelegationRow1/2/3","RowShiftStateRow1/2/3" .. notice the lack of the "/".
         /// 
-        /// If MEXXX is provided as meBankXMLNode, then use the following formatting on reading conventions:
-        /// "ME1","ME3","ShiftStateRow","RowModeRow","AuxDelegationRow","DelegationMEPartitions" .. etc
+        /// If an MEBank name ("ME1".."ME4","PGM") is provided as meBankXMlNode, input names a child of that bank:
+        /// "PartitionPrimaryRow1","PartitionSecondaryRow2","PartitionBothRow3","DelegationMEPartitions" .. etc
         /// </summary>
         /// <param name="input"></param>
         /// <param name="meBankXMlNode"></param>
@@ -98,6 +98,51 @@ namespace KSP.Utility
                 }
             }
             return returnString;
+        }
+
+        /// <summary>
+        /// Builds a DelegationManager from the file, the counterpart of SaveDelegationXml: the rows'
+        /// modes, aux delegations and shift states, every bank's partition buses and partition,
+        /// LastDelegation and CurrentSelectedRow. A missing file is first written with defaults. A file
+        /// with an element missing or a value that is no enum name is replaced by the defaults, which
+        /// are then read.
+        /// </summary>
+        public static DelegationManager LoadDelegationXml()
+        {
+            DelegationManager delegationManager = new DelegationManager();
+            try
+            {
+                foreach (KSPPanelRow row in delegationManager.RowModes.Keys.ToList())
+                {
+                    delegationManager.RowModes[row] = (RowMode)Enum.Parse(typeof(RowMode), ReadDelegationXmlInnerText("RowMode" + row, ""));
+                    delegationManager.RowAuxDelgations[row] = (DelegationBus)Enum.Parse(typeof(DelegationBus), ReadDelegationXmlInnerText("RowAuxDelegation" + row, ""));
+                    delegationManager.RowKFAuxDelgations[row] = (KFrameDelegationBus)Enum.Parse(typeof(KFrameDelegationBus), ReadDelegationXmlInnerText("RowKFAuxDelegation" + row, ""));
+                    delegationManager.RowShiftStates[row] = (ShiftState)Enum.Parse(typeof(ShiftState), ReadDelegationXmlInnerText("RowShiftState" + row, ""));
+                    foreach (MEBank bank in Enum.GetValues(typeof(MEBank)))
+                    {
+                        foreach (Partition partition in new Partition[] { Partition.Primary, Partition.Secondary, Partition.Both })
+                        {
+                            String bus = ReadDelegationXmlInnerText(String.Format("Partition{0}{1}", partition, row), bank.ToString());
+                            delegationManager.SetBus(bank, partition, row, (MEBus)Enum.Parse(typeof(MEBus), bus));
+                        }
+                    }
+                }
+                foreach (MEBank bank in Enum.GetValues(typeof(MEBank)))
+                {
+                    delegationManager.DelegationMEPartitions[bank] = (Partition)Enum.Parse(typeof(Partition), ReadDelegationXmlInnerText("DelegationMEPartitions", bank.ToString()));
+                }
+                delegationManager.CurrentME = (MEBank)Enum.Parse(typeof(MEBank), ReadDelegationXmlInnerText("LastDelegation", ""));
+                delegationManager.CurrentRow = (KSPPanelRow)Enum.Parse(typeof(KSPPanelRow), ReadDelegationXmlInnerText("CurrentSelectedRow", ""));
+            }
+            catch (Exception e)
+            {
+                // As in ReadDelegationXmlFile: the stored state is discarded, defaults are
+                // rewritten and the read starts over.
+                LogManager.LogException(e);
+                CreateDefaultxmlConfiguration();
+                delegationManager = LoadDelegationXml();
+            }
+            return delegationManager;
         }
 
         /// <summary>
@@ -256,7 +301,7 @@ namespace KSP.Utility
                 /**
                  * Write the info to the flat file
                  */
-                String filePath = String.Format(@"{0}\{1}", System.Windows.Forms.Application.StartupPath, xmlFileName);
+                String filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xmlFileName);
                 // Overwrites the whole file with the edited document.
                 xmlData.Save(filePath);
 
@@ -287,7 +332,7 @@ namespace KSP.Utility
                     if (node != null && node.InnerText.Equals("Nothing"))
                     {
                         node.InnerText = "";
-                        String filePath = String.Format(@"{0}\{1}", System.Windows.Forms.Application.StartupPath, xmlFileName);
+                        String filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xmlFileName);
                         // The file is saved once per changed row, so there can be up to one write
                         // per row.
                         xmlData.Save(filePath);
@@ -547,7 +592,7 @@ namespace KSP.Utility
                 dMPNode.AppendChild(xmlData.CreateTextNode("Primary"));
                 bankNode.AppendChild(dMPNode);
             }
-            String filePath = String.Format(@"{0}\{1}", System.Windows.Forms.Application.StartupPath, xmlFileName);
+            String filePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, xmlFileName);
             xmlData.Save(filePath);
            
             xmlData = null;
