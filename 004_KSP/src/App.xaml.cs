@@ -68,7 +68,7 @@ namespace KSP
 
             // Only one event is drained per tick, so at 100 ms the queue empties at no more than
             // ten events per second. An event taken while mainWindow is null is dropped.
-            CPLStateEventType eventType = Frame.KSPCplManager.GetNextEvent();
+            CPLStateEventType eventType = Frame.KSPCplManager != null ? Frame.KSPCplManager.GetNextEvent() : CPLStateEventType.None;
             if (eventType != CPLStateEventType.None && mainWindow != null)
             {
                 mainWindow.HandleEvent(eventType);

@@ -18,8 +18,8 @@ namespace Devices.ksp
     {
         #region Fields
 
-        private const int LocalPort = 6100;
-        private const int RemotePort = 5000;
+        public const int LocalPort = 6100;
+        public const int RemotePort = 5000;
         private const string ApplicationName = "KSP";
 
         private CplClient.CPLClient client;
