@@ -2734,8 +2734,7 @@ namespace Devices
                     // Avci form the HD group; Dv25, Dvcam and Dv50 form the SD group. The first
                     // name seen in each group is kept as that group's fallback. A group's match
                     // flag is set when the current compression is one of its names. The walk ends
-                    // when Current comes back null after the last MoveNext, not on MoveNext's
-                    // return value.
+                    // when MoveNext finds no further node.
                     IEnumerator enumer = spCompNodeList.GetEnumerator();
                     enumer.MoveNext();
                     spCompNode = (XmlNode)enumer.Current;
@@ -2772,8 +2771,7 @@ namespace Devices
                         }
 
                         nodeName = null;
-                        enumer.MoveNext();
-                        spCompNode = (XmlNode)enumer.Current;
+                        spCompNode = enumer.MoveNext() ? (XmlNode)enumer.Current : null;
                     }
 
                     string compressionFormat = string.Empty;
