@@ -8,6 +8,8 @@ using Devices;
 using Devices.CplParameters;
 using Devices.ksp;
 using Xunit;
+using Keyer = Devices.ksp.Keyer;
+using Part = Devices.ksp.Partition;
 
 namespace Tests
 {
@@ -130,6 +132,39 @@ namespace Tests
             Assert.False(me.CrossbarMgr.IsBusOnAir(MEBackgroundBus.A));
             Assert.Equal("ME,CrossBar", string.Join(",", Drain().OrderBy(e => e)));
             Assert.Null(cpl.GetMEManager(MEBank.ME2));
+        }
+
+        [Fact]
+        public void TransitionsAndKeysCutAutoAndSetTypeElementsRateAndLeverArm()
+        {
+            Start();
+            TransitionManager trans = cpl.GetMEManager(MEBank.ME1).TransitionMgr;
+            var primary = frame.ME[0].Partitions[0];
+            var secondary = frame.ME[0].Partitions[1];
+            Report(frame.ME[0].Keyers[1].LevelAssign, (int)Part.Secondary);
+            WaitFor(() => trans.GetKeyPartition(Keyer.Key2) == Part.Secondary, "key 2 on the secondary partition");
+
+            trans.Cut(Part.Primary);
+            trans.AutoTrans(Part.Both);
+            trans.KeyCut(Keyer.Key2);
+            trans.KeyAuto(Keyer.Key1);
+            trans.SetTransitionType(TransitionType.Wipe2, Part.Both);
+            trans.SetNextTransitionElements(new List<TransitionElement> { TransitionElement.Background, TransitionElement.Key1, TransitionElement.Key2 }, Part.Primary);
+            trans.SetAutoTransRate(45, E_VideoFrameRate.kHzDefault, Part.Primary);
+            trans.SetLeverArmPosition(50, Part.Primary);
+            PartitionState state = trans.GetPartition(Part.Primary);
+            WaitFor(() => (float)state.TransitionProgress == 50f && trans.GetPartition(Part.Secondary).NextTransitionType == TransitionType.Wipe2, "the echoes");
+
+            Assert.NotNull(LastEvent(E_EID.CXEVT_CMD_TRANS_CUT, primary.DID));
+            Assert.NotNull(LastEvent(E_EID.CXEVT_CMD_TRANS_AUTO, primary.DID));
+            Assert.Null(LastEvent(E_EID.CXEVT_CMD_TRANS_AUTO, secondary.DID));
+            Assert.NotNull(LastEvent(E_EID.EID_VIDEO_KEYER_L_CUT, frame.ME[0].Keyers[1].DID));
+            Assert.NotNull(LastEvent(E_EID.EID_VIDEO_KEYER_L_AUTOTRANS, frame.ME[0].Keyers[0].DID));
+            Assert.Equal(TransitionType.Wipe2, state.NextTransitionType);
+            // Key 2 belongs to the other partition, so only the background and key 1 go next here.
+            Assert.Equal("Background,Key1", string.Join(",", state.NextTransitionElements));
+            Assert.Equal(1.5f, state.AutoTransRate);
+            Assert.Contains(CPLStateEventType.Transition, Drain());
         }
     }
 }

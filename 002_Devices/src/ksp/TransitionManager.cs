@@ -181,21 +181,22 @@ namespace Devices.ksp
                 {
                     switch(deviceProperty.PID)
                     {
-                        case E_PID.kNextTransBits:
+                        case E_PID.CXPID_ME_TRANSITION_ELEMENTS:
                             // Values arrive boxed and are parsed through their string form, so a
                             // non-numeric value throws out of this handler.
                             partition.NextTransitionBits = short.Parse(deviceProperty.Property.ToString());
                             break;
-                        case E_PID.kNextTransType:
+                        case E_PID.CXPID_ME_TRANSITION_TYPE:
                             partition.NextTransitionType = (TransitionType)short.Parse(deviceProperty.Property.ToString());
                             break;
-                        case E_PID.kTransProgress:
-                            partition.TransitionProgress = (Percent)deviceProperty.Property;
+                        case E_PID.CXPID_ME_LEVER_ARM_POSITION:
+                            // The lever arm travels as 0.0 to 1.0, as SetLeverArmPosition writes it.
+                            partition.TransitionProgress = new Percent(Convert.ToSingle(deviceProperty.Property) * 100);
                             break;
-                        case E_PID.kTransInProgress:
+                        case E_PID.CXPID_ME_AUTO_TRANSITION_IN_PROCESS:
                             partition.TransitionInProgress = Convert.ToBoolean(deviceProperty.Property.ToString());
                             break;
-                        case E_PID.kAutoTransRate:
+                        case E_PID.CXPID_ME_AUTO_TRANSITION_RATE:
                             partition.AutoTransRate = float.Parse(deviceProperty.Property.ToString());
                             break;
                         default:
@@ -223,20 +224,20 @@ namespace Devices.ksp
 
                 switch (deviceProperty.PID)
                 {
-                    case E_PID.kAirState:
+                    case E_PID.PID_VIDEO_KEYER_AIR_STATE:
                         // Each key map is filled on the first report and overwritten afterwards.
                         if (keyCutStates.ContainsKey(keyer)) keyCutStates[keyer] = Convert.ToBoolean(deviceProperty.Property);
                         else keyCutStates.Add(keyer, Convert.ToBoolean(deviceProperty.Property));
                         break;
-                    case E_PID.kLevelAssign:
+                    case E_PID.PID_VIDEO_KEYER_LEVEL_ASSIGN:
                         if (keyPartitions.ContainsKey(keyer)) keyPartitions[keyer] = (Partition)int.Parse(deviceProperty.Property.ToString());
                         else keyPartitions.Add(keyer, (Partition)int.Parse(deviceProperty.Property.ToString()));
                         break;
-                    case E_PID.kSplitAssign:
+                    case E_PID.PID_VIDEO_KEYER_SPLIT_ASSIGN:
                         if (keyVisibility.ContainsKey(keyer)) keyVisibility[keyer] = (Partition)int.Parse(deviceProperty.Property.ToString());
                         else keyVisibility.Add(keyer, (Partition)int.Parse(deviceProperty.Property.ToString()));
                         break;
-                    case E_PID.kTransInProgress:
+                    case E_PID.PID_VIDEO_KEYER_TRANSITION_IN_PROCESS:
                         if (keyTransInProgressStates.ContainsKey(keyer)) keyTransInProgressStates[keyer] = Convert.ToBoolean(deviceProperty.Property);
                         else keyTransInProgressStates.Add(keyer, Convert.ToBoolean(deviceProperty.Property));
                         break;
