@@ -293,12 +293,12 @@ namespace Devices.ksp
             }
             else
             {
-                // In classic mode the bus value itself is used as the channel index, with no
-                // offset.
-                DeviceProperty bh = Frame.Instance.EDPM[0].Channel[(int)this.bus].IsBusHeld as DeviceProperty;
+                // In classic mode the channel index is the bus value minus eDPM1, as in K-Frame
+                // mode.
+                DeviceProperty bh = Frame.Instance.EDPM[0].Channel[(int)this.bus - (int)DelegationBus.eDPM1].IsBusHeld as DeviceProperty;
                 bh.PropertyChanged += OnUpdateBusHeld;
 
-                DeviceProperty n = Frame.Instance.EDPM[0].Channel[(int)this.bus].Sources.Near.Fill.ID as DeviceProperty;
+                DeviceProperty n = Frame.Instance.EDPM[0].Channel[(int)this.bus - (int)DelegationBus.eDPM1].Sources.Near.Fill.ID as DeviceProperty;
                 n.PropertyChanged += OnUpdateSourceFront;
             }
         }
@@ -388,10 +388,10 @@ namespace Devices.ksp
                 }
                 else
                 {
-                    DeviceProperty bh = Frame.Instance.EDPM[0].Channel[(int)this.bus].IsBusHeld as DeviceProperty;
+                    DeviceProperty bh = Frame.Instance.EDPM[0].Channel[(int)this.bus - (int)DelegationBus.eDPM1].IsBusHeld as DeviceProperty;
                     bh.PropertyChanged -= OnUpdateBusHeld;
 
-                    DeviceProperty n = Frame.Instance.EDPM[0].Channel[(int)this.bus].Sources.Near.Fill.ID as DeviceProperty;
+                    DeviceProperty n = Frame.Instance.EDPM[0].Channel[(int)this.bus - (int)DelegationBus.eDPM1].Sources.Near.Fill.ID as DeviceProperty;
                     n.PropertyChanged -= OnUpdateSourceFront;
                 }
             }
@@ -567,9 +567,8 @@ namespace Devices.ksp
                 }
                 else
                 {
-                    // In classic mode the whole device ID is taken as the bus value, with no
-                    // masking.
-                    DelegationBus bus = (DelegationBus)did;
+                    // In classic mode too, the low bits of the device ID give the aux bus.
+                    DelegationBus bus = (DelegationBus)(did & 0x7F);
                     if (bus == this.bus)
                     {
                         this.busHold = v;
@@ -623,7 +622,7 @@ namespace Devices.ksp
             byte[] auxTransition;
 
             // The integer value of the active bus enum for the current frame mode. It indexes
-            // AuxBusVVKs and the EDPM channels directly.
+            // AuxBusVVKs directly; the eDPM channel counts from eDPM1.
             int busIndex = (int)(Frame.Instance.KSPCplManager.ManagerSystem.IsEnchilada ? (DelegationBus)this.kfBus : this.bus);
 
             try
@@ -648,10 +647,12 @@ namespace Devices.ksp
                         break;
 
                     case BusType.eDPM:
+                        // The channel is the bus's place after eDPM1, as Subscribe reads it.
+                        int channel = busIndex - (Frame.Instance.KSPCplManager.ManagerSystem.IsEnchilada ? (int)KFrameDelegationBus.eDPM1 : (int)DelegationBus.eDPM1);
                         // Both the near and far fill are set to the same source, so the channel
                         // shows that source on either side.
-                        Frame.Instance.EDPM[0].Channel[busIndex].Sources.Near.Fill.ID.Property = source;
-                        Frame.Instance.EDPM[0].Channel[busIndex].Sources.Far.Fill.ID.Property = source;
+                        Frame.Instance.EDPM[0].Channel[channel].Sources.Near.Fill.ID.Property = source;
+                        Frame.Instance.EDPM[0].Channel[channel].Sources.Far.Fill.ID.Property = source;
                         break;
 
                     case BusType.Pvw:

@@ -384,37 +384,37 @@ namespace Devices.ksp
             {
                 switch ((E_PID)deviceProperty.PID)
                 {
-                    case E_PID.SurfaceControlEMEMlevelCurRegNum:
+                    case (E_PID)5007: // MasterEMemLevel.CurRegNum
                         // Values are parsed from the property's string form. An unexpected format
                         // throws, and this handler has no catch, so the exception reaches the code
                         // that raised the change.
                         loadedRegister = uint.Parse(deviceProperty.Property.ToString());
                         break;
-                    case E_PID.SurfaceControlEMEMlevelAutoRecall:
+                    case (E_PID)5015: // MasterEMemLevel.AutoRecall
                         autoRecall = bool.Parse(deviceProperty.Property.ToString());
                         break;
-                    case E_PID.SurfaceControlEMEMlevelAutorun:
+                    case (E_PID)5006: // MasterEMemLevel.AutoRun
                         autoRun = bool.Parse(deviceProperty.Property.ToString());
                         break;
-                    case E_PID.SurfaceControlEMEMlevelCurRegName:
+                    case (E_PID)5008: // MasterEMemLevel.CurRegName
                         loadedRegisterName = deviceProperty.Property.ToString();
                         break;
-                    case E_PID.SurfaceControlEMEMlevelEffDisState:
+                    case (E_PID)5010: // MasterEMemLevel.EffDisState
                         effectsDissolve = bool.Parse(deviceProperty.Property.ToString());
                         break;
-                    case E_PID.SurfaceControlEMEMlevelSequenceState:
+                    case (E_PID)5011: // MasterEMemLevel.SequenceState
                         sequence = bool.Parse(deviceProperty.Property.ToString());
                         break;
-                    case E_PID.SurfaceControlEMEMlevelNextAvailEMEMReg:
+                    case (E_PID)5016: // MasterEMemLevel.NextAvailEMEMReg
                         nextEmpty = uint.Parse(deviceProperty.Property.ToString());
                         break;
-                    case E_PID.SurfaceControlEMEMlevelReverse:
+                    case (E_PID)5915: // MasterEMemLevel.Reverse
                         reverse = bool.Parse(deviceProperty.Property.ToString());
                         break;
-                    case E_PID.SurfaceControlEMEMlevelStopNextKF:
+                    case (E_PID)5914: // MasterEMemLevel.StopNextKF
                         stopNext = bool.Parse(deviceProperty.Property.ToString());
                         break;
-                    case E_PID.SurfaceControlEMEMlevelKFPause:
+                    case (E_PID)5921: // MasterEMemLevel.KfPauseState
                         int ithValue = int.Parse(deviceProperty.Property.ToString());
                         // Any nonzero value counts as paused, not only the 2 that SetPauseState
                         // writes.

@@ -254,10 +254,10 @@ namespace Devices.ksp
                 {
                     // The device reports a zero-based index. Adding 1 stores the human-facing
                     // number used by the rest of this class, so device index 4 becomes macro 5.
-                    case E_PID.MacroCurrent:
+                    case E_PID.PID_MACRO_MANAGER_CURRENT:
                         this.currentMacro = (uint.Parse(dp.Property.ToString()) + 1);
                         break;
-                    case E_PID.MacroStatus:
+                    case E_PID.PID_MACRO_MANAGER_STATUS:
                         // Parse failures are not caught here, so they propagate to whoever raised
                         // PropertyChanged.
                         this.status = (MacroSystemStatus)(int.Parse(dp.Property.ToString()));
