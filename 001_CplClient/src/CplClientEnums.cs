@@ -869,9 +869,6 @@ namespace CplClient
         E_Suite1 = 3,
         E_Suite2 = 4,
         E_Suite3 = 5,
-        E_SUITE_ID_FLEX = 6,
-        eSuite1 = 7,
-        eSuite2 = 8,
         Hammer = 9,
         IVGBgenAux = 10,
         kGlobalID = 11,
@@ -881,8 +878,6 @@ namespace CplClient
         Production = 15,
         RP2021_11 = 16,
         Studio = 17,
-        SUITE_ONE = 18,
-        SUITE_TWO = 19,
         Unknown = 20,
     }
 

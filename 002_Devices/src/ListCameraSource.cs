@@ -513,11 +513,11 @@ namespace Devices
 
             E_SuiteIDType suiteType = (E_SuiteIDType) Enum.ToObject(typeof (E_SuiteIDType), suiteID);
             string disp = String.Empty;
-            if (suiteType == E_SuiteIDType.SUITE_ONE)
+            if (suiteType == E_SuiteIDType.E_Suite1)
             {
                 disp = "S1";
             }
-            else if (suiteType == E_SuiteIDType.SUITE_TWO)
+            else if (suiteType == E_SuiteIDType.E_Suite2)
             {
                 disp = "S2";
             }

@@ -1688,7 +1688,7 @@ namespace Devices
             CplClient.E_DID did = 0;
             // Outside the FLEX suite the DID stays 0, so match definitions then get no keyframe
             // data.
-            if ((E_SuiteIDType)Frame.Instance.Surface_Global.WhatSuiteAmI.Property == E_SuiteIDType.E_SUITE_ID_FLEX)
+            if ((E_SuiteIDType)Frame.Instance.Surface_Global.WhatSuiteAmI.Property == E_SuiteIDType.Production)
             {
                 did = (E_DID)(0x9F000000 + subLevelID + eMemLevel * 16);
             }
