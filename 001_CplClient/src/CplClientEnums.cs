@@ -276,24 +276,12 @@ namespace CplClient
 
     public enum E_EID_ClearWorkBuffer
     {
-        CXEID_RZR_TRFM_ENG_ALL_PARMS = 0,
-        CXEID_RZR_TRFM_ENG_TRFM_ONLY = 1,
-        CXEID_TRFM_ENG_ALL_PARMS = 2,
-        CXEID_TRFM_ENG_TRFM_ONLY = 3,
-        EID_CLEAR_ALL_PARAMETERS = 4,
-        EID_CLEAR_TRANSFORMS_ONLY = 5,
         EID_ClearWorkBuffer_DelCurFB = 6,
         EID_ClearWorkBuffer_DelFB11 = 7,
-        EID_RESIZER_CLEAR_ALL_PARAMETERS = 8,
-        EID_RESIZER_CLEAR_TRANSFORMS_ONLY = 9,
         kEIDCWB_ResizerTransformEngine_AllParameters = 10,
         kEIDCWB_ResizerTransformEngine_TransformsOnly = 11,
         kEIDCWB_TransformEngine_AllParameters = 12,
         kEIDCWB_TransformEngine_TransformsOnly = 13,
-        kEIDWB_ResizerTE_Files = 14,
-        kEIDWB_ResizerTE_Param = 15,
-        kEIDWB_TE_Files = 16,
-        kEIDWB_TE_Param = 17,
         LearnDelayedEffDis = 18,
         RestoreFactoryDefaults = 19,
     }

@@ -161,7 +161,7 @@ namespace Devices
             {
                 // The payload is one byte holding the clear mode; the event ID is the same for all
                 // four clear commands and only this byte differs.
-                byte[] buffer = new byte[] { Convert.ToByte(E_EID_ClearWorkBuffer.EID_CLEAR_ALL_PARAMETERS) };
+                byte[] buffer = new byte[] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDCWB_TransformEngine_AllParameters) };
                 SendEvent(E_EID.EID_BKGD_CLEAR_WB, buffer, (Int16)buffer.Length);
             }
             catch (Exception e)
@@ -179,7 +179,7 @@ namespace Devices
             // above.
             try
             {
-                byte[] buffer = new byte[] { Convert.ToByte(E_EID_ClearWorkBuffer.EID_CLEAR_TRANSFORMS_ONLY) };
+                byte[] buffer = new byte[] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDCWB_TransformEngine_TransformsOnly) };
                 SendEvent(E_EID.EID_BKGD_CLEAR_WB, buffer, (Int16)buffer.Length);
             }
             catch (Exception e)
@@ -197,7 +197,7 @@ namespace Devices
             // the resizer buffer.
             try
             {
-                byte[] buffer = new byte[] { Convert.ToByte(E_EID_ClearWorkBuffer.EID_RESIZER_CLEAR_ALL_PARAMETERS) };
+                byte[] buffer = new byte[] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDCWB_ResizerTransformEngine_AllParameters) };
                 SendEvent(E_EID.EID_BKGD_CLEAR_WB, buffer, (Int16)buffer.Length);
             }
             catch (Exception e)
@@ -213,7 +213,7 @@ namespace Devices
         {
             try
             {
-                byte[] buffer = new byte[] { Convert.ToByte(E_EID_ClearWorkBuffer.EID_RESIZER_CLEAR_TRANSFORMS_ONLY) };
+                byte[] buffer = new byte[] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDCWB_ResizerTransformEngine_TransformsOnly) };
                 SendEvent(E_EID.EID_BKGD_CLEAR_WB, buffer, (Int16)buffer.Length);
             }
             catch (Exception e)

@@ -286,7 +286,7 @@ namespace Devices
             {
                 // Convert.ToByte throws OverflowException if the enum value exceeds 255; the catch
                 // below would then log it and send nothing.
-                byte[] data = { Convert.ToByte(CplClient.E_EID_ClearWorkBuffer.CXEID_TRFM_ENG_ALL_PARMS) };
+                byte[] data = { Convert.ToByte(CplClient.E_EID_ClearWorkBuffer.kEIDCWB_TransformEngine_AllParameters) };
                 SendEvent(CplClient.E_EID.CXEID_CLEAR_WORK_BUFFER, data, (Int16)data.Length);
             }
             catch (Exception ex)
@@ -303,7 +303,7 @@ namespace Devices
         {
             try
             {
-                byte[] data = { Convert.ToByte(CplClient.E_EID_ClearWorkBuffer.CXEID_TRFM_ENG_TRFM_ONLY) };
+                byte[] data = { Convert.ToByte(CplClient.E_EID_ClearWorkBuffer.kEIDCWB_TransformEngine_TransformsOnly) };
                 SendEvent(CplClient.E_EID.CXEID_CLEAR_WORK_BUFFER, data, (Int16)data.Length);
             }
             catch (Exception ex)
@@ -320,7 +320,7 @@ namespace Devices
         {
             try
             {
-                byte[] data = { Convert.ToByte(CplClient.E_EID_ClearWorkBuffer.CXEID_RZR_TRFM_ENG_ALL_PARMS) };
+                byte[] data = { Convert.ToByte(CplClient.E_EID_ClearWorkBuffer.kEIDCWB_ResizerTransformEngine_AllParameters) };
                 SendEvent(CplClient.E_EID.CXEID_CLEAR_WORK_BUFFER, data, (Int16)data.Length);
             }
             catch (Exception ex)
@@ -336,7 +336,7 @@ namespace Devices
         {
             try
             {
-                byte[] data = { Convert.ToByte(CplClient.E_EID_ClearWorkBuffer.CXEID_RZR_TRFM_ENG_TRFM_ONLY) };
+                byte[] data = { Convert.ToByte(CplClient.E_EID_ClearWorkBuffer.kEIDCWB_ResizerTransformEngine_TransformsOnly) };
                 SendEvent(CplClient.E_EID.CXEID_CLEAR_WORK_BUFFER, data, (Int16)data.Length);
             }
             catch (Exception ex)

@@ -299,7 +299,7 @@ namespace Devices
                 // The payload is a single byte that selects what to clear. The same
                 // clear-work-buffer event is reused with a different selector in each of the
                 // methods below.
-                byte[] payload = new byte[1] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDWB_TE_Param) };
+                byte[] payload = new byte[1] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDCWB_TransformEngine_AllParameters) };
                 SendEvent(E_EID.kDEVICE_CLEAR_WORK_BUFFER_EID, payload, (short)payload.Length);
 
             }
@@ -317,7 +317,7 @@ namespace Devices
             try
             {
 
-                byte[] payload = new byte[1] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDWB_TE_Files) };
+                byte[] payload = new byte[1] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDCWB_TransformEngine_TransformsOnly) };
                 SendEvent(E_EID.kDEVICE_CLEAR_WORK_BUFFER_EID, payload, (short)payload.Length);
 
             }
@@ -335,7 +335,7 @@ namespace Devices
             try
             {
 
-                byte[] payload = new byte[1] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDWB_ResizerTE_Param) };
+                byte[] payload = new byte[1] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDCWB_ResizerTransformEngine_AllParameters) };
                 SendEvent(E_EID.kDEVICE_CLEAR_WORK_BUFFER_EID, payload, (short)payload.Length);
 
             }
@@ -353,7 +353,7 @@ namespace Devices
             try
             {
 
-                byte[] payload = new byte[1] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDWB_ResizerTE_Files) };
+                byte[] payload = new byte[1] { Convert.ToByte(E_EID_ClearWorkBuffer.kEIDCWB_ResizerTransformEngine_TransformsOnly) };
                 SendEvent(E_EID.kDEVICE_CLEAR_WORK_BUFFER_EID, payload, (short)payload.Length);
 
             }
