@@ -24,6 +24,7 @@ namespace Tests
 
         public Frame Initialize()
         {
+            ModelReset.Forget();
             Frame.Instance.Initialize("127.0.0.1", Server.Port);
             return Frame.Instance;
         }
