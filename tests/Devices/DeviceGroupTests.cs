@@ -36,20 +36,47 @@ namespace Tests
             FrameRig.WaitFor(() => frame.ME[0].IsEnabled.Property is false, "ME 1 off in suite 2");
         }
         [Fact]
-        public void Again()
+        public void ClipStoreChannelEnablesAnExternalDeviceTheExternalListLacks()
         {
             Frame frame = rig.Initialize();
-            E_DID surface = frame.Surface_Global.DID;
-            rig.Server.SetValue((int)SurfaceGlobalProperties.WhatSurfaceAmI, (int)surface, (int)E_CtrlSurfaceIDType.PSC_2_ME);
-            FrameRig.WaitFor(() => frame.ME[0].IsEnabled.Property is false, "ME 1 off while nothing is acquired");
+            ResourceAcquisition acquisition = frame.ResourceAcquisition;
+            ExternalDeviceInfo first = frame.ExternalDevices[0].Extra, second = frame.ExternalDevices[1].Extra;
+            FrameRig.WaitFor(() => first.IsEnabled.Property is false, "device 1 off while nothing is acquired");
 
-            Acquire(frame.ResourceAcquisition.MixEffects, frame.ME[0].DID, E_SuiteIDType.E_Suite1);
-            FrameRig.WaitFor(() => frame.ME[0].IsEnabled.Property is true, "ME 1 acquired by suite 1");
-            Assert.False((bool)frame.ME[1].IsEnabled.Property);
+            Acquire(acquisition.ClipStoreChannels, first.DID, E_SuiteIDType.Any);
+            Acquire(acquisition.ExternalDevices, second.DID, E_SuiteIDType.Any);
+            FrameRig.WaitFor(() => first.IsEnabled.Property is true && second.IsEnabled.Property is true, "both acquired");
+            Assert.False((bool)frame.ExternalDevices[2].Extra.IsEnabled.Property);
+        }
 
-            // The panel becomes a suite 2 surface: ME 1 belongs to suite 1 only.
-            rig.Server.SetValue((int)SurfaceGlobalProperties.WhatSurfaceAmI, (int)surface, (int)E_CtrlSurfaceIDType.PSC_1_ME);
-            FrameRig.WaitFor(() => frame.ME[0].IsEnabled.Property is false, "ME 1 off in suite 2");
+        [Fact]
+        public void EdpmListDecidesOverTheMixEffectListExceptOnBctAndCarbon()
+        {
+            Frame frame = rig.Initialize();
+            ResourceAcquisition acquisition = frame.ResourceAcquisition;
+            Acquire(acquisition.MixEffects, frame.EDPM[0].DID, E_SuiteIDType.Any);
+            FrameRig.WaitFor(() => frame.EDPM[0].IsEnabled.Property is true, "BCT: the ME list decides");
+
+            eDPM bct = frame.EDPM[0];
+            rig.Server.SetValue((int)SystemSwitcher_GlobalProperties.SystemModel, (int)frame.SystemSwitcher_Global.DID, (int)E_SystemModel.ElNino26);
+            FrameRig.WaitFor(() => frame.EDPM[0] != bct && frame.EDPM[0].IsEnabled.Property is false, "ElNino: the eDPM list decides");
+            Acquire(acquisition.EDPMResources, frame.EDPM[0].DID, E_SuiteIDType.Any);
+            FrameRig.WaitFor(() => frame.EDPM[0].IsEnabled.Property is true, "acquired through the eDPM list");
+        }
+
+        [Fact]
+        public void AcquiredMixEffectListCarriesTheKeyerIncarnations()
+        {
+            Frame frame = rig.Initialize();
+            AcquireMEList list = frame.ListCollection.AcquireMEList;
+            rig.Server.AddItem((int)list.LID, (int)list.DID, list.ListNumber,
+                ("LogicalMeId", (short)2), ("MEAvatar", (short)1), ("KeyerCount", (ushort)6), ("KeyerIncarnations", new short[] { 1, 2, 3, 4, 5, 6 }));
+            list.Subscribe();
+
+            FrameRig.WaitFor(() => list.ItemList.Any(), "the acquired ME");
+            MEAcquireResourceItem item = list.ItemList.Single();
+            Assert.Equal((E_DID)2, item.LogicalMEID);
+            Assert.Equal(new short[] { 1, 2, 3, 4, 5, 6 }, item.KeyerIncarnations);
         }
     }
 }
