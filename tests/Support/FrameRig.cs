@@ -1,7 +1,9 @@
 using System;
 using System.Diagnostics;
+using System.Reflection;
 using System.Threading;
 using Devices;
+using Devices.CplParameters;
 using Stubs.Frame;
 using Xunit;
 
@@ -15,7 +17,11 @@ namespace Tests
     {
         public FrameServer Server { get; } = new FrameServer(0);
 
-        /// <summary>Starts the stand-in; call Seed on it first where the model needs values at start.</summary>
+        /// <summary>
+        /// Starts the stand-in; call Seed on it first where the model needs values at start. The model
+        /// starts anew, as in a new process: Frame.Instance and the pooled device states (whose
+        /// subscriptions an earlier Close ended) are made again on first use.
+        /// </summary>
         public FrameRig(Action<FrameServer> seed = null)
         {
             SynchronizationContext.SetSynchronizationContext(null);
@@ -24,7 +30,6 @@ namespace Tests
 
         public Frame Initialize()
         {
-            ModelReset.Forget();
             Frame.Instance.Initialize("127.0.0.1", Server.Port);
             return Frame.Instance;
         }
