@@ -25,6 +25,8 @@ namespace Tests
         public FrameRig(Action<FrameServer> seed = null)
         {
             SynchronizationContext.SetSynchronizationContext(null);
+            typeof(Frame).GetField("_instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            typeof(CplPidManager).GetField("instance", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
             seed?.Invoke(Server);
         }
 
