@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Net;
 using CplClient;
 using Devices;
 using Devices.ResourceAcquisition;
@@ -83,6 +84,91 @@ namespace Tests.Devices
             MEAcquireResourceItem item = list.ItemList.Single();
             Assert.Equal((E_DID)2, item.LogicalMEID);
             Assert.Equal(new short[] { 1, 2, 3, 4, 5, 6 }, item.KeyerIncarnations);
+        });
+
+        [Fact]
+        public void SourceMemoryAndTimelineCopySwapItemsCarryTheirSourcesInNetworkOrder() => WithFrame((server, frame) =>
+        {
+            E_DID me1 = frame.ME[0].DID, me2 = frame.ME[1].DID;
+            frame.CopySwapSource.Swap(me1, me2, 5, 6, 1, 2, 1, 3, 4);
+            frame.CopySwapTimeline.Undo(me1, me2, 7, 8, 0, 0, 0);
+            FrameRig.WaitFor(() => server.Events.Count == 2, "both copy/swap events");
+
+            var source = FrameItem.Read(server.Events[0].Data);
+            var timeline = FrameItem.Read(server.Events[1].Data);
+            Assert.Equal(new[] { (int)frame.CopySwapSource.DID, (int)frame.CopySwapTimeline.DID }, server.Events.Select(e => e.Did));
+            Assert.All(server.Events, e => Assert.Equal(325, e.Eid));
+            Assert.Equal(new object[] { (byte)eCopySwapAction.CPL_COPYSWAP_SWAP, (byte)1, (byte)4, IPAddress.HostToNetworkOrder(5), IPAddress.HostToNetworkOrder(6), IPAddress.HostToNetworkOrder((int)me2) },
+                new[] { source["nCommand"], source["nFormat"], source["SrcMemDelimeter"], source["SrcSourceID"], source["DestSourceID"], source["lDestDID"] });
+            Assert.Equal(new object[] { (byte)eCopySwapAction.CPL_COPYSWAP_UNDO, (byte)0, (byte)0, IPAddress.HostToNetworkOrder(7) },
+                new[] { timeline["nCommand"], timeline["nFormat"], timeline["SrcMemDelimeter"], timeline["SrcSourceID"] });
+        });
+
+        [Fact]
+        public void SubLevelTimelineParametersAndKeyframesFollowTheirOwnSubLevel() => WithFrame((server, frame) =>
+        {
+            E_DID[] subLevels = frame.SubLevelParam.DictionaryList.Keys.Take(2).ToArray();
+            foreach (E_DID subLevel in subLevels)
+                frame.SubLevelParam.Subscribe(subLevel);
+            server.SetValue((int)E_PID.Trigger_Delegate_Is_Timeline, (int)subLevels[1], 1);
+            FrameRig.WaitFor(() => Equals(frame.SubLevelParam.DictionaryList[subLevels[1]].TimelineDelegate.Property, 1), "the second sub-level's delegate");
+            Assert.Null(frame.SubLevelParam.DictionaryList[subLevels[0]].TimelineDelegate.Property);
+
+            ListKFTimeline keyframes = frame.KFTimelineMgr.KfTimeDictionary[subLevels[0]].KFTimelineList;
+            server.AddItem((int)keyframes.LID, (int)subLevels[0], keyframes.ListNumber, ("KfTime", 90u), ("Pause", (byte)1));
+            frame.KFTimelineMgr.Subscribe(subLevels[0]);
+            FrameRig.WaitFor(() => keyframes.ItemList.Any(), "the keyframe");
+            Assert.Equal(90u, keyframes.ItemList.Single().KfTime);
+        });
+
+        [Fact]
+        public void DirectPlaybackDeviceListShowsWhichAreInstalledAndInUse() => WithFrame((server, frame) =>
+        {
+            var dpms = (ListDPM)frame.ListCollection.DPMList;
+            server.AddItem((int)dpms.LID, (int)dpms.DID, dpms.ListNumber, ("DpmID", 1), ("Installed", (byte)1), ("InUse", (byte)0));
+            server.AddItem((int)dpms.LID, (int)dpms.DID, dpms.ListNumber, ("DpmID", 2), ("Installed", (byte)1), ("InUse", (byte)1));
+            dpms.Subscribe();
+
+            FrameRig.WaitFor(() => dpms.ItemList.Count() == 2, "both DPMs");
+            Assert.Equal(new[] { "1 True False", "2 True True" }, dpms.ItemList.Select(d => d.DpmID + " " + d.IsInstalled + " " + d.IsInUsed));
+        });
+
+        [Fact]
+        public void AcquiredDeviceIdMovesTheAcquiredDeviceInfoToThatSlot() => WithFrame((server, frame) =>
+        {
+            ExternalDeviceInfo info = frame.ExternalDevices[0].Extra;
+            const int slot = 0x23, acquired = 0x3E000000 + (slot << 4) + 2;
+            E_DID slotDid = E_DID.kDIDExtDevDomainMsg + slot * 0x10;
+            server.SetValue((int)E_PID.kVTRIfProtocolPID, (int)slotDid, 5);
+
+            server.SetValue((int)E_PID.kAcquiredDeviceID, (int)info.DID, acquired);
+            FrameRig.WaitFor(() => info.ExternalDeviceAcquiredDeviceInfo.DID == slotDid, "the acquired slot");
+            FrameRig.WaitFor(() => Equals(info.ExternalDeviceAcquiredDeviceInfo.VtrIfProtocol.Property, 5), "the slot's protocol");
+        });
+
+        [Fact]
+        public void MappingButtonsAreAddressedByButtonCrossbarAndRow() => WithFrame((server, frame) =>
+        {
+            // button 3 of the ME 2 row of the 35 pin crossbar
+            int offset = (3 << 12) + ((int)E_CrossbarTypes.Crossbar_35_pin << 8) + (1 << 4);
+            server.SetValue((int)E_PID.kButtonSourceID, (int)E_DID.kOldCRP + offset, 17);
+
+            SurfacePanelMappingButtons buttons = frame.SurfacePanelMappingButtons;
+            FrameRig.WaitFor(() => Equals(buttons.CrossBar35Button.ListME2[2].ButtonSourceID.Property, 17), "the mapped source");
+            Assert.Null(buttons.CrossBar25Button.ListME2[2].ButtonSourceID.Property);
+            Assert.Null(buttons.CrossBar35Button.ListME1[2].ButtonSourceID.Property);
+        });
+
+        [Fact]
+        public void ResourceManagerAssignsAndReleasesForTheSuiteGiven() => WithFrame((server, frame) =>
+        {
+            frame.SystemResourceMgr.AssignResource((E_DID)0x02008050, (E_DID)0x40000001, E_SuiteIDType.E_Suite2);
+            frame.SystemResourceMgr.ReleaseResource((E_DID)0x02008050, E_SuiteIDType.E_Suite1);
+            FrameRig.WaitFor(() => server.Events.Count == 2, "both events");
+
+            Assert.Equal(new[] { 1208, 1209 }, server.Events.Select(e => e.Eid));
+            Assert.Equal(new byte[] { 2, 0, 0x80, 0x50, 0x40, 0, 0, 1, 0, 2 }, server.Events[0].Data);
+            Assert.Equal(new byte[] { 2, 0, 0x80, 0x50, 0, 0 }, server.Events[1].Data);
         });
     }
 }
