@@ -170,5 +170,26 @@ namespace Tests.Devices
             Assert.Equal(new byte[] { 2, 0, 0x80, 0x50, 0x40, 0, 0, 1, 0, 2 }, server.Events[0].Data);
             Assert.Equal(new byte[] { 2, 0, 0x80, 0x50, 0, 0 }, server.Events[1].Data);
         });
+
+        [Fact]
+        public void RouterSourceListNamesItsExternalDevicesAndTakesTheFramesHandleForAnAdd() => WithFrame((server, frame) =>
+        {
+            var routes = (ListRouterExtDev)frame.ListCollection.RouterExtDev;
+            ExternalDevice vtr = frame.ExternalDevices[2];
+            server.SetValue((int)E_PID.kDeviceName, (int)vtr.DID, "VTR 3");
+            server.AddItem((int)routes.LID, (int)routes.DID, routes.ListNumber,
+                ("ExtDevID", (ushort)vtr.ID), ("ExtDevType", (ushort)1), ("RtrSrcName", "Cam 7"), ("ValidRtrSrc", (byte)1));
+            routes.Subscribe();
+            DispatcherPump.WaitFor(() => routes.GetDispItem("Cam 7")?.ExtDevName == "VTR 3", "the device's name");
+
+            // the device is renamed: the list shows the new name through its dispatcher
+            server.SetValue((int)E_PID.kDeviceName, (int)vtr.DID, "Replay");
+            DispatcherPump.WaitFor(() => routes.GetDispItem("Cam 7")?.ExtDevName == "Replay", "the new name");
+
+            routes.AddItem(4, 1, "Cam 8");
+            DispatcherPump.WaitFor(() => routes.GetDispItem("Cam 8") != null, "the echo of the added source");
+            Assert.NotEqual(0, routes.GetDispItem("Cam 8").EntryID);
+            Assert.NotEqual(routes.GetDispItem("Cam 7").EntryID, routes.GetDispItem("Cam 8").EntryID);
+        });
     }
 }
