@@ -536,12 +536,6 @@ namespace CplClient
         SourceAlias = 141,
     }
 
-    public enum E_ListItemLifeCycleStatus
-    {
-        eIsDeletedFromList = 0,
-        eIsModified = 1,
-    }
-
     public enum E_ListItemStatusStates
     {
         CPL_ITEM_NEW = 1,
@@ -808,8 +802,6 @@ namespace CplClient
         E_Suite2 = 4,
         E_Suite3 = 5,
         E_SUITE_ID_FLEX = 6,
-        eSuite1 = 7,
-        eSuite2 = 8,
         Hammer = 9,
         IVGBgenAux = 10,
         kGlobalID = 11,

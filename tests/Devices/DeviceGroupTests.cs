@@ -3,6 +3,7 @@ using System.Linq;
 using System.Net;
 using CplClient;
 using Devices;
+using Devices.ImageStore;
 using Devices.ResourceAcquisition;
 using Stubs.Frame;
 using Xunit;
@@ -16,9 +17,9 @@ namespace Tests.Devices
     public class DeviceGroupTests
     {
         /// <summary>Runs a test on a frame joined to a fresh stand-in (made here, so deliveries go to the client's thread).</summary>
-        static void WithFrame(Action<FrameServer, Frame> test)
+        static void WithFrame(Action<FrameServer, Frame> test, Action<FrameServer> seed = null)
         {
-            using (var rig = new FrameRig())
+            using (var rig = new FrameRig(seed))
                 test(rig.Server, rig.Initialize());
         }
 
@@ -190,6 +191,26 @@ namespace Tests.Devices
             DispatcherPump.WaitFor(() => routes.GetDispItem("Cam 8") != null, "the echo of the added source");
             Assert.NotEqual(0, routes.GetDispItem("Cam 8").EntryID);
             Assert.NotEqual(routes.GetDispItem("Cam 7").EntryID, routes.GetDispItem("Cam 8").EntryID);
+        });
+
+        [Fact]
+        public void ImageStoreListShowsTheSuitesThumbnailsAndSendsRenameAndDelete() => WithFrame((server, frame) =>
+        {
+            ImageStoreSourceList images = frame.ImageStore.ImageList;
+            FrameRig.WaitFor(() => frame.ImageStore.GetImageItemByID(12) != null, "the image");
+            Assert.Contains("suite=0002&id=0012", frame.ImageStore.GetImageItemByID(12).ThumbnailUrl);
+
+            frame.ImageStore.ModifyImageName(12, "Bug");
+            FrameRig.WaitFor(() => frame.ImageStore.GetImageItemByID(12)?.ImageName == "Bug", "the renamed image");
+            frame.ImageStore.DeleteCacheItemByID(12);
+            FrameRig.WaitFor(() => frame.ImageStore.GetImageItemByID(12) == null, "the deletion");
+            Assert.Equal(new uint[] { 13 }, images.ItemList.Select(i => i.ImageID));
+        }, server =>
+        {
+            // a suite 2 panel, and the frame's still library with two images
+            server.SetValue((int)SurfaceGlobalProperties.WhatSurfaceAmI, (int)CPLHelper.EncodeDIDSurface(), (int)E_CtrlSurfaceIDType.PSC_1_ME);
+            foreach (uint image in new uint[] { 12, 13 })
+                server.AddItem((int)E_LID.LID_ImageStoreItem, (int)CPLHelper.EncodeDIDImageStore(), 1, ("ImageID", image), ("ImageName", "Logo " + image));
         });
     }
 }

@@ -218,11 +218,11 @@ namespace Devices.ImageStore
             if (getSuite.Property != null)
             {
                 var suite = (E_SuiteIDType)(Enum.ToObject(typeof(E_SuiteIDType), Frame.Instance.Surface_Global.WhatSuiteAmI.Property));
-                if (suite == E_SuiteIDType.eSuite1)
+                if (suite == E_SuiteIDType.E_Suite1)
                 {
                     suiteNum = 1;
                 }
-                if (suite == E_SuiteIDType.eSuite2)
+                if (suite == E_SuiteIDType.E_Suite2)
                 {
                     suiteNum = 2;
                 }

@@ -174,7 +174,7 @@ namespace Devices.ImageStore
             if (deleteItem != null)
             {
                 // The lifecycle status tells the store to delete rather than modify.
-                deleteItem.ItemStatus = (ushort)E_ListItemLifeCycleStatus.eIsDeletedFromList;
+                deleteItem.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
                 listSub.SetImageMetadata(DID, LID, ListNumber, deleteItem);
             }
         }
@@ -192,7 +192,7 @@ namespace Devices.ImageStore
             ImageMetaItem modifyItem = GetImageItem(imageID);
             if (modifyItem != null)
             {
-                modifyItem.ItemStatus = (ushort)E_ListItemLifeCycleStatus.eIsModified;
+                modifyItem.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 modifyItem.ImageName = imageName;
                 listSub.SetImageMetadata(DID, LID, ListNumber, modifyItem);
             }
@@ -209,7 +209,7 @@ namespace Devices.ImageStore
             ImageMetaItem modifyItem = GetImageItem(imageID);
             if (modifyItem != null)
             {
-                modifyItem.ItemStatus = (ushort)E_ListItemLifeCycleStatus.eIsModified;
+                modifyItem.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 modifyItem.FreezeMode = Convert.ToByte(freezeMode);
                 listSub.SetImageMetadata(DID, LID, ListNumber, modifyItem);
             }
@@ -229,7 +229,7 @@ namespace Devices.ImageStore
             if (modifyItem != null)
             {
                 // ItemStatus is not copied from the item; it is always forced to modified.
-                modifyItem.ItemStatus = (ushort)E_ListItemLifeCycleStatus.eIsModified;
+                modifyItem.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 modifyItem.ImageID = item.ImageID;
                 modifyItem.AudioOffset = item.AudioOffset;
                 modifyItem.ClipLength = item.ClipLength;
