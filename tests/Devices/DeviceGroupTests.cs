@@ -23,6 +23,12 @@ namespace Tests.Devices
                 test(rig.Server, rig.Initialize());
         }
 
+        /// <summary>The frame sets a parameter of the model.</summary>
+        static void FrameSets(FrameServer server, IProperty property, object value)
+        {
+            server.SetValue((int)property.PID, (int)property.DID, value);
+        }
+
         /// <summary>The frame assigns a physical resource to a logical device of a suite.</summary>
         static void Acquire(FrameServer server, PhysicalResourceAssignmentList list, E_DID logical, E_SuiteIDType suite)
         {
@@ -211,6 +217,36 @@ namespace Tests.Devices
             server.SetValue((int)SurfaceGlobalProperties.WhatSurfaceAmI, (int)CPLHelper.EncodeDIDSurface(), (int)E_CtrlSurfaceIDType.PSC_1_ME);
             foreach (uint image in new uint[] { 12, 13 })
                 server.AddItem((int)E_LID.LID_ImageStoreItem, (int)CPLHelper.EncodeDIDImageStore(), 1, ("ImageID", image), ("ImageName", "Logo " + image));
+        });
+
+        [Fact]
+        public void WipePathTypeIsTheTypeAllFiveWipeSubPathsShare() => WithFrame((server, frame) =>
+        {
+            MEWipePath wipe = frame.ME[0].WipePath[0];
+            wipe.AssignTypePropertyChangedEventHandler();
+            IProperty[] types = { wipe.AspectOrRotatePath.Type, wipe.PosPath.Type, wipe.ModPath.Type, wipe.SplitsPath.Type, wipe.PatMixPath.Type };
+            foreach (IProperty type in types)
+                FrameSets(server, type, 3);
+            FrameRig.WaitFor(() => Equals(wipe.Type.Property, 3), "the common type");
+
+            FrameSets(server, types[4], 2);
+            FrameRig.WaitFor(() => Equals(wipe.Type.Property, 0), "no common type");
+        });
+
+        [Fact]
+        public void BackgroundPathHoldsWhenItsSixPictureSubPathsHoldWhateverTheMatteFill() => WithFrame((server, frame) =>
+        {
+            MEABUPath background = frame.ME[1].ABUPath[0];
+            background.AssignHoldPropertyChangedEventHandler();
+            IProperty[] holds = { background.VideoProcPath.Hold, background.AspectPath2DPM.Hold, background.PostXformPath2DPM.Hold,
+                background.CropPath2DPM.Hold, background.BorderPath2DPM.Hold, background.EdgePinPath2DPM.Hold };
+            foreach (IProperty hold in holds)
+                FrameSets(server, hold, true);
+            FrameSets(server, background.MatteFillPath2DPM.Hold, false);
+            FrameRig.WaitFor(() => Equals(background.Hold.Property, true), "the path's hold");
+
+            FrameSets(server, holds[3], false);
+            FrameRig.WaitFor(() => Equals(background.Hold.Property, false), "the crop's release");
         });
     }
 }
