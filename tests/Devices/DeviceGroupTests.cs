@@ -80,6 +80,19 @@ namespace Tests.Devices
         });
 
         [Fact]
+        public void ImageStoreOutputIsEnabledByTheChannelOfItsLogicalMachine() => WithFrame((server, frame) =>
+        {
+            FrameRig.WaitFor(() => frame.ImageStore.ImageStoreOutputList.Count == 10, "the model's outputs");
+            ImageStoreOutput first = frame.ImageStore.ImageStoreOutputList[0], second = frame.ImageStore.ImageStoreOutputList[1];
+            FrameRig.WaitFor(() => first.IsEnabled.Property is false, "output 1 off while nothing is acquired");
+
+            Acquire(server, frame.ResourceAcquisition.ImageStoreChannels, second.DID, E_SuiteIDType.Any);
+            Acquire(server, frame.ResourceAcquisition.ImageStoreChannels, first.ImageStoreLogicalDID, E_SuiteIDType.Any);
+            FrameRig.WaitFor(() => first.IsEnabled.Property is true, "output 1 by its logical machine");
+            Assert.False((bool)second.IsEnabled.Property);
+        }, server => server.SetValue((int)SystemSwitcher_GlobalProperties.SystemModel, 0x01000001, (int)E_SystemModel.ElNino32));
+
+        [Fact]
         public void AcquiredMixEffectListCarriesTheKeyerIncarnations() => WithFrame((server, frame) =>
         {
             AcquireMEList list = frame.ListCollection.AcquireMEList;
