@@ -90,7 +90,7 @@ namespace Tests.Devices
             Acquire(server, frame.ResourceAcquisition.ImageStoreChannels, first.ImageStoreLogicalDID, E_SuiteIDType.Any);
             FrameRig.WaitFor(() => first.IsEnabled.Property is true, "output 1 by its logical machine");
             Assert.False((bool)second.IsEnabled.Property);
-        }, server => server.SetValue((int)SystemSwitcher_GlobalProperties.SystemModel, 0x01000001, (int)E_SystemModel.ElNino32));
+        }, server => server.SetValue((int)SystemSwitcher_GlobalProperties.SystemModel, (int)E_DID.kDIDSystemSwitcher1, (int)E_SystemModel.ElNino32));
 
         [Fact]
         public void AcquiredMixEffectListCarriesTheKeyerIncarnations() => WithFrame((server, frame) =>
@@ -182,10 +182,11 @@ namespace Tests.Devices
         [Fact]
         public void ResourceManagerAssignsAndReleasesForTheSuiteGiven() => WithFrame((server, frame) =>
         {
-            frame.SystemResourceMgr.AssignResource((E_DID)0x02008050, (E_DID)0x40000001, E_SuiteIDType.E_Suite2);
-            frame.SystemResourceMgr.ReleaseResource((E_DID)0x02008050, E_SuiteIDType.E_Suite1);
+            frame.SystemResourceMgr.AssignResource(E_DID.kDIDME1, (E_DID)0x40000001, E_SuiteIDType.E_Suite2);
+            frame.SystemResourceMgr.ReleaseResource(E_DID.kDIDME1, E_SuiteIDType.E_Suite1);
             FrameRig.WaitFor(() => server.Events.Count == 2, "both events");
 
+            // the DIDs big-endian (ME 1 is 0x02008050), then the suite: suite 2 is 2, suite 1 is 0
             Assert.Equal(new[] { 1208, 1209 }, server.Events.Select(e => e.Eid));
             Assert.Equal(new byte[] { 2, 0, 0x80, 0x50, 0x40, 0, 0, 1, 0, 2 }, server.Events[0].Data);
             Assert.Equal(new byte[] { 2, 0, 0x80, 0x50, 0, 0 }, server.Events[1].Data);

@@ -173,7 +173,7 @@ namespace Devices.ImageStore
             ImageMetaItem deleteItem = GetImageItem(imageID);
             if (deleteItem != null)
             {
-                // The lifecycle status tells the store to delete rather than modify.
+                // The item status tells the store to delete rather than modify.
                 deleteItem.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
                 listSub.SetImageMetadata(DID, LID, ListNumber, deleteItem);
             }
