@@ -8,7 +8,7 @@ using Devices.ResourceAcquisition;
 using Stubs.Frame;
 using Xunit;
 
-namespace Tests.Devices
+namespace Tests
 {
     /// <summary>
     /// The device groups Frame builds, from Frame.Instance against the frame stand-in: resource acquisition,
