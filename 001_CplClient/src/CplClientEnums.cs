@@ -586,12 +586,6 @@ namespace CplClient
         SourceAlias = 141,
     }
 
-    public enum E_ListItemLifeCycleStatus
-    {
-        eIsDeletedFromList = 0,
-        eIsModified = 1,
-    }
-
     public enum E_ListItemStatusStates
     {
         CPL_ITEM_NEW = 1,
