@@ -17,7 +17,7 @@ namespace Tests.ClipStores
 
         public ConnectedClipStore()
         {
-            new Server(Address, "summit1");
+            new Server(Address, "server1");
             Store.Initialize(Address);
             FrameRig.WaitFor(() => Store.IsConnected, "the clip store to connect");
         }
@@ -33,7 +33,7 @@ namespace Tests.ClipStores
     /// </summary>
     public class ClipStoreTests : IClassFixture<ConnectedClipStore>, IDisposable
     {
-        private const string Name = "summit1";
+        private const string Name = "server1";
         private readonly Server server = new Server(ConnectedClipStore.Address, Name) { TransferRate = 100000 };
         private readonly string share = Path.Combine(Path.GetTempPath(), "clipshare-" + Guid.NewGuid().ToString("N"));
         private readonly ClipStore store;
@@ -82,7 +82,7 @@ namespace Tests.ClipStores
 
             store.Initialize("localhost");
             FrameRig.WaitFor(() => store.XmlConfigurationManager != null, "the first try");
-            using (new Server("localhost", "summit2") { SoftwareVersion = "2.5", BoardId = 7 })
+            using (new Server("localhost", "server2") { SoftwareVersion = "2.5", BoardId = 7 })
             {
                 FrameRig.WaitFor(() => store.IsConnected, "the reconnect loop");
                 Assert.Equal("2.5", store.ClipStoreVersion);
@@ -244,11 +244,11 @@ namespace Tests.ClipStores
             var store = new ClipStore();
             var statuses = new ConcurrentQueue<string>();
             store.ClipStoreStatus += statuses.Enqueue;
-            using (var server = new Server("localhost", "summit2") { RestartTime = 1500 })
+            using (var server = new Server("localhost", "server2") { RestartTime = 1500 })
             {
                 store.Initialize("localhost");
                 FrameRig.WaitFor(() => store.IsConnected, "the clip store to connect");
-                Import(store, "default/a", 300, "summit2");
+                Import(store, "default/a", 300, "server2");
                 Assert.True(store.TrimClip("default/a", "00:00:02:00", "00:00:04:00"));
                 Assert.Equal("00:00:02:00", store.GetCurrentClipMarkIn("default/a"));
                 Assert.Equal(server.SystemModel, store.GetSystemModel());

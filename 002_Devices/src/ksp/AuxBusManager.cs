@@ -293,7 +293,7 @@ namespace Devices.ksp
             }
             else
             {
-                // In classic mode the channel index is the bus value minus eDPM1, as in K-Frame
+                // In classic mode the channel index is the bus value minus eDPM1, as in the other
                 // mode.
                 DeviceProperty bh = Frame.Instance.EDPM[0].Channel[(int)this.bus - (int)DelegationBus.eDPM1].IsBusHeld as DeviceProperty;
                 bh.PropertyChanged += OnUpdateBusHeld;
