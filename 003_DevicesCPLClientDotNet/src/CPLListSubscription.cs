@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Reflection;
-using System.Threading;
 using CplClient;
 using LogNut;
 
@@ -96,46 +95,29 @@ namespace Devices.CPLClientDotNet
         };
 
         readonly CPLClient client;
-        readonly SynchronizationContext context;
-        readonly int id;
-        readonly object sync = new object();
-        volatile bool subscribed;
+        readonly SubscriptionSlot slot;
 
         internal CPLListSubscription(CPLClient client)
         {
             this.client = client;
-            context = SynchronizationContext.Current;
-            id = client.NextId();
+            slot = new SubscriptionSlot(client, this);
         }
 
         /// <summary>Asks the frame for the whole list and its later changes (the flags are not used).</summary>
         public void Subscribe(E_LID LID, UInt16 listNumber, E_DID DID, E_SubscribeFlags flags)
         {
-            lock (sync)
+            slot.Subscribe(CplOp.ListSubscribe, w =>
             {
-                subscribed = true;
-                client.Register(id, this);
-            }
-            client.Send(CplWire.Message(CplOp.ListSubscribe, w =>
-            {
-                w.Write(id);
                 w.Write((int)LID);
                 w.Write((int)DID);
                 w.Write((int)listNumber);
-            }));
+            });
         }
 
         /// <summary>Drops every list of this subscription; nothing more is delivered. Can be repeated, from any thread.</summary>
         public void Unsubscribe()
         {
-            lock (sync)
-            {
-                if (!subscribed)
-                    return;
-                subscribed = false;
-                client.Unregister(id);
-            }
-            client.Send(CplWire.Message(CplOp.Unsubscribe, w => w.Write(id)));
+            slot.Unsubscribe();
         }
 
         public void Destroy()
@@ -275,10 +257,8 @@ namespace Devices.CPLClientDotNet
                 itemProperty.SetValue(args, item);
             }
             FieldInfo handlersField = typeof(CPLListSubscription).GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic);
-            client.Post(context, () =>
+            slot.Post(() =>
             {
-                if (!subscribed)
-                    return;
                 var handlers = (Delegate)handlersField.GetValue(this);
                 if (handlers == null)
                     return;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.Threading;
 using CplClient;
 using LogNut;
 
@@ -28,46 +27,27 @@ namespace Devices.CPLClientDotNet
             { (E_PID)E_SystemSurfaceResourceControllerPIDs.kPID_ButtonDisplayIntensity, v => new Percent(v * 100) },
         };
 
-        readonly CPLClient client;
-        readonly SynchronizationContext context;
-        readonly int id;
-        readonly object sync = new object();
-        volatile bool subscribed;
+        readonly SubscriptionSlot slot;
 
         internal CPLSubscription(CPLClient client)
         {
-            this.client = client;
-            context = SynchronizationContext.Current;
-            id = client.NextId();
+            slot = new SubscriptionSlot(client, this);
         }
 
         /// <summary>Asks the frame for the parameter's value and its later changes (the flags are not used).</summary>
         public void Subscribe(E_PID PID, E_DID DID, E_SubscribeFlags flags)
         {
-            lock (sync)
+            slot.Subscribe(CplOp.Subscribe, w =>
             {
-                subscribed = true;
-                client.Register(id, this);
-            }
-            client.Send(CplWire.Message(CplOp.Subscribe, w =>
-            {
-                w.Write(id);
                 w.Write((int)PID);
                 w.Write((int)DID);
-            }));
+            });
         }
 
         /// <summary>Drops every parameter of this subscription; nothing more is delivered. Can be repeated, from any thread.</summary>
         public void Unsubscribe()
         {
-            lock (sync)
-            {
-                if (!subscribed)
-                    return;
-                subscribed = false;
-                client.Unregister(id);
-            }
-            client.Send(CplWire.Message(CplOp.Unsubscribe, w => w.Write(id)));
+            slot.Unsubscribe();
         }
 
         public void Destroy()
@@ -88,10 +68,8 @@ namespace Devices.CPLClientDotNet
             if (value is float f && UnitValues.TryGetValue(pid, out Func<float, object> unit))
                 value = unit(f);
             var args = new EventNameEventArgs { PID = pid, DID = did, Value = value };
-            client.Post(context, () =>
+            slot.Post(() =>
             {
-                if (!subscribed)
-                    return;
                 ReceiveEventHandler handlers = Receive;
                 if (handlers == null)
                     return;
