@@ -59,6 +59,8 @@ namespace KSP
         private ComboBox modeCombo;
         private WrapPanel sourceRow;
         private ComboBox busCombo;
+        private ToggleButton busHoldToggle;
+        private ToggleButton rulesHoldToggle;
         private WrapPanel sourceButtons;
         private ComboBox transitionTypeCombo;
         private Dictionary<TransitionElement, ToggleButton> elementToggles = new Dictionary<TransitionElement, ToggleButton>();
@@ -73,6 +75,9 @@ namespace KSP
         private KSPButton registerButton;
         private ToggleButton autoRecallToggle;
         private ToggleButton autoRunToggle;
+        private ToggleButton pauseToggle;
+        private ToggleButton reverseToggle;
+        private ToggleButton stopNextToggle;
         private TextBlock ememText;
         private WrapPanel auxRow;
         private WrapPanel auxDelegationButtons;
@@ -359,6 +364,15 @@ namespace KSP
                 delegationManager.SetBus(delegationManager.CurrentME, CurrentPartition, delegationManager.CurrentRow, (MEBus)busCombo.SelectedItem);
                 RefreshSources();
             });
+            busHoldToggle = AddToggle(sourceRow, "Hold", value =>
+            {
+                MEBus bus = CurrentBus;
+                if (MEManager.GetBusType(bus) == BusType.Key)
+                    CurrentMEManager.SetBusHold(MEManager.MEBusToKeyBus(bus), value);
+                else
+                    CurrentMEManager.SetBusHold(MEManager.MEBusToBackGroundBus(bus), value);
+            });
+            rulesHoldToggle = AddToggle(sourceRow, "Rules Hold", value => CurrentMEManager.SetRulesHold(value));
             sourceButtons = new WrapPanel();
             sourceRow.Children.Add(sourceButtons);
 
@@ -421,6 +435,9 @@ namespace KSP
             AddButton(row, "Rewind", () => Manager.ManagerEMEM.Rewind());
             autoRecallToggle = AddToggle(row, "Auto Recall", value => Manager.ManagerEMEM.SetAutoRecall(value));
             autoRunToggle = AddToggle(row, "Auto Run", value => Manager.ManagerEMEM.SetAutoRun(value));
+            pauseToggle = AddToggle(row, "Pause", value => Manager.ManagerEMEM.SetPauseState(value));
+            reverseToggle = AddToggle(row, "Reverse", value => Manager.ManagerEMEM.SetReverse(value));
+            stopNextToggle = AddToggle(row, "Stop Next KF", value => Manager.ManagerEMEM.SetStopNextKF(value));
             ememText = AddText(row);
 
             auxRow = AddRow(panelRows, "Aux");
@@ -587,11 +604,13 @@ namespace KSP
             refreshing = false;
             sourceButtons.Children.Clear();
             MEManager meManager = CurrentMEManager;
+            bool key = bus != MEBus.None && MEManager.GetBusType(bus) == BusType.Key;
+            busHoldToggle.IsChecked = meManager != null && bus != MEBus.None && (key ? meManager.GetBusHold(MEManager.MEBusToKeyBus(bus)) : meManager.GetBusHold(MEManager.MEBusToBackGroundBus(bus)));
+            rulesHoldToggle.IsChecked = meManager != null && meManager.RulesHold;
             if (meManager == null || bus == MEBus.None)
                 return;
 
             CrossbarManager crossbar = meManager.CrossbarMgr;
-            bool key = MEManager.GetBusType(bus) == BusType.Key;
             int selected = key ? crossbar.GetSelectedSource(MEManager.MEBusToKeyBus(bus)) : crossbar.GetSelectedSource(MEManager.MEBusToBackGroundBus(bus));
             bool onAir = key ? crossbar.IsBusOnAir(MEManager.MEBusToKeyBus(bus)) : crossbar.IsBusOnAir(MEManager.MEBusToBackGroundBus(bus));
             foreach (KeyValuePair<int, int> mapping in crossbar.ButtonMappings.Where(m => m.Value >= SourceManager.SourceNothing).OrderBy(m => m.Key))
@@ -649,6 +668,9 @@ namespace KSP
             EMEMManager emem = Manager != null ? Manager.ManagerEMEM : null;
             autoRecallToggle.IsChecked = emem != null && emem.AutoRecall;
             autoRunToggle.IsChecked = emem != null && emem.AutoRun;
+            pauseToggle.IsChecked = emem != null && emem.Pause;
+            reverseToggle.IsChecked = emem != null && emem.Reverse;
+            stopNextToggle.IsChecked = emem != null && emem.StopNext;
             if (emem == null)
                 ememText.Text = String.Empty;
             else

@@ -265,6 +265,21 @@ namespace Tests
             Assert.Contains(CPLStateEventType.Aux, Drain());
         }
 
+        [Theory]
+        [InlineData(E_SystemModel.eMCS7108)]
+        [InlineData(E_SystemModel.eMCS7112)]
+        public void EDPMBusHoldGoesToItsChannelAndReadsBack(E_SystemModel model)
+        {
+            Start(server => server.SetValue((int)SystemSwitcher_GlobalProperties.SystemModel, (int)E_DID.kDIDSystemSwitcher1, (int)model));
+            AuxBusManager edpm2 = model == E_SystemModel.eMCS7112 ? cpl.GetKFAuxBusManager(KFrameDelegationBus.eDPM2) : cpl.GetAuxBusManager(DelegationBus.eDPM2);
+
+            edpm2.SetBusHold(true);
+            WaitFor(() => edpm2.BusHold, "the hold");
+
+            var held = (DeviceProperty)frame.EDPM[0].Channel[1].IsBusHeld;
+            Assert.Equal(true, rig.Server.GetValue((int)held.PID, (int)held.DID));
+        }
+
         [Fact]
         public void SourceNamesValidMEsTheSystemModelAndTheLicenceFollowTheFrame()
         {

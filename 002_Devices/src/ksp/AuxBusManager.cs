@@ -567,8 +567,9 @@ namespace Devices.ksp
                 }
                 else
                 {
-                    // In classic mode too, the low bits of the device ID give the aux bus.
-                    DelegationBus bus = (DelegationBus)(did & 0x7F);
+                    // In classic mode too, the low bits of the device ID give the aux bus, and an eDPM
+                    // channel's bits give its place after eDPM1.
+                    DelegationBus bus = this.type == BusType.eDPM ? (DelegationBus)(((did & 0xF0) >> 4) + (int)DelegationBus.eDPM1) : (DelegationBus)(did & 0x7F);
                     if (bus == this.bus)
                     {
                         this.busHold = v;
@@ -731,8 +732,12 @@ namespace Devices.ksp
 
             try
             {
-                // Hold is always written through AuxBusVVKs, whatever the bus type.
-                Frame.Instance.AuxBusVVKs[busIndex].IsBusHeld.Property = value;
+                // An eDPM bus holds through its channel, counted from eDPM1 as Subscribe reads it; the
+                // other buses through AuxBusVVKs.
+                if (this.type == BusType.eDPM)
+                    Frame.Instance.EDPM[0].Channel[busIndex - (Frame.Instance.KSPCplManager.ManagerSystem.IsEnchilada ? (int)KFrameDelegationBus.eDPM1 : (int)DelegationBus.eDPM1)].IsBusHeld.Property = value;
+                else
+                    Frame.Instance.AuxBusVVKs[busIndex].IsBusHeld.Property = value;
             }
             catch (Exception ex)
             {
