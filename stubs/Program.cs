@@ -14,7 +14,7 @@ namespace Stubs
                 case "panel":
                     return Panel.ControlPanel.Run(args);
                 default:
-                    Console.Error.WriteLine("usage: Stubs.exe frame <port> [initial-values-file] | Stubs.exe panel <port>");
+                    Console.Error.WriteLine("usage: Stubs.exe frame <port> [initial-values-file] | Stubs.exe panel <port> [initial-states-file]");
                     return 2;
             }
         }

@@ -2,7 +2,8 @@
 // by (PID, DID) and list items by (LID, DID, list number), assigns item handles, records events and file
 // operations, and pushes each change to the subscribers of that parameter or list. Values and items are
 // opaque to it (tagged bytes, FrameWire.cs); it has no switcher logic.
-// As a program: Stubs.exe frame <port> [file]; the file's lines are
+// As a program: Stubs.exe frame <port> [file], printing a line for each event ("event <eid> <did> <data
+// bytes in hex>") and file operation ("file <kind> <file> <arguments>") it receives; the file's lines are
 //   value <pid> <did> <type> <text>
 //   item <lid> <did> <number> <name>=<type>:<text>[; <name>=<type>:<text> ...]
 // (numbers decimal or 0x hex; types bool, byte, sbyte, int16, uint16, int32, uint32, int64, uint64, float,
@@ -72,6 +73,9 @@ namespace Stubs.Frame
 
         public int Port { get; }
 
+        /// <summary>Where a line is printed for each event and file operation received (Run: standard output); null: nowhere.</summary>
+        public TextWriter Out { get; set; }
+
         /// <summary>Events received so far, oldest first.</summary>
         public IList<FrameEvent> Events
         {
@@ -92,7 +96,7 @@ namespace Stubs.Frame
                 Console.Error.WriteLine("usage: Stubs.exe frame <port> [initial-values-file]");
                 return 2;
             }
-            var frame = new FrameServer(port);
+            var frame = new FrameServer(port) { Out = Console.Out };
             if (args.Length > 2)
                 frame.Load(args[2]);
             Console.WriteLine("frame stand-in listening on 127.0.0.1:" + frame.Port);
@@ -263,6 +267,7 @@ namespace Stubs.Frame
                 {
                     int eid = message.ReadInt32(), did = message.ReadInt32();
                     events.Add(new FrameEvent { Eid = eid, Did = did, Data = FrameWire.Rest(message) });
+                    Out?.WriteLine("event {0} 0x{1:X8} {2}", eid, did, BitConverter.ToString(events[events.Count - 1].Data).Replace("-", ""));
                     break;
                 }
                 case FrameOp.File:
@@ -272,6 +277,7 @@ namespace Stubs.Frame
                     for (int i = 0; i < operation.Arguments.Length; i++)
                         operation.Arguments[i] = message.ReadInt64();
                     files.Add(operation);
+                    Out?.WriteLine(string.Join(" ", new[] { "file", operation.Kind, operation.File }.Concat(operation.Arguments.Select(a => a.ToString()))));
                     break;
                 }
             }

@@ -1,4 +1,7 @@
 // Stand-in for the media server's controller library: the editor of the server's channel configuration XML.
+// `new ConfigXMLMgr()` edits the configuration of the media server that the next controller connecting on the
+// same thread reaches (ClipStore.Initialize makes it just before connecting): its getters read that server's
+// saved configuration and its setters change it; the server runs it from its next SystemRestart.
 // The document is this stand-in's own format, which the media server stand-in also runs on:
 //   <MediaServerConfig VideoReference="Format525_29_97Hz_2To1">
 //     <Channel Index="0" ChannelType=".." ChannelDef=".." InputFormats="PAL 720p 1080i" OutputFormats=".."
@@ -38,18 +41,25 @@ namespace MediaServerChannelControllerGlobals
             string.Format(ChannelXml, 3, "PlayerRecorder", "SloMoRecorder") +
             "</MediaServerConfig>";
 
-        private readonly XmlDocument document = new XmlDocument { XmlResolver = null };
+        /// <summary>The editor made on this thread that no controller has taken yet.</summary>
+        [ThreadStatic]
+        private static ConfigXMLMgr untaken;
+
+        /// <summary>A configuration's own document; null for an editor, which works on its controller's server.</summary>
+        private readonly XmlDocument document;
+        private MediaServerChannelControllerWrapper controller;
 
         public ConfigXMLMgr()
-            : this(DefaultXml)
         {
+            untaken = this;
         }
 
         /// <summary>Throws XmlException for text that is not a configuration in the format above.</summary>
         internal ConfigXMLMgr(string xml)
         {
+            document = new XmlDocument { XmlResolver = null };
             document.LoadXml(xml);
-            if (document.DocumentElement.Name != "MediaServerConfig" || GetVideoReference() == string.Empty)
+            if (Root.Name != "MediaServerConfig" || GetVideoReference() == string.Empty)
             {
                 throw new XmlException("Not a media server configuration");
             }
@@ -63,7 +73,22 @@ namespace MediaServerChannelControllerGlobals
             }
         }
 
-        internal int ChannelCount => document.DocumentElement.SelectNodes("Channel").Count;
+        internal int ChannelCount => Root.SelectNodes("Channel").Count;
+
+        internal string Xml => document.OuterXml;
+
+        /// <summary>The controller connecting takes the editor made last on its thread.</summary>
+        internal static void Take(MediaServerChannelControllerWrapper controller)
+        {
+            if (untaken != null)
+            {
+                untaken.controller = controller;
+                untaken = null;
+            }
+        }
+
+        /// <summary>The root of this document, or of the saved configuration of the server this editor's controller reaches.</summary>
+        private XmlElement Root => (document ?? (controller ?? throw new InvalidOperationException("No media server reached")).SavedConfig().document).DocumentElement;
 
         internal string Get(int channel, string name, string node = null) => Node(channel, node)?.GetAttribute(name) ?? string.Empty;
 
@@ -76,7 +101,7 @@ namespace MediaServerChannelControllerGlobals
 
         private XmlElement Node(int channel, string node)
         {
-            XmlNode element = document.DocumentElement.SelectSingleNode("Channel[@Index='" + channel + "']");
+            XmlNode element = Root.SelectSingleNode("Channel[@Index='" + channel + "']");
             return (XmlElement)(node == null ? element : element?.SelectSingleNode(node));
         }
 
@@ -88,11 +113,11 @@ namespace MediaServerChannelControllerGlobals
 
         private bool Has(int channel, string list, string format) => Array.IndexOf(Get(channel, list).Split(' '), format) >= 0;
 
-        public string GetVideoReference() => document.DocumentElement.GetAttribute("VideoReference");
+        public string GetVideoReference() => Root.GetAttribute("VideoReference");
 
         public bool SetVideoReference(string reference)
         {
-            document.DocumentElement.SetAttribute("VideoReference", reference);
+            Root.SetAttribute("VideoReference", reference);
             return true;
         }
 

@@ -47,7 +47,8 @@ namespace Stubs
         internal readonly List<Transfer> Transfers = new List<Transfer>();
         internal readonly Dictionary<int, int> Consolidations = new Dictionary<int, int>();
         internal ConfigXMLMgr Config;
-        internal string SavedConfig = ConfigXMLMgr.DefaultXml;
+        /// <summary>The configuration it runs from its next restart.</summary>
+        internal ConfigXMLMgr SavedConfig = new ConfigXMLMgr(ConfigXMLMgr.DefaultXml);
         private DateTime downUntil;
         private DateTime lastRun = DateTime.UtcNow;
         private int lastId;
@@ -98,7 +99,7 @@ namespace Stubs
         /// <summary>Runs the saved configuration on fresh channels, after being down for the given time.</summary>
         internal void Restart(int milliseconds)
         {
-            Config = new ConfigXMLMgr(SavedConfig);
+            Config = new ConfigXMLMgr(SavedConfig.Xml);
             Channels = Enumerable.Range(0, Config.ChannelCount).Select(i => new Channel()).ToArray();
             downUntil = DateTime.UtcNow.AddMilliseconds(milliseconds);
         }

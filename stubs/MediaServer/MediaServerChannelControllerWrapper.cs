@@ -26,6 +26,7 @@ namespace MediaServerChannelControllerGlobals
         #region connection and server
         public bool Connect(string server)
         {
+            ConfigXMLMgr.Take(this);
             address = server;
             if (!IsConnected())
             {
@@ -65,13 +66,13 @@ namespace MediaServerChannelControllerGlobals
         /// <summary>Saves a valid configuration; it runs from the next SystemRestart.</summary>
         public bool SetConfigXml(string xml) => Do(s =>
         {
-            bool valid = Load(xml) != null;
-            if (valid)
+            ConfigXMLMgr config = Load(xml);
+            if (config != null)
             {
-                s.SavedConfig = xml;
+                s.SavedConfig = config;
             }
 
-            return valid;
+            return config != null;
         });
 
         public bool SystemRestart() => Do(s =>
@@ -465,6 +466,9 @@ namespace MediaServerChannelControllerGlobals
                 return operation(server);
             }
         }
+
+        /// <summary>The configuration the reached server runs from its next restart.</summary>
+        internal ConfigXMLMgr SavedConfig() => Do(s => s.SavedConfig);
 
         private string Setting(int channel, string name) => Do(s => s.Config.Get(channel, name));
 

@@ -2,9 +2,17 @@
 // values, answers a subscription with the value it has and sends every later change to the subscribers,
 // reports its connection status to each controller that connects, and records the function calls it
 // receives. No panel logic. It is a responder on the UCPP library stand-in (stubs/Ucpp) and listens on
-// 127.0.0.1. Runs as `Stubs.exe panel <port>`, and in-process for tests (port 0: a free port).
+// 127.0.0.1. A subscription with ranges ("ME[me:0-4].KEY[key:1-6].ROTATION") gets every value it covers.
+// Runs in-process for tests (port 0: a free port), and as `Stubs.exe panel <port> [file]`, printing a line
+// for each function call it receives ("call <id> <name>=<value> ..."). The file's lines are
+//   <id> <type> <text>
+// one initial state value each, type int, float, bool or string (the text of a string is the rest of the
+// line, and may be empty); # starts a comment.
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.IO;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Threading;
 using Stubs.Ucpp;
@@ -53,6 +61,9 @@ namespace Stubs.Panel
             listener->Connector = connector;
         }
 
+        /// <summary>Where a line is printed for each function call received (Run: standard output); null: nowhere.</summary>
+        public TextWriter Out { get; set; }
+
         /// <summary>The port it listens on (the one it got, after Start).</summary>
         public ushort Port => listener->Port;
 
@@ -95,16 +106,52 @@ namespace Stubs.Panel
             }
         }
 
-        /// <summary>Stubs.exe panel &lt;port&gt;: runs until the process is ended.</summary>
+        /// <summary>Reads a file of initial state values (format at the top of this file).</summary>
+        public void Load(string file)
+        {
+            foreach (string raw in File.ReadAllLines(file))
+            {
+                string line = raw.Trim();
+                if (line.Length == 0 || line.StartsWith("#"))
+                {
+                    continue;
+                }
+                string[] parts = line.Split(new[] { ' ', '\t' }, 3, StringSplitOptions.RemoveEmptyEntries);
+                string text = parts.Length > 2 ? parts[2] : "";
+                switch (parts.Length > 1 ? parts[1] : "")
+                {
+                    case "int":
+                        SetState(parts[0], int.Parse(text, CultureInfo.InvariantCulture));
+                        break;
+                    case "float":
+                        SetState(parts[0], float.Parse(text, CultureInfo.InvariantCulture));
+                        break;
+                    case "bool":
+                        SetState(parts[0], bool.Parse(text));
+                        break;
+                    case "string":
+                        SetState(parts[0], text);
+                        break;
+                    default:
+                        throw new FormatException("unknown line in " + file + ": " + line);
+                }
+            }
+        }
+
+        /// <summary>Stubs.exe panel &lt;port&gt; [file]: runs until the process is ended.</summary>
         public static int Run(string[] args)
         {
             ushort port;
-            if (args.Length != 2 || !ushort.TryParse(args[1], out port))
+            if (args.Length < 2 || args.Length > 3 || !ushort.TryParse(args[1], out port))
             {
-                Console.Error.WriteLine("usage: Stubs.exe panel <port>");
+                Console.Error.WriteLine("usage: Stubs.exe panel <port> [initial-states-file]");
                 return 2;
             }
-            ControlPanel panel = new ControlPanel(port);
+            ControlPanel panel = new ControlPanel(port) { Out = Console.Out };
+            if (args.Length > 2)
+            {
+                panel.Load(args[2]);
+            }
             panel.Start();
             Console.WriteLine("panel listening on 127.0.0.1:" + panel.Port);
             Thread.Sleep(Timeout.Infinite);
@@ -126,10 +173,9 @@ namespace Stubs.Panel
         {
             lock (state)
             {
-                object value;
-                if (state.TryGetValue(id, out value))
+                foreach (KeyValuePair<string, object> covered in state.Where(s => UcppLink.Covers(id, s.Key)).ToList())
                 {
-                    SendState(id, value);
+                    SendState(covered.Key, covered.Value);
                 }
             }
         }
@@ -147,6 +193,7 @@ namespace Stubs.Panel
             {
                 calls.Add(new PanelCall(id, named));
             }
+            Out?.WriteLine(string.Join(" ", new[] { "call", id }.Concat(named.Select(p => p.Key + "=" + Convert.ToString(p.Value, CultureInfo.InvariantCulture)))));
         }
 
         private void SendState(string sid, object value)

@@ -172,7 +172,7 @@ public static unsafe partial class Module1
         slot->Callback = Handles.AddCallback(handler);
     }
 
-    /// <summary>Sends a state value to every connection of the server subscribed to the id.</summary>
+    /// <summary>Sends a state value to every connection of the server with a subscription that covers the id.</summary>
     public static void UCPPServer_UpdateState(UCPPServer* server, sbyte* id, ParameterValue* value)
     {
         byte[] idBytes = Native.TextBytes(id);

@@ -1,19 +1,22 @@
 // Stand-in for the native UCPP library: one open connection over TCP, and the responder side's list of them.
 // Frame: [kind byte][u16 id length][id bytes][u32 body length][body], little-endian. Kinds: 'S' subscribe,
 // 'U' unsubscribe, 'V' state value (body: binary value), 'C' function call (body: binary list),
-// 'K' connection status (body: one byte, EConnStatus).
+// 'K' connection status (body: one byte, EConnStatus). A subscribed id may carry ranges (see Covers).
 using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 
 namespace Stubs.Ucpp
 {
     internal sealed unsafe class UcppLink
     {
+        private static readonly Regex Range = new Regex(@"\[[^\]:]+:(\d{1,9})-(\d{1,9})\]");
         private readonly TcpClient tcp;
         private readonly NetworkStream stream;
         private readonly object sendLock = new object();
@@ -46,8 +49,35 @@ namespace Stubs.Ucpp
         {
             lock (subscriptions)
             {
-                return subscriptions.Contains(Encoding.UTF8.GetString(id));
+                string text = Encoding.UTF8.GetString(id);
+                return subscriptions.Any(subscribed => Covers(subscribed, text));
             }
+        }
+
+        /// <summary>
+        /// Whether a subscribed id covers an id: the same id, or one where each "[name:a-b]" part of the subscribed
+        /// id stands for a number from a to b ("ME[me:0-4].KEY[key:1-6].ROTATION" covers "ME2.KEY3.ROTATION").
+        /// </summary>
+        public static bool Covers(string subscribed, string id)
+        {
+            MatchCollection ranges = Range.Matches(subscribed);
+            string pattern = "^";
+            int at = 0;
+            foreach (Match range in ranges)
+            {
+                pattern += Regex.Escape(subscribed.Substring(at, range.Index - at)) + @"(\d{1,9})";
+                at = range.Index + range.Length;
+            }
+            Match match = Regex.Match(id, pattern + Regex.Escape(subscribed.Substring(at)) + @"\z");
+            for (int i = 0; match.Success && i < ranges.Count; i++)
+            {
+                int number = int.Parse(match.Groups[i + 1].Value);
+                if (number < int.Parse(ranges[i].Groups[1].Value) || number > int.Parse(ranges[i].Groups[2].Value))
+                {
+                    return false;
+                }
+            }
+            return match.Success;
         }
 
         /// <summary>Sends one frame; a link whose peer is gone is closed.</summary>

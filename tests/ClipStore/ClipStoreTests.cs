@@ -270,6 +270,16 @@ namespace Tests.ClipStores
         }
 
         [Fact]
+        public void ChannelSetting_RunsOnTheServerFromItsNextRestart()
+        {
+            server.RestartTime = 0;
+            Assert.True(store.SetVITCLine1(1, 20));
+            Assert.Equal(14, store.GetVITCLine1(1));
+            Assert.True(store.SystemRestart());
+            Assert.Equal(20, store.GetVITCLine1(1));
+        }
+
+        [Fact]
         public void LineRateAndReference_KeepEachChannelsConfigurationInOneFamily()
         {
             ConfigXMLMgr config = store.XmlConfigurationManager;

@@ -81,6 +81,19 @@ namespace Tests.Ucpp
         }
 
         [Fact]
+        public void RangedSubscription_GetsTheIdsInsideItsRanges()
+        {
+            panel.SetState("MISS2.MENUOPEN.IDPM.ME2.KEY3.ROTATION", 1);
+            panel.SetState("MISS2.MENUOPEN.IDPM.ME2.KEY7.ROTATION", 2);
+            Connect();
+            connection.Subscribe("MISS2.MENUOPEN.IDPM.ME[me:0-4].KEY[key:1-6].ROTATION");
+            Assert.Equal(new KeyValuePair<string, object>("MISS2.MENUOPEN.IDPM.ME2.KEY3.ROTATION", 1), Next(states));
+            panel.SetState("MISS2.MENUOPEN.IDPM.ME5.KEY1.ROTATION", 3);
+            panel.SetState("MISS2.MENUOPEN.IDPM.ME0.KEY6.ROTATION", 4);
+            Assert.Equal(new KeyValuePair<string, object>("MISS2.MENUOPEN.IDPM.ME0.KEY6.ROTATION", 4), Next(states));
+        }
+
+        [Fact]
         public void StateValues_KeepTheirTypeOverTheLink()
         {
             panel.SetState("A", 7);
