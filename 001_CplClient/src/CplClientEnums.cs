@@ -550,7 +550,6 @@ namespace CplClient
         DwStillMgr = 105,
         eToggleControl = 106,
         kEventListingsList = 107,
-        kLID_LogicalSources = 108,
         kLID_ModularBoardStatus = 109,
         kLID_NewRouterSources = 110,
         kLID_RouterSources = 111,

@@ -21,7 +21,7 @@ namespace Devices
 
         public IItemList LogicalSources
         {
-            get { return listState[E_LID.kLID_LogicalSources]; }
+            get { return listState[E_LID.kLIDListSourceAliasNames]; }
         }
 
         public IItemList SourcesAdjust

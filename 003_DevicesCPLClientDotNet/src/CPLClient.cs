@@ -333,7 +333,7 @@ namespace Devices.CPLClientDotNet
             {
                 var pid = (E_PID)message.ReadInt32();
                 var did = (E_DID)message.ReadInt32();
-                parameters.Deliver(pid, did, CplWire.ReadValue(message));
+                parameters.Deliver(id, pid, did, CplWire.ReadValue(message));
             }
             else if (op == CplOp.ListItem && subscription is CPLListSubscription list)
             {
@@ -341,7 +341,7 @@ namespace Devices.CPLClientDotNet
                 ushort status = message.ReadUInt16();
                 uint handle = message.ReadUInt32();
                 uint next = message.ReadUInt32();
-                list.Deliver(lid, status, handle, next, message);
+                list.Deliver(id, lid, status, handle, next, message);
             }
         }
     }

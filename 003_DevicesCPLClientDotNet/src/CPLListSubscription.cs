@@ -235,7 +235,7 @@ namespace Devices.CPLClientDotNet
         /// A list item pushed by the frame (on the reader thread), with its status, handle and the next
         /// item's handle: raised later as the list's event. Begin and end carry no item data.
         /// </summary>
-        internal void Deliver(E_LID lid, ushort status, uint handle, uint next, BinaryReader data)
+        internal void Deliver(int id, E_LID lid, ushort status, uint handle, uint next, BinaryReader data)
         {
             if (!EventOfList.TryGetValue(lid, out string eventName))
             {
@@ -257,7 +257,7 @@ namespace Devices.CPLClientDotNet
                 itemProperty.SetValue(args, item);
             }
             FieldInfo handlersField = typeof(CPLListSubscription).GetField(eventName, BindingFlags.Instance | BindingFlags.NonPublic);
-            slot.Post(() =>
+            slot.Post(id, () =>
             {
                 var handlers = (Delegate)handlersField.GetValue(this);
                 if (handlers == null)

@@ -61,14 +61,14 @@ namespace Devices.CPLClientDotNet
         }
 
         /// <summary>A value pushed by the frame (on the reader thread): delivered later, never null.</summary>
-        internal void Deliver(E_PID pid, E_DID did, object value)
+        internal void Deliver(int id, E_PID pid, E_DID did, object value)
         {
             if (value == null)
                 return;
             if (value is float f && UnitValues.TryGetValue(pid, out Func<float, object> unit))
                 value = unit(f);
             var args = new EventNameEventArgs { PID = pid, DID = did, Value = value };
-            slot.Post(() =>
+            slot.Post(id, () =>
             {
                 ReceiveEventHandler handlers = Receive;
                 if (handlers == null)

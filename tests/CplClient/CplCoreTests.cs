@@ -119,13 +119,19 @@ namespace Tests
             Expect(E_ListItemStatusStates.CPL_ITEM_DELETE, second, third, 20);
             Expect(E_ListItemStatusStates.CPL_ITEM_ENDLIST);
 
-            // a new Subscribe replays the whole list as it is now
+            // a new Subscribe replays the whole list as it is now; the answer to a request dropped
+            // before it never arrives
+            list.Unsubscribe();
+            list.Subscribe(lid, 1, Did, E_SubscribeFlags.kSubscribeFlagsContinuous);
             list.Unsubscribe();
             list.Subscribe(lid, 1, Did, E_SubscribeFlags.kSubscribeFlagsContinuous);
             Expect(E_ListItemStatusStates.CPL_ITEM_BEGINLIST);
             Expect(E_ListItemStatusStates.CPL_ITEM_NEW, first, third, 11);
             Expect(E_ListItemStatusStates.CPL_ITEM_NEW, third, 0, 30);
             Expect(E_ListItemStatusStates.CPL_ITEM_ENDLIST);
+            frame.SetValue((int)E_PID.kNextTransBits, (int)Did, 1);
+            Next(Subscribe(E_PID.kNextTransBits)); // delivered after all the frame sent before it
+            Assert.Empty(arrived);
         }
 
         [Fact]

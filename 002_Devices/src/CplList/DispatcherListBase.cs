@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Threading;
 using CplClient;
 using LogNut;
@@ -46,9 +47,17 @@ namespace Devices.CplList
 
       protected override void Clear()
       {
-         // Invoke runs synchronously, so the collection is empty by the time Clear returns,
-         // whichever thread called it.
-         Dispatcher.Invoke(new Devices.Shared.Support.Action(base.Clear), new object[0]);
+         // On the list's own thread it clears at once; from another thread it waits until the
+         // dispatcher has run the clear (a BeginInvoke and a wait: Mono has no synchronous
+         // Invoke from another thread). Either way the collection is empty when Clear returns.
+         if (Dispatcher.CheckAccess())
+            base.Clear();
+         else
+            using (var cleared = new ManualResetEventSlim())
+            {
+               Dispatcher.BeginInvoke(DispatcherPriority.Send, new Action(() => { try { base.Clear(); } finally { cleared.Set(); } }));
+               cleared.Wait();
+            }
       }
 
       #endregion

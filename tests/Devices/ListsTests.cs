@@ -1,0 +1,111 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Threading.Tasks;
+using CplClient;
+using Devices;
+using LogNut;
+using Stubs.Frame;
+using Xunit;
+using static Devices.ListSrcAliasNames;
+
+namespace Tests
+{
+    /// <summary>
+    /// Lists of the device model from Frame.Instance against the frame stand-in, made on the test thread,
+    /// whose dispatcher the tests run: the source alias lists, a name list's unsubscribe, the image list.
+    /// </summary>
+    public class ListsTests
+    {
+        /// <summary>The frame reports a suite 2 panel: the lists that follow the suite are requested again.</summary>
+        static void ChangeSuite(FrameServer server)
+        {
+            server.SetValue((int)SurfaceGlobalProperties.WhatSurfaceAmI, (int)CPLHelper.EncodeDIDSurface(), (int)E_CtrlSurfaceIDType.PSC_1_ME);
+        }
+
+        static void AddSource(FrameServer server, ushort id, string name)
+        {
+            server.AddItem((int)E_LID.kLIDListSourceAliasNames, 0x641B0000, 1, ("SourceAliasID", id), ("SourceAliasName", name),
+                ("SourceAliasMenuName", ""), ("SourceAliasNickname", ""), ("SourceAliasModuleName", ""), ("EngSourceName", ""));
+        }
+
+        [Fact]
+        public void SourceAliasListFillsSendsARenameAndTakesColourAndInvertFromTheColoursList()
+        {
+            using (var rig = new FrameRig(server =>
+            {
+                foreach (ushort id in new ushort[] { 1, 2 })
+                {
+                    AddSource(server, id, "CAM " + id);
+                    server.AddItem((int)E_LID.kLIDListSourceAliasSourceColors, (int)CPLHelper.EncodeDIDSurface(), 1,
+                        ("SourceAliasID", id), ("SourceAliasColor", id == 1 ? "Blue" : "Green"), ("Invert", (byte)(id - 1)));
+                }
+            }))
+            {
+                Frame frame = rig.Initialize();
+                var sources = (ListSrcAliasNames)frame.ListCollection.LogicalSources;
+                var colours = (ListSrcAliasSrcColors)frame.ListCollection.SourceAliasSourceColors;
+                SourceDispItem First() => sources.ItemList.FirstOrDefault(s => s.SourceAliasID == 1);
+                ChangeSuite(rig.Server);
+                DispatcherPump.WaitFor(() => string.Join(",", sources.ItemList.Select(s => s.Name)) == "CAM 1,CAM 2"
+                    && colours.ItemList.Any() && sources.ItemList.Last().Invert, "the sources and their colours");
+                Assert.Equal("Blue", First().SourceColor);
+
+                sources.SetAliasName("Studio", 1);
+                DispatcherPump.WaitFor(() => First().SourceAliasName == "Studio", "the echo of the rename");
+                colours.SetSourceColor("Red", 1);
+                DispatcherPump.WaitFor(() => First().SourceColor == "Red", "the echo of the new colour");
+                colours.ToggleInvert(1);
+                DispatcherPump.WaitFor(() => First().Invert, "the echo of the invert");
+            }
+        }
+
+        [Fact]
+        public void NameListUnsubscribedFromAnotherThreadIsEmptiedAndRequestedAgainOnASuiteChange()
+        {
+            const int lid = (int)E_LID.kLIDMatPNames, did = 0x35000001;
+            using (var rig = new FrameRig(server => server.AddItem(lid, did, 1,
+                ("RegisterID", 1u), ("isValid", (byte)1), ("eMEMName", "Opening"), ("eMEMComment", ""))))
+            {
+                var names = (ListEmemName)rig.Initialize().ListCollection.EMEMNames;
+                string Names() => string.Join(",", names.ItemList.Select(item => item.RegisterID + ":" + item.EMEMName));
+                DispatcherPump.WaitFor(() => Names() == "1:Opening", "the list");
+
+                // as a manager does, from its own thread: the list is cleared on its dispatcher
+                Task unsubscribe = Task.Run(() => names.Unsubscribe());
+                DispatcherPump.WaitFor(() => unsubscribe.IsCompleted, "the unsubscribe");
+                unsubscribe.Wait();
+                Assert.Empty(names.ItemList);
+
+                rig.Server.AddItem(lid, did, 1, ("RegisterID", 2u), ("isValid", (byte)1), ("eMEMName", "News"), ("eMEMComment", ""));
+                ChangeSuite(rig.Server);
+                DispatcherPump.WaitFor(() => Names() == "1:Opening,2:News", "the list requested again");
+            }
+        }
+
+        [Fact]
+        public void ImageListFillsAtStartThroughTheSuiteChangeWithoutAnException()
+        {
+            string log = LogManager.LogFile, file = System.IO.Path.GetTempFileName();
+            LogManager.LogFile = file;
+            try
+            {
+                using (var rig = new FrameRig(server => server.AddItem((int)E_LID.DwStillMgr, (int)CPLHelper.EncodeDIDImageStore(),
+                    (int)E_SKDSerivesType.SKDServicesType_CacheStillLibrary, ("ImageID", 7u), ("ImageName", "Logo"))))
+                {
+                    ListCacheReserved images = rig.Initialize().ImageList;
+                    bool refilled = false;
+                    images.ItemsCleared += () => refilled = true;
+                    ChangeSuite(rig.Server);
+                    DispatcherPump.WaitFor(() => refilled && images.GetImageDispItem(7)?.ImageName == "Logo", "the image after the suite change");
+                }
+                Assert.DoesNotContain("ImageMetaData", File.ReadAllText(file));
+            }
+            finally
+            {
+                LogManager.LogFile = log;
+                File.Delete(file);
+            }
+        }
+    }
+}
