@@ -648,8 +648,7 @@ namespace Devices.ksp
                         break;
 
                     case BusType.eDPM:
-                        // The channel is the bus's place after eDPM1, as Subscribe reads it.
-                        int channel = busIndex - (Frame.Instance.KSPCplManager.ManagerSystem.IsEnchilada ? (int)KFrameDelegationBus.eDPM1 : (int)DelegationBus.eDPM1);
+                        int channel = EDPMChannel(busIndex);
                         // Both the near and far fill are set to the same source, so the channel
                         // shows that source on either side.
                         Frame.Instance.EDPM[0].Channel[channel].Sources.Near.Fill.ID.Property = source;
@@ -732,10 +731,9 @@ namespace Devices.ksp
 
             try
             {
-                // An eDPM bus holds through its channel, counted from eDPM1 as Subscribe reads it; the
-                // other buses through AuxBusVVKs.
+                // An eDPM bus holds through its channel; the other buses through AuxBusVVKs.
                 if (this.type == BusType.eDPM)
-                    Frame.Instance.EDPM[0].Channel[busIndex - (Frame.Instance.KSPCplManager.ManagerSystem.IsEnchilada ? (int)KFrameDelegationBus.eDPM1 : (int)DelegationBus.eDPM1)].IsBusHeld.Property = value;
+                    Frame.Instance.EDPM[0].Channel[EDPMChannel(busIndex)].IsBusHeld.Property = value;
                 else
                     Frame.Instance.AuxBusVVKs[busIndex].IsBusHeld.Property = value;
             }
@@ -747,6 +745,15 @@ namespace Devices.ksp
         #endregion Public Methods
 
         #region Private Methods
+        /// <summary>
+        /// The eDPM channel of a bus index: the bus's place after eDPM1 in the current frame mode's
+        /// enum, as Subscribe reads it.
+        /// </summary>
+        private int EDPMChannel(int busIndex)
+        {
+            return busIndex - (Frame.Instance.KSPCplManager.ManagerSystem.IsEnchilada ? (int)KFrameDelegationBus.eDPM1 : (int)DelegationBus.eDPM1);
+        }
+
         private void ProcessButtonMapping(E_DID did, Object val)
         {
             try
