@@ -1057,6 +1057,7 @@ namespace CplClient
             mCplListSubscription.ReceiveDPMItemEvent += RaiseReceiveDPMItemEvent;
             mCplListSubscription.ReceiveNameIntItemEvent += RaiseReceiveNameIntItemEvent;
             mCplListSubscription.ReceiveSourceMemoryLearnedItemEvent += RaiseReceiveSourceMemoryLearnedItemEvent;
+            mCplListSubscription.ReceiveMuViewerInputItemEvent += RaiseReceiveMuViewerInputItemEvent;
         }
 
         /// <summary>
@@ -1098,6 +1099,7 @@ namespace CplClient
             mCplListSubscription.ReceiveDPMItemEvent -= RaiseReceiveDPMItemEvent;
             mCplListSubscription.ReceiveNameIntItemEvent -= RaiseReceiveNameIntItemEvent;
             mCplListSubscription.ReceiveSourceMemoryLearnedItemEvent -= RaiseReceiveSourceMemoryLearnedItemEvent;
+            mCplListSubscription.ReceiveMuViewerInputItemEvent -= RaiseReceiveMuViewerInputItemEvent;
 
         }
         
@@ -1128,7 +1130,8 @@ namespace CplClient
                 // why no data came.
                 returnValue.Status = e.Status;
             }
-            this.receivedBkdChainEvent(this, returnValue);
+            var handler = this.receivedBkdChainEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -1154,7 +1157,8 @@ namespace CplClient
                 }
                 re.Status = e.Status;
             }
-            this.receivedBusLinkingEvent(this,re);
+            var handler = this.receivedBusLinkingEvent;
+            if (handler != null) handler(this, re);
         }
 
         
@@ -1180,7 +1184,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveDefinableSubLevelEvent(this, returnValue);            
+            var handler = this.receiveDefinableSubLevelEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1218,7 +1223,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receivedCameraSourceEvent(this, returnValue);            
+            var handler = this.receivedCameraSourceEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1245,7 +1251,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receivedEMEMNamesEvent(this, returnValue);
+            var handler = this.receivedEMEMNamesEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1267,7 +1274,8 @@ namespace CplClient
 
                 returnValue.Status = e.Status;
             }
-            this.receivedKeyChainEvent(this, returnValue);
+            var handler = this.receivedKeyChainEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1294,7 +1302,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receivedMacroNamesEvent(this, returnValue);
+            var handler = this.receivedMacroNamesEvent;
+            if (handler != null) handler(this, returnValue);
 
         }
         /// <summary>
@@ -1318,7 +1327,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receivedSourceRulesEvent(this, returnValue);
+            var handler = this.receivedSourceRulesEvent;
+            if (handler != null) handler(this, returnValue);
         }
             
         
@@ -1336,10 +1346,12 @@ namespace CplClient
                     returnValue.Item.NewDataHandle = item.NewDataHandle;
                     returnValue.Item.RulesAr = item.RulesAr;
                     returnValue.Item.SourceAliasID = item.SourceAliasID;
+                    returnValue.Item.PatternName = item.PatternName;
                 }
                 returnValue.Status = e.Status;
             }
-            this.receivedSourceRulesPatternEvent(this, returnValue);
+            var handler = this.receivedSourceRulesPatternEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1360,7 +1372,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveExtDevEventItemEvent(this, returnValue);
+            var handler = this.receiveExtDevEventItemEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -1402,7 +1415,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveImageMetaEvent(this, returnValue);
+            var handler = this.receiveImageMetaEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1437,7 +1451,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveJobItemEvent(this, returnValue);
+            var handler = this.receiveJobItemEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1461,7 +1476,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveKfEvent(this, returnValue);
+            var handler = this.receiveKfEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1481,7 +1497,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveListItemEvent(this, returnValue);
+            var handler = this.receiveListItemEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1504,7 +1521,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receivePhysicalResourceEvent(this, returnValue);
+            var handler = this.receivePhysicalResourceEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -1530,7 +1548,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveResourceAllocateEvent(this, returnValue);
+            var handler = this.receiveResourceAllocateEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1553,7 +1572,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveRtrSrcAndExtDevEvent(this, returnValue);
+            var handler = this.receiveRtrSrcAndExtDevEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -1617,7 +1637,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveSoftwareOptMisEvent(this, returnValue);
+            var handler = this.receiveSoftwareOptMisEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -1651,7 +1672,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveSourceAliasEvent(this, returnValue);
+            var handler = this.receiveSourceAliasEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1696,7 +1718,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveSourceAdjustEvent(this, returnValue);
+            var handler = this.receiveSourceAdjustEvent;
+            if (handler != null) handler(this, returnValue);
         }
         
 
@@ -1717,7 +1740,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveSourceAliasIconEvent(this, returnValue);
+            var handler = this.receiveSourceAliasIconEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         private void RaiseReceiveSourceAliasSourceColorEvent(object sender, Devices.CPLClientDotNet.SourceAliasSourceColorEventArgs e)
@@ -1738,7 +1762,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveSourceAliasSourceColorEvent(this, returnValue);
+            var handler = this.receiveSourceAliasSourceColorEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -1760,7 +1785,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveSubLevelEvent(this, returnValue);
+            var handler = this.receiveSubLevelEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         
@@ -1806,7 +1832,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveUInt32ItemEvent(this, returnValue);
+            var handler = this.receiveUInt32ItemEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -1866,7 +1893,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveVersionEvent(this, returnValue);
+            var handler = this.receiveVersionEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -1910,7 +1938,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveEngSourceEvent(this, returnValue);
+            var handler = this.receiveEngSourceEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         /// <summary>
@@ -1936,7 +1965,8 @@ namespace CplClient
                 }
                 returnValue.Status = e.Status;
             }
-            this.receiveAcquireSourceEvent(this, returnValue);
+            var handler = this.receiveAcquireSourceEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         private void RaiseReceiveDPMItemEvent(object sender, Devices.CPLClientDotNet.DPMItemEventArgs e)
@@ -1960,7 +1990,8 @@ namespace CplClient
 
                 returnValue.Status = e.Status;
             }
-            this.receiveDPMItemEvent(this, returnValue);
+            var handler = this.receiveDPMItemEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         private void RaiseReceiveNameIntItemEvent(object sender, Devices.CPLClientDotNet.NameIntItemEventArgs e)
@@ -1982,7 +2013,8 @@ namespace CplClient
 
                 returnValue.Status = e.Status;
             }
-            this.receiveNameIntItemEvent(this, returnValue);
+            var handler = this.receiveNameIntItemEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         /// <summary>
@@ -2007,7 +2039,8 @@ namespace CplClient
 
                 returnValue.Status = e.Status;
             }
-            this.receiveSourceMemoryLearnedItemEvent(this, returnValue);
+            var handler = this.receiveSourceMemoryLearnedItemEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
 
@@ -2034,7 +2067,8 @@ namespace CplClient
 
                 returnValue.Status = e.Status;
             }
-            this.receiveMuViewerInputItemHandlerEvent(this, returnValue);
+            var handler = this.receiveMuViewerInputItemHandlerEvent;
+            if (handler != null) handler(this, returnValue);
         }
 
         ////Public Methods

@@ -48,6 +48,7 @@ namespace Devices.CPLClientDotNet
         public event EventHandler<DPMItemEventArgs> ReceiveDPMItemEvent;
         public event EventHandler<NameIntItemEventArgs> ReceiveNameIntItemEvent;
         public event EventHandler<SourceMemoryLearnedItemEventArgs> ReceiveSourceMemoryLearnedItemEvent;
+        public event EventHandler<MuViewerInputItemEventArgs> ReceiveMuViewerInputItemEvent;
 
         /// <summary>The event each list raises (its kind), by list id.</summary>
         static readonly Dictionary<E_LID, string> EventOfList = new Dictionary<E_LID, string>

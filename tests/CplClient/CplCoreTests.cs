@@ -135,6 +135,22 @@ namespace Tests
         }
 
         [Fact]
+        public void RulesPatternItemArrivesWithItsPatternName()
+        {
+            Connect();
+            const E_LID lid = E_LID.CPL_LID_SourceRulesPatterns;
+            frame.AddItem((int)lid, (int)Did, 1, ("PatternName", "wipe 4"));
+            var arrived = new BlockingCollection<SourceRulesPatternEventArgs>();
+            CPLListSubscription list = client.CreateListSubscription();
+            list.ReceivedSourceRulesPatternEvent += (sender, e) => arrived.Add(e);
+
+            list.Subscribe(lid, 1, Did, E_SubscribeFlags.kSubscribeFlagsContinuous);
+            Assert.Equal(E_ListItemStatusStates.CPL_ITEM_BEGINLIST, Next(arrived).Status);
+            Assert.Equal("wipe 4", Next(arrived).Item.PatternName);
+            list.Unsubscribe();
+        }
+
+        [Fact]
         public void EventAndFileSaveReachTheFrame()
         {
             Connect();
