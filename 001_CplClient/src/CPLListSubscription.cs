@@ -1007,12 +1007,19 @@ namespace CplClient
             // destroy.
             if (!_isDesignTime)
             {
-                RemoveHandlers();
-
-                // destroy
-                if (mCplListSubscription != null)
+                try
                 {
-                    Destroy();
+                    RemoveHandlers();
+
+                    // destroy
+                    if (mCplListSubscription != null)
+                    {
+                        Destroy();
+                    }
+                }
+                catch (Exception ex)
+                {
+                    LogNut.LogManager.LogException("in CPLListSubscription finalizer", ex);
                 }
             }
         }

@@ -51,7 +51,7 @@ namespace CplClient
         }
         /// <summary>
         /// Finalizer teardown unhooks the forwarding handler first, so nothing reaches Receive
-        /// while the subscription is being unsubscribed and disposed. A design-time instance has no
+        /// while the subscription is being unsubscribed. A design-time instance has no
         /// wrapped subscription and returns at once.
         /// </summary>
         ~CPLSubscription()
@@ -61,10 +61,17 @@ namespace CplClient
 
             // Removing a freshly built delegate still works, because delegate equality compares
             // target and method, not instance.
-            mCplSubscription.Receive -= new Devices.CPLClientDotNet.CPLSubscription.ReceiveEventHandler(CplSub_Receive);
+            try
+            {
+                mCplSubscription.Receive -= new Devices.CPLClientDotNet.CPLSubscription.ReceiveEventHandler(CplSub_Receive);
+            }
+            catch (Exception ex)
+            {
+                LogManager.LogException("in CPLSubscription finalizer", ex);
+            }
 
             Unsubscribe();
-            Dispose();
+            Dispose(false);
         }
         /// <summary>
         /// Rebuilds the library's event args as this namespace's EventNameEventArgs, converting the
