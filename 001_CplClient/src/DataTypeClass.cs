@@ -612,7 +612,7 @@ namespace CplClient
            
             // This is the remainder past the whole second, counted in line-rate units. For
             // example, 1.1 at 60 gives a remainder of 6.
-            int roundedFfields = (int)Math.Round((decimal)((val * lineRateDouble) - (roundedSeconds * lineRateDouble)));
+            int roundedFfields = (int)Math.Ceiling((decimal)((val * lineRateDouble) - (roundedSeconds * lineRateDouble)) - 0.5m);
             
             // The leftover part below one unit is doubled, so an odd count marks a trailing
             // half-frame.
@@ -726,13 +726,13 @@ namespace CplClient
 
         public static SecFrame operator +(SecFrame val1, SecFrame val2)
         {
-            // The result uses the default frame rate instead of either operand's rate.
-            return (new SecFrame(val1._value + val2._value));
+            // The result uses the left operand's frame rate.
+            return (new SecFrame(val1._value + val2._value, val1._videoFrameRate));
         }
 
         public static SecFrame operator -(SecFrame val1, SecFrame val2)
         {
-            return (new SecFrame(val1._value - val2._value));
+            return (new SecFrame(val1._value - val2._value, val1._videoFrameRate));
         }
         #endregion
 

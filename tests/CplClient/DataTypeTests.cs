@@ -61,6 +61,7 @@ namespace Tests.CplClient
             Assert.Equal("1.06", new SecFrame(1.1f, Hz60).SecToDisplay());
             Assert.Equal("-1:06", new SecFrame(-1.1f, Hz60).ToString());
             Assert.Equal("0:12f", new SecFrame(0.25f, Hz50).ToString());
+            Assert.Equal("0:37f", new SecFrame(0.75f, Hz50).ToString()); // a half unit rounds down
         }
 
         [Fact]
@@ -110,7 +111,7 @@ namespace Tests.CplClient
 
             SecFrame sum = new SecFrame(1f, Hz50) + new SecFrame(0.5f, Hz50);
             Assert.Equal(1.5f, (float)sum);
-            Assert.Equal(E_VideoFrameRate.kHzDefault, sum.LineRate);
+            Assert.Equal(Hz50, sum.LineRate);
 
             CycleSecFrame cycles = new CycleSecFrame(61, Hz50) + new CycleSecFrame(10, Hz60);
             Assert.Equal("1:10f", cycles.ToString()); // 71 fields at the left rate, 50
