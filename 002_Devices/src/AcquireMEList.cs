@@ -69,11 +69,14 @@ namespace Devices
         }
 
         /// <summary>
-        /// Runs without taking the data lock, unlike the add, modify and delete paths.
+        /// Takes the data lock, like the add, modify and delete paths.
         /// </summary>
         protected override void Clear()
         {
-            items.Clear();
+            using (DataLock.AcquireLock())
+            {
+                items.Clear();
+            }
         }
 
         public override IEnumerable<MEAcquireResourceItem> ItemList
