@@ -1754,7 +1754,7 @@ namespace Devices
             else
             {
                 TC tcMarkIn = new TC(ValidateTimecode(markIn));
-                Int32 tcMarkOut = Int32.MaxValue;
+                Int32 tcMarkOut = (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1) ? MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut) : MediaServerChannelControllerWrapper.PalTimecodeDecoder(markOut);
                 TC tcOffset = new TC(ValidateTimecode(offset));
 
                 return _controller.AddAudioTrack(GetURI(strClip), GetURI(strClipToAdd), tcMarkIn, tcMarkOut, tcOffset);
@@ -1787,7 +1787,7 @@ namespace Devices
             else
             {
                 TC tcMarkIn = new TC(ValidateTimecode(markIn));
-                Int32 tcMarkOut = Int32.MaxValue;
+                Int32 tcMarkOut = (_videoRefStandard == (int)VideoRefStandardType.Format525_29_97Hz_2To1) ? MediaServerChannelControllerWrapper.NtscTimecodeDecoder(markOut) : MediaServerChannelControllerWrapper.PalTimecodeDecoder(markOut);
                 TC tcOffset = new TC(ValidateTimecode(offset));
 
                 return _controller.AddKeyTrack(GetURI(strClip), GetURI(strClipToAdd), tcMarkIn, tcMarkOut, tcOffset);
