@@ -86,18 +86,22 @@ namespace Devices
         {
             Thread t = new Thread(() =>
             {
-                try
+                // Shares the lock with CloseInThread, so a close waits for a connect in progress.
+                lock (this)
                 {
-                    IsConnected = false;
-                    ClipStoreIP = server;
-                    if (server != "0.0.0.0")
+                    try
                     {
-                        IsConnected = InitializeConnection(server);
+                        IsConnected = false;
+                        ClipStoreIP = server;
+                        if (server != "0.0.0.0")
+                        {
+                            IsConnected = InitializeConnection(server);
+                        }
                     }
-                }
-                catch (Exception ex)
-                {
-                    LogManager.LogException(ex);
+                    catch (Exception ex)
+                    {
+                        LogManager.LogException(ex);
+                    }
                 }
             });
             t.Start();
@@ -127,17 +131,20 @@ namespace Devices
         public void CloseInThread()
         {
             // Exceptions are logged rather than rethrown. IsConnected stays unchanged until the
-            // thread finishes.
+            // thread finishes, which waits for an InitializeInThread still in progress.
             Thread t = new Thread(() =>
             {
-                try
+                lock (this)
                 {
-                    CloseConnection();
-                    IsConnected = false;
-                }
-                catch (Exception ex)
-                {
-                    LogManager.LogException(ex);
+                    try
+                    {
+                        CloseConnection();
+                        IsConnected = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        LogManager.LogException(ex);
+                    }
                 }
             });
             t.Start();

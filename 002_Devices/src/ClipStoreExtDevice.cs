@@ -50,9 +50,8 @@ namespace Devices
         {
             Thread t = new Thread(() =>
             {
-                // Only this method takes the lock on this object. Concurrent InitializeInThread
-                // calls run one after another, but Initialize, Close and CloseInThread do not wait
-                // for it.
+                // InitializeInThread and CloseInThread take the lock on this object and run one
+                // after another, but Initialize and Close do not wait for it.
                 lock (this)
                 {
                     try
@@ -96,17 +95,20 @@ namespace Devices
 
         public void CloseInThread()
         {
-            // Runs without the lock, so it can overlap an InitializeInThread still in progress.
+            // Takes the lock, so it waits for an InitializeInThread still in progress.
             Thread t = new Thread(() =>
             {
-                try
+                lock (this)
                 {
-                    CloseConnection();
-                    this.isConnected = false;
-                }
-                catch (Exception ex)
-                {
-                    LogManager.LogException(ex);
+                    try
+                    {
+                        CloseConnection();
+                        this.isConnected = false;
+                    }
+                    catch (Exception ex)
+                    {
+                        LogManager.LogException(ex);
+                    }
                 }
             });
             t.Start();
