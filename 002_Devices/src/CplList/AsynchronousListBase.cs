@@ -31,7 +31,14 @@ namespace Devices.CplList
          // blocks until it exists; a failure there leaves it null.
          Thread t = new Thread(()=>
                                     {
-                                       subscription = createDelegate();
+                                       try
+                                       {
+                                          subscription = createDelegate();
+                                       }
+                                       catch (Exception)
+                                       {
+                                          subscription = null;
+                                       }
                                     });
          t.Start();
          t.Join();
