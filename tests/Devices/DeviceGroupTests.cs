@@ -80,6 +80,22 @@ namespace Tests
         });
 
         [Fact]
+        public void EdpmListStillDecidesAfterASuiteChange() => WithFrame((server, frame) =>
+        {
+            server.SetValue((int)SystemSwitcher_GlobalProperties.SystemModel, (int)frame.SystemSwitcher_Global.DID, (int)E_SystemModel.ElNino26);
+            FrameRig.WaitFor(() => frame.SystemModel == E_SystemModel.ElNino26 && frame.EDPM[0].IsEnabled.Property is false, "ElNino: nothing acquired");
+            eDPM edpm = frame.EDPM[0];
+            Acquire(server, frame.ResourceAcquisition.EDPMResources, edpm.DID, E_SuiteIDType.E_Suite1);
+            FrameRig.WaitFor(() => frame.ResourceAcquisition.EDPMResources.ItemList.Any(), "the eDPM acquisition");
+            Assert.False((bool)edpm.IsEnabled.Property);
+
+            // the panel becomes a suite 1 surface, the suite the eDPM list acquired it for
+            server.SetValue((int)SurfaceGlobalProperties.WhatSurfaceAmI, (int)frame.Surface_Global.DID, (int)E_CtrlSurfaceIDType.PSC_2_ME);
+            FrameRig.WaitFor(() => edpm.CurrentSuite == E_SuiteIDType.E_Suite1, "suite 1");
+            FrameRig.WaitFor(() => edpm.IsEnabled.Property is true, "acquired through the eDPM list in suite 1");
+        });
+
+        [Fact]
         public void ImageStoreOutputIsEnabledByTheChannelOfItsLogicalMachine() => WithFrame((server, frame) =>
         {
             FrameRig.WaitFor(() => frame.ImageStore.ImageStoreOutputList.Count == 10, "the model's outputs");

@@ -336,13 +336,15 @@ namespace Devices.CplParameters
         /// <summary>
         /// Only the first subscribed list in this fixed order is re-checked: ME, BackgroundGen,
         /// Devices, EDPM, PBUS, Router, ImageStore, GPIOutput. Because EDPM subscription also sets
-        /// ME, an EDPM device re-checks the ME list on a suite change.
+        /// ME, an EDPM device re-checks the ME list and then the EDPM list on a suite change.
         /// </summary>
         private void OnCurrentSuiteChanged()
         {
             if (subscribeState[E_SubscribeType.ME])
             {
                 OnMEAcquiredListResourcesReady(null, null);
+                if (subscribeState[E_SubscribeType.EDPM])
+                    OnEDPMAcquireListResourcesReady(null, null);
                 return;
             }
             if (subscribeState[E_SubscribeType.BackgroundGen])
