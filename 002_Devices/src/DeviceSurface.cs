@@ -270,6 +270,9 @@ namespace Devices
         static extern IntPtr GetDC(IntPtr hWnd);
 
         [DllImport("user32.dll")]
+        static extern int ReleaseDC(IntPtr hWnd, IntPtr hDC);
+
+        [DllImport("user32.dll")]
         static extern bool EnumDisplayDevices(string lpDevice, uint iDevNum,
                   ref DISPLAY_DEVICE lpDisplayDevice, uint dwFlags);
         #endregion
@@ -303,7 +306,15 @@ namespace Devices
 
                     // GetDC(IntPtr.Zero) returns the screen DC. The ramp is applied to the whole
                     // primary display, and the bool result is not checked.
-                    SetDeviceGammaRamp(GetDC(IntPtr.Zero), ref ramp);
+                    IntPtr hDC = GetDC(IntPtr.Zero);
+                    try
+                    {
+                        SetDeviceGammaRamp(hDC, ref ramp);
+                    }
+                    finally
+                    {
+                        ReleaseDC(IntPtr.Zero, hDC);
+                    }
                 }
             }
 
