@@ -648,7 +648,10 @@ namespace Devices
                                 Widget widget = new Widget(wID, gID, mID, rcNumber, wgt.ID, DefaultLevel);
                                 widget.Name = wgt.Name;
 
-                                module.Add(widget);
+                                if (!module.ContainsWidget(widget))
+                                {
+                                    module.Add(widget);
+                                }
                             }
                         }
 
@@ -683,7 +686,7 @@ namespace Devices
                 int counter = 0;
                 foreach (Module temp in ModuleObs)
                 {
-                    if (temp.RCNumber.Property != null)
+                    if (temp.RCNumber.Property != null && temp.RCNumber.Property.ToString() != "ffff")
                     {
                         if (module.GroupID.Equals(temp.GroupID))
                         {
@@ -736,7 +739,7 @@ namespace Devices
                 int counter = 0;
                 foreach (Module temp in ModuleObs)
                 {
-                    if (temp.RCNumber.Property != null)
+                    if (temp.RCNumber.Property != null && temp.RCNumber.Property.ToString() != "ffff")
                     {
                         if (module.GroupID.Equals(temp.GroupID))
                         {
