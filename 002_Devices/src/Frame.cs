@@ -1665,8 +1665,8 @@ namespace Devices
                 ListPanelConnections panels = new ListPanelConnections(E_LID.kLIDPanelConnections, (E_DID)0x01000001, E_SubscribeFlags.kSubscribeFlagsContinuous);
                 ListCollection.Add(E_LID.kLIDPanelConnections, panels);
 
-                // The handler reacts to the first change on this SystemConfig object and then
-                // removes itself.
+                // The handler reacts to the first ImageStoreIP change on this SystemConfig object
+                // and then removes itself.
                 panels.SystemConfig.PropertyChanged += new PropertyChangedEventHandler(OnListPanelSystemConfigPropertyChanged);
 
                 ListJob job = new ListJob(E_LID.kLIDJobs, CPLHelper.EncodeDIDImageStore(), E_SubscribeFlags.kSubscribeFlagsContinuous);
@@ -1750,6 +1750,15 @@ namespace Devices
         /// </summary>
         void Reinitialize()
         {
+            lock (lockObject)
+            {
+                ObservableCollection<ExternalDevice> imageStoreDevices = new ObservableCollection<ExternalDevice>();
+                for (int i = 32 + 1; i <= 32 + NumberOfImageStorePair; i++)
+                {
+                    imageStoreDevices.Add(new ExternalDevice($"External Device {i}", i));
+                }
+                ImageStoreDevices = imageStoreDevices;
+            }
             InitializeDevices();
         }
 
@@ -1767,10 +1776,9 @@ namespace Devices
 
         #region Events Handler
         /// <summary>
-        /// Forwards the still store IP at most once. The handler detaches after the first property
-        /// change of any name. StillStoreIPSet therefore fires only when that first change is
-        /// ImageStoreIP. If sender is not a SysConfig, config is null and the next access throws,
-        /// which the catch logs.
+        /// Forwards the still store IP at most once. The handler detaches after the first
+        /// ImageStoreIP change and ignores changes of other names. If sender is not a SysConfig,
+        /// config is null and the next access throws, which the catch logs.
         /// </summary>
         private void OnListPanelSystemConfigPropertyChanged(object sender, PropertyChangedEventArgs e)
         {
@@ -1784,9 +1792,9 @@ namespace Devices
                     {
                         StillStoreIPSet(config.ImageStoreIP);
                     }
-                }
 
-                config.PropertyChanged -= OnListPanelSystemConfigPropertyChanged;
+                    config.PropertyChanged -= OnListPanelSystemConfigPropertyChanged;
+                }
             }
             catch (Exception ex)
             {
@@ -1851,12 +1859,11 @@ namespace Devices
                         NumberOfEmemSubLevels = 51;
                     }
 
-                    // Reinitialize reruns only InitializeDevices. Objects built in
+                    // Reinitialize rebuilds ImageStoreDevices with the new NumberOfImageStorePair
+                    // and reruns InitializeDevices. Other objects built in
                     // InitializeDevicesWithList keep their earlier instances. These are
-                    // ExternalDevices, ImageStoreDevices, the still store inputs and outputs, and
-                    // the timeline levels. The lists from InitializeLists are also kept.
-                    // ImageStoreDevices therefore stays sized by the NumberOfImageStorePair that
-                    // held when InitializeDevicesWithList ran.
+                    // ExternalDevices, the still store inputs and outputs, and the timeline
+                    // levels. The lists from InitializeLists are also kept.
                     Reinitialize();
                 }
             }
