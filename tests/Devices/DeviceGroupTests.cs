@@ -109,6 +109,13 @@ namespace Tests
         }, server => server.SetValue((int)SystemSwitcher_GlobalProperties.SystemModel, (int)E_DID.kDIDSystemSwitcher1, (int)E_SystemModel.ElNino32));
 
         [Fact]
+        public void ImageStoreBuildsItsDevicesForAFirstModelEqualToItsInitialOne() => WithFrame((server, frame) =>
+        {
+            FrameRig.WaitFor(() => frame.ImageStore.ImageStoreOutputList.Count == 10, "the model's outputs");
+            Assert.Equal(2, frame.ImageStore.ImageStoreInputList.Count);
+        }, server => server.SetValue((int)SystemSwitcher_GlobalProperties.SystemModel, (int)E_DID.kDIDSystemSwitcher1, (int)E_SystemModel.CapellaMSE));
+
+        [Fact]
         public void AcquiredMixEffectListCarriesTheKeyerIncarnations() => WithFrame((server, frame) =>
         {
             AcquireMEList list = frame.ListCollection.AcquireMEList;

@@ -38,8 +38,9 @@ namespace Devices.ImageStore
             {
                 // Setting the same model again does nothing. A real change clears and rebuilds
                 // every device list.
-                if (currentSystemModel != value)
+                if (!systemModelSet || currentSystemModel != value)
                 {
+                    systemModelSet = true;
                     currentSystemModel = value;
                     OnSystemModelChanged();
                 }
@@ -97,10 +98,11 @@ namespace Devices.ImageStore
         }
 
         /// <summary>
-        /// This must differ from the first model reported, or OnSystemModelChanged never runs and
-        /// the device lists stay empty.
+        /// The first model reported always runs OnSystemModelChanged, even when it equals this
+        /// initial value.
         /// </summary>
         private E_SystemModel currentSystemModel = E_SystemModel.CapellaMSE;
+        private bool systemModelSet;
 
         #region Image Store
 
