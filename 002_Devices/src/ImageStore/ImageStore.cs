@@ -406,9 +406,12 @@ namespace Devices.ImageStore
 
         public ImageListItem GetReserveImageItemByID(UInt32 imageID)
         {
-            // Unlike GetImageItemByID, this copy is taken without ReserveList's lock.
-            List<ImageListItem> list = ReserveList.ItemList.ToList();
-            return list.Find(c => c.ImageID == imageID);
+            // Like GetImageItemByID, this copy is taken under ReserveList's lock.
+            using (ReserveList.DataLock.AcquireLock())
+            {
+                List<ImageListItem> list = ReserveList.ItemList.ToList();
+                return list.Find(c => c.ImageID == imageID);
+            }
         }
 
         public void ModifyReserveImageItem(ImageListItem item)

@@ -47,12 +47,15 @@ namespace Devices.ImageStore
 
         void OnPanelListReady(object sender, EventArgs e)
         {
-            // Runs without DataLock, unlike the add, modify and delete handlers.
-            foreach (var img in items)
+            // Runs under DataLock, like the add, modify and delete handlers.
+            using (DataLock.AcquireLock())
             {
-                // Rebuilds the link from the item's own ID and thumbnail mark, so only the host
-                // part and suite can change.
-                img.ThumbnailUrl = img.GetThumbnailUrl(img.ImageID, (uint)img.MarkThumb);
+                foreach (var img in items)
+                {
+                    // Rebuilds the link from the item's own ID and thumbnail mark, so only the host
+                    // part and suite can change.
+                    img.ThumbnailUrl = img.GetThumbnailUrl(img.ImageID, (uint)img.MarkThumb);
+                }
             }
         }
 
@@ -107,9 +110,15 @@ namespace Devices.ImageStore
 
         #region SyncList overrides
         /// <summary>
-        /// Called from the clear event without taking DataLock.
+        /// Called from the clear event and from Unsubscribe; takes DataLock.
         /// </summary>
-        protected override void Clear() { items.Clear(); }
+        protected override void Clear()
+        {
+            using (DataLock.AcquireLock())
+            {
+                items.Clear();
+            }
+        }
 
         public override IEnumerable<ImageListItem> ItemList
         {
