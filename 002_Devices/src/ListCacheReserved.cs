@@ -325,7 +325,7 @@ namespace Devices
         {
             ListImageMetaData.ImageDispItem imageItem = null;
 
-            imageItem = GetPreviousImage((uint)(currentImageID - offset + 1));
+            imageItem = GetPreviousImage((uint)Math.Max(currentImageID - offset + 1, 0L));
 
             if (imageItem == null)
             {
