@@ -2322,6 +2322,7 @@ namespace CplClient
                 reItem.SourceAliasModuleName = item.SourceAliasModuleName;
                 reItem.SourceAliasName = item.SourceAliasName;
                 reItem.SourceAliasNickname = item.SourceAliasNickname;
+                reItem.IsConfigurable = item.IsConfigurable;
 
                 mCplListSubscription.SetSourceAliasItem(DID, LID, ListNumber, reItem);
             }

@@ -799,6 +799,7 @@ namespace Devices
 
                 itm.SourceAliasModuleName = sourceAliasItemList[Index - 1].SourceAliasModuleName;
                 itm.LogicalMachineID = sourceAliasItemList[Index - 1].LogicalMachineID;
+                itm.IsConfigurable = sourceAliasItemList[Index - 1].IsConfigurable;
                 itm.SourceAliasMenuName = sourceAliasItemList[Index - 1].SourceAliasMenuName;
                 itm.KeySourceName = sourceAliasItemList[Index - 1].KeySourceName;     
             }    

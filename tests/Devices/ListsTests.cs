@@ -61,6 +61,45 @@ namespace Tests
         }
 
         [Fact]
+        public void EngSourceRenameKeepsItsRightInputsAndKeyTiming()
+        {
+            using (var rig = new FrameRig())
+            {
+                ListEngSource list = rig.Initialize().ListCollection.EngSourceList;
+                rig.Server.AddItem((int)list.LID, (int)list.DID, list.ListNumber, ("EngSourceID", (ushort)3), ("VideoXptR", (ushort)7),
+                    ("KeyXptR", (ushort)8), ("KeyTiming", (ushort)2), ("EngSourceName", "Cam"), ("RouterSrcName", ""), ("CameraSrcName", ""));
+                list.Subscribe();
+                FrameRig.WaitFor(() => list.GetEngSource(3) != null, "the eng source");
+
+                list.SetEngSrcName("Studio", 3);
+                FrameRig.WaitFor(() => list.GetEngSource(3)?.EngSourceName == "Studio", "the echo of the rename");
+                ListEngSource.EngSrcItem item = list.GetEngSource(3);
+                Assert.Equal(new ushort[] { 7, 8, 2 }, new[] { item.VideoInputRight, item.SourceKeyInputRight, item.SourceKeyTiming });
+            }
+        }
+
+        [Fact]
+        public void SourceRenameKeepsTheSourceConfigurable()
+        {
+            using (var rig = new FrameRig(server => server.AddItem((int)E_LID.kLIDListSourceAliasNames, 0x641B0000, 1, ("SourceAliasID", (ushort)1),
+                ("SourceAliasName", "CAM 1"), ("SourceAliasMenuName", ""), ("SourceAliasNickname", ""), ("SourceAliasModuleName", ""),
+                ("EngSourceName", ""), ("IsConfigurable", (byte)1))))
+            {
+                var sources = (ListSrcAliasNames)rig.Initialize().ListCollection.LogicalSources;
+                ChangeSuite(rig.Server);
+                DispatcherPump.WaitFor(() => sources.ItemList.Any(s => s.IsConfigurable), "the source");
+                sources.SetAliasName("Studio", 1);
+                DispatcherPump.WaitFor(() => sources.ItemList.Any(s => s.SourceAliasName == "Studio"), "the echo of the rename");
+
+                sources.Unsubscribe();
+                sources.Subscribe();
+                DispatcherPump.WaitFor(() => sources.ItemList.Any(), "the list requested again");
+                Assert.True(sources.ItemList.Single().IsConfigurable);
+            }
+        }
+
+
+        [Fact]
         public void NameListUnsubscribedFromAnotherThreadIsEmptiedAndRequestedAgainOnASuiteChange()
         {
             const int lid = (int)E_LID.kLIDMatPNames, did = 0x35000001;
