@@ -838,6 +838,18 @@ namespace Devices
             catch (Exception ex)
             {
                 LogManager.LogException(ex);
+
+                if (e.Status == E_ListItemStatusStates.CPL_ITEM_ENDLIST)
+                {
+                    this.addedItem = null;
+                    this.newChangedMetaItem = null;
+                    this.oldChangedItem = null;
+                    this.isItemsCleared = false;
+                    this.removedItems.Clear();
+                    this.oldChangedItems.Clear();
+                    this.newChangedMetaItems.Clear();
+                    this.oldImageMetaDataList.Clear();
+                }
             }
         }
 
@@ -939,7 +951,8 @@ namespace Devices
             // whose new entry has ImageID 7 is returned; an entry whose ID stayed 5 is not.
             for (int i = 0; i < this.oldChangedItems.Count; i++)
             {
-                if (this.oldChangedItems[i].ImageID != this.newChangedMetaItems[i].ImageID)
+                if (this.oldChangedItems[i] != null
+                    && this.oldChangedItems[i].ImageID != this.newChangedMetaItems[i].ImageID)
                 {
                     images.Add(this.oldChangedItems[i]);
                 }
