@@ -67,11 +67,11 @@ namespace Devices
         public event JobListReadyDeleg JobListReady;
 
         /// <summary>
-        /// Holds one pending item between its CLEAR notice and the next GET_LIST_READY. A second
-        /// CLEAR before that point overwrites the first, and only the latest is reported.
+        /// Holds the pending items between their CLEAR notices and the next GET_LIST_READY. Every
+        /// item cleared before that point is reported, in the order its CLEAR arrived.
         /// </summary>
-        private JobItem completedItem;
-        private JobItem cancelledItem;
+        private List<JobItem> completedItems = new List<JobItem>();
+        private List<JobItem> cancelledItems = new List<JobItem>();
 
         private List<JobItem> jobList;
 
@@ -117,24 +117,30 @@ namespace Devices
 
                         //Check that the jobs have been received before the list ready
                         //for such.
-                        if (completedItem != null)
+                        if (completedItems.Count > 0)
                         {
-                            if (JobCompleted != null)
+                            List<JobItem> completed = completedItems;
+                            completedItems = new List<JobItem>();
+                            foreach (JobItem item in completed)
                             {
-                                JobCompleted(completedItem);
+                                if (JobCompleted != null)
+                                {
+                                    JobCompleted(item);
+                                }
                             }
-
-                            completedItem = null;
                         }
 
-                        if (cancelledItem != null)
+                        if (cancelledItems.Count > 0)
                         {
-                            if (JobCancelled != null)
+                            List<JobItem> cancelled = cancelledItems;
+                            cancelledItems = new List<JobItem>();
+                            foreach (JobItem item in cancelled)
                             {
-                                JobCancelled(cancelledItem);
+                                if (JobCancelled != null)
+                                {
+                                    JobCancelled(item);
+                                }
                             }
-
-                            cancelledItem = null;
                         }
 
                         if (JobListReady != null)
@@ -167,11 +173,11 @@ namespace Devices
                                 //job.
                                 if (jobList[i].Progress != -1.0f)
                                 {
-                                    completedItem = jobList[i];
+                                    completedItems.Add(jobList[i]);
                                 }
                                 else
                                 {
-                                    cancelledItem = jobList[i];
+                                    cancelledItems.Add(jobList[i]);
                                 }
 
                                 jobList.RemoveAt(i);
