@@ -126,9 +126,9 @@ namespace Devices
 				// ImageStoreIP keeps its previous value.
 				foreach (VersionDispItem i in this.itemList)
 				{
-					// NodeType is null for CPU types that GetNodeTypeText does not map, so Equals
-					// would throw here. The exception is logged and the IP is not updated.
-					if (i.NodeType.Equals("Image Store"))
+					// NodeType is null for CPU types that GetNodeTypeText does not map, so the
+					// comparison is made on the literal and such units are skipped.
+					if ("Image Store".Equals(i.NodeType))
 					{
 						this.sysConfig.ImageStoreIP = i.IPAddress;
 						break;
@@ -244,6 +244,7 @@ namespace Devices
 				if ((versionItemList != null) && (versionItemList.Count == this.itemList.Count))
 				{
 					UpdateNodeNames();
+					UpdateControlSurfaces();
 				}
 			}
 			catch (Exception oEx)
@@ -285,7 +286,7 @@ namespace Devices
 		}
 
 		/// <summary>
-		/// Nothing in this class calls this method. It has the same index-alignment assumption as
+		/// Called from OnPropertyChanged. It has the same index-alignment assumption as
 		/// UpdateNodeNames.
 		/// </summary>
 		private void UpdateControlSurfaces()

@@ -98,6 +98,21 @@ namespace Tests
             }
         }
 
+        [Fact]
+        public void ImageStoreAddressIsTakenFromTheUnitListPastAUnitOfAnUnknownType()
+        {
+            using (var rig = new FrameRig(server =>
+            {
+                foreach ((ushort type, uint ip) in new[] { ((ushort)8, 0x0100000Au), ((ushort)E_CPUType.E_IMAGESTORE, 0x0200000Au) })
+                    server.AddItem((int)E_LID.kLIDPanelConnections, 0x01000001, 1, ("ControlPointType", type), ("ControlPointIPAddress", ip),
+                        ("ControlPointName", ""), ("SWVersion", "1.0"), ("BuildDate", ""), ("BuildTimeStamp", ""));
+            }))
+            {
+                var panels = (ListPanelConnections)rig.Initialize().ListCollection.PanelConnections;
+                panels.Subscribe();
+                FrameRig.WaitFor(() => panels.SystemConfig.ImageStoreIP == "10.0.0.2", "the image store's address");
+            }
+        }
 
         [Fact]
         public void NameListUnsubscribedFromAnotherThreadIsEmptiedAndRequestedAgainOnASuiteChange()
