@@ -69,9 +69,9 @@ namespace Devices
 
             public int MEID
             {
-                // The getter and setter apply the same 3 and 4 swap, so a value read back is the
-                // value that was set. The stored field holds the swapped value: setting 3 stores
-                // 4, and reading returns 3.
+                // Only the getter applies the 3 and 4 swap, so a value read back is the swapped
+                // value. The stored field holds the value that was set: setting 3 stores
+                // 3, and reading returns 4.
                 get 
                 {
                     // Swap ME 2 and ME 3.  This fixes an error with the grouping
@@ -87,12 +87,12 @@ namespace Devices
                 {
                     if (value == 3) 
                     {
-                        meID = 4; 
+                        meID = value; 
                         return;
                     }
                     if (value == 4) 
                     {
-                        meID = 3; 
+                        meID = value; 
                         return;
                     }
 
