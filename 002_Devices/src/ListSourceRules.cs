@@ -39,8 +39,7 @@ namespace Devices
                     // Copies exactly six values into the existing array, so the bound object keeps
                     // its identity. A shorter source array throws ArgumentException.
                     Array.Copy(value, _rules, 6);
-                    OnPropertyChanged("RulesAr");
-                    OnPropertyChanged("RulesStr");
+                    NotifyRefresh();
                 }
             }
 
@@ -276,9 +275,8 @@ namespace Devices
         }
 
         /// <summary>
-        /// An existing entry is also reached as itemList[index - 1]. That only works if alias IDs
-        /// start at 1 and arrived with no gaps and in order, since itemList is filled in arrival
-        /// order. Otherwise a different element is overwritten, or an index error is logged.
+        /// An existing entry is updated through the cached element, which is the same object held
+        /// in itemList, so the position need not match the alias ID.
         /// </summary>
         private void updateItem(CplClient.SourceRulesElement item)
         {
@@ -295,9 +293,9 @@ namespace Devices
 
                 // It's not exactly kosher to simply update the internal list, however
                 // nothing in the list itself can be changed.  It's a read-only data structure.
-                itemList[(index - 1)].Handle = item.ItemHandle;
-                itemList[(index - 1)].SourceAliasID = item.SourceAliasID;
-                itemList[(index - 1)].RulesAr = item.RulesAr;
+                rtr.Handle = item.ItemHandle;
+                rtr.SourceAliasID = item.SourceAliasID;
+                rtr.RulesAr = item.RulesAr;
             }
             else
             {
@@ -330,7 +328,7 @@ namespace Devices
         public void SetSourceRules(ushort[] vData, int AliasID)
         {
             // send it out now
-            if ((AliasID > 0) && (AliasID <= sourceList.Count))
+            if (sourceList.ContainsKey(AliasID))
             {
                 CplClient.SourceRulesElement e = loadRules(AliasID);
                 var srcrule_elem = sourceList[AliasID];
@@ -351,7 +349,7 @@ namespace Devices
         public void SetSourceRule(int idxData, ushort vData, int AliasID)
         {
             // send it out now
-            if ((AliasID > 0) && (AliasID <= sourceList.Count))
+            if (sourceList.ContainsKey(AliasID))
             {
                 CplClient.SourceRulesElement e = loadRules(AliasID);
                 var srcrule_elm = sourceList[AliasID];

@@ -199,9 +199,8 @@ namespace Devices
 	  {
 			try
 			{
-				// Alias IDs are taken as running from 1 to Count; an ID outside that range is
-				// silently ignored.
-				if (AliasID > 0 && AliasID <= sourceList.Count)
+				// An alias ID that is not in the list is silently ignored.
+				if (sourceList.ContainsKey(AliasID))
         {
 					// A fresh item is sent rather than editing the cached one; the cache only
 					// changes when the switcher reports back with CHANGED.
@@ -230,7 +229,7 @@ namespace Devices
 	  {
 			try
       {
-        if (AliasID > 0 && AliasID <= sourceList.Count)
+        if (sourceList.ContainsKey(AliasID))
         {
           SourceAliasPanelDisplayItem newItem = new SourceAliasPanelDisplayItem();
           
@@ -266,7 +265,7 @@ namespace Devices
 	  {
 			try
       {
-        if (AliasID > 0 && AliasID <= sourceList.Count)
+        if (sourceList.ContainsKey(AliasID))
         {
           SourceAliasPanelDisplayItem newItem = new SourceAliasPanelDisplayItem();
           

@@ -61,6 +61,47 @@ namespace Tests
         }
 
         [Fact]
+        public void SourceColourIsSentForAnAliasIdAboveTheNumberOfSources()
+        {
+            using (var rig = new FrameRig(server =>
+            {
+                foreach (ushort id in new ushort[] { 1, 5 })
+                    server.AddItem((int)E_LID.kLIDListSourceAliasSourceColors, (int)CPLHelper.EncodeDIDSurface(), 1,
+                        ("SourceAliasID", id), ("SourceAliasColor", "Blue"), ("Invert", (byte)0));
+            }))
+            {
+                var colours = (ListSrcAliasSrcColors)rig.Initialize().ListCollection.SourceAliasSourceColors;
+                ChangeSuite(rig.Server);
+                DispatcherPump.WaitFor(() => colours.ItemList.Count() == 2, "the colours");
+
+                colours.SetSourceColor("Red", 5);
+                DispatcherPump.WaitFor(() => colours.GetSourceColor(5) == "Red", "the echo of the new colour");
+            }
+        }
+
+        [Fact]
+        public void SourceRulesOfAnAliasIdAboveTheNumberOfSourcesAreSentAndShown()
+        {
+            using (var rig = new FrameRig(server =>
+            {
+                foreach (ushort id in new ushort[] { 2, 5 })
+                    server.AddItem((int)E_LID.CPL_LID_SourceRules, (int)E_DID.CPL_INVALID_DEVICE_ID, 1,
+                        ("SourceAliasID", id), ("RulesAr", new ushort[] { 0, 0, 0, 0, 0, 0 }));
+            }))
+            {
+                ListSourceRules rules = rig.Initialize().SourceRule.Sources[0];
+                rules.Subscribe();
+                DispatcherPump.WaitFor(() => rules.ItemList.Count() == 2, "the rules");
+
+                string Rules() => string.Join(",", rules.ItemList.Select(r => r.SourceAliasID + ":" + r.RulesStr));
+                rules.SetSourceRule(3, 1, 5);
+                DispatcherPump.WaitFor(() => Rules() == "2:000000,5:000100", "the echo of the rule of source 5");
+                rules.SetSourceRule(0, 1, 2);
+                DispatcherPump.WaitFor(() => Rules() == "2:100000,5:000100", "the echo of the rule of source 2");
+            }
+        }
+
+        [Fact]
         public void EngSourceRenameKeepsItsRightInputsAndKeyTiming()
         {
             using (var rig = new FrameRig())
