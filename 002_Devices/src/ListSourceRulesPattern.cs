@@ -141,8 +141,8 @@ namespace Devices
         }
 
         /// <summary>
-        /// Updating an existing entry uses itemList[index] with no offset, unlike the source rules
-        /// list. The position only matches the alias ID if IDs start at 0 and arrived in order.
+        /// Updating an existing entry goes through the cached element, which is the same object held
+        /// in itemList, so the position need not match the alias ID.
         /// </summary>
         private void UpdateItem(CplClient.SourceRulesPatternItem item)
         {
@@ -160,10 +160,10 @@ namespace Devices
 
                 // It's not exactly kosher to simply update the internal list, however
                 // nothing in the list itself can be changed.  It's a read-only data structure.
-                itemList[index].Handle = item.ItemHandle;
-                itemList[index].SourceAliasID = item.SourceAliasID;
-                itemList[index].RulesAr = item.RulesAr;
-                itemList[index].PatternName = item.PatternName;
+                rtr.Handle = item.ItemHandle;
+                rtr.SourceAliasID = item.SourceAliasID;
+                rtr.RulesAr = item.RulesAr;
+                rtr.PatternName = item.PatternName;
             }
             else
             {
