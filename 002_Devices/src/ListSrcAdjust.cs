@@ -285,6 +285,11 @@ namespace Devices
                     AliasID = 1;
                 }
 
+                if (sourceAdjustItemList == null || Math.Max(AliasID, 1) > sourceAdjustItemList.Count)
+                {
+                    return;
+                }
+
                 SourceAdjustItem temp = loadAdjustItem(AliasID);
                 // The byte flag is read as a bool, then negated and stored back as a byte. Any
                 // nonzero value counts as enabled, so the result is always 0 or 1.
