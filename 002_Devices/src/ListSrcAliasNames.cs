@@ -747,7 +747,7 @@ namespace Devices
 
         /// <summary>
         /// Unlike the other setters, this one does not map an AliasID of 0 to 1. An ID of 0 makes
-        /// loadAlias read index -1, which fails, so a blank item is sent.
+        /// loadAlias read index -1, which fails, so nothing is sent.
         /// </summary>
         public void SetKeySourceID(ushort keySourceID, int AliasID)
         {
@@ -786,8 +786,8 @@ namespace Devices
             SourceAliasItem itm = new SourceAliasItem();
             try
             {
-                // Index is 1-based. An index that is out of range is logged, and the item returned
-                // is new and blank (handle 0), which the callers still send.
+                // Index is 1-based. An index that is out of range is logged and rethrown, so the
+                // callers send nothing.
                 itm.ItemHandle = sourceAliasItemList[Index - 1].ItemHandle;
                 itm.SourceAliasID = sourceAliasItemList[Index - 1].SourceAliasID;
                 itm.SourceAliasName = sourceAliasItemList[Index - 1].SourceAliasName;
@@ -806,6 +806,7 @@ namespace Devices
             catch (Exception ex)
             {
                 LogManager.LogException(ex);
+                throw;
             }        
             return itm;
         }
