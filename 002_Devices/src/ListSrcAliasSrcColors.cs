@@ -215,7 +215,7 @@ namespace Devices
           newItem.Invert = item.Invert;
           
           newItem.SourceAliasColor = color;
-          listSub.SetSourceAliasPanelDisplayItem(DID, LID, 1, newItem); 
+          listSub.SetSourceAliasPanelDisplayItem(DID, LID, ListNumber, newItem); 
         }
 			}
 			catch (Exception ex)
