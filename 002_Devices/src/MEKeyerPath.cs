@@ -896,8 +896,8 @@ namespace Devices
             Int64 did;
             E_DID e_did;
 
-            // This produces the same id as CreatePstPtnWash for the same DID.
-            did = 0x4F000000L + (int)DID + 0x100;
+            // The offset is 0x200, the same offset the border-line colour uses in its family.
+            did = 0x4F000000L + (int)DID + 0x200;
             e_did = (E_DID)Enum.Parse(typeof(E_DID), did.ToString());
 
             name = string.Format("{0}BLineWash", Name);
