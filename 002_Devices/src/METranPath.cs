@@ -528,11 +528,11 @@ namespace Devices
             long num2 = 0x56000000 + (Int32)DID + 0x100;
             E_DID did2 = (E_DID)Enum.Parse(typeof(E_DID), num2.ToString());
 
-			name = String.Format("{0}MatteColorTransWipe1", this.Name);
+			name = String.Format("{0}MatteWashTransWipe1", this.Name);
 			_matteWashPath.Add(new MatteWash(name, did1));
 			name = null;
 
-			name = String.Format("{0}MatteColorTransWipe2", this.Name);
+			name = String.Format("{0}MatteWashTransWipe2", this.Name);
 			_matteWashPath.Add(new MatteWash(name, did2));
 			name = null;
 		}
