@@ -139,7 +139,7 @@ namespace Devices
         //suiteNumber
         public IProperty SuiteNumber
         {
-            get { return State[(E_PID)4511]; }
+            get { return State[(E_PID)6736]; }
         }
 
         //SML Mode control
