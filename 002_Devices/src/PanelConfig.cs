@@ -207,8 +207,8 @@ namespace Devices
         }
 
         /// <summary>
-        /// Queues CallReconnectThread only when called from a thread other than the UI thread. With
-        /// no dispatcher, or when called on the UI thread, no reconnect starts.
+        /// Queues CallReconnectThread when called from a thread other than the UI thread. With
+        /// no dispatcher, or when called on the UI thread, it is called directly.
         /// </summary>
         private void InvokeCallReconnectThreadDispatcher()
         {
@@ -220,6 +220,14 @@ namespace Devices
                     {
                         dispatcherUIThread.BeginInvoke(DispatcherPriority.Send, new ReconnectCallBack(CallReconnectThread));
                     }
+                    else
+                    {
+                        CallReconnectThread();
+                    }
+                }
+                else
+                {
+                    CallReconnectThread();
                 }
             }
             catch (Exception ex)
@@ -317,6 +325,10 @@ namespace Devices
                         dispatcherUIThread.BeginInvoke(DispatcherPriority.Send, new ReconnectCallBack(Reconnect));
 
                     }
+                }
+                else
+                {
+                    Reconnect();
                 }
             }
             catch (Exception ex)

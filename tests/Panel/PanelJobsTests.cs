@@ -77,6 +77,25 @@ namespace Tests.Panel
         }
 
         [Fact]
+        public void PanelConfig_ReconnectsWithoutADispatcher()
+        {
+            PanelConfig config = PanelConfig.Instance;
+            panel.SetState("PANEL.WP1.MFDCOUNT", 2);
+            PanelDeviceProperty count = config.State["PANEL.WP1.MFDCOUNT"];
+            config.ConnectToPCU(Host, panel.Port);
+            FrameRig.WaitFor(() => Connected && Equals(count.Property, 2), "the count");
+
+            panel.Dispose();
+            FrameRig.WaitFor(() => !Connected, "the drop");
+            config.DispatcherUIThread = null;
+            config.ReconnectToPCU();
+            second = new ControlPanel(panel.Port);
+            second.SetState("PANEL.WP1.MFDCOUNT", 5);
+            second.Start();
+            FrameRig.WaitFor(() => Connected && Equals(count.Property, 5), "the reconnection");
+        }
+
+        [Fact]
         public void PanelConfig_ConnectingElsewhere_DropsTheLinkAndSubscribesThere()
         {
             PanelConfig config = PanelConfig.Instance;
