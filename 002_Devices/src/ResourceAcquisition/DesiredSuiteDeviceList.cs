@@ -87,11 +87,19 @@ namespace Devices.ResourceAcquisition
         {
             using (DataLock.AcquireLock())
             {
-                // Looks only in the group keyed by the new IsDesired value, so an item whose value
-                // changed is neither found nor moved.
+                // Searches every group and moves matching items into the group keyed by the new
+                // IsDesired value.
                 List<DesiredSuiteDeviceListItem> getItems = GetItemsByID(value.IsDesired);
-                List<DesiredSuiteDeviceListItem> affectItems = getItems.FindAll((i) => { return i.ItemHandle == value.ItemHandle; });
-                affectItems.ForEach((i) => { i.AssignFrom(value); });
+                foreach (var kvItem in items)
+                {
+                    List<DesiredSuiteDeviceListItem> affectItems = kvItem.Value.FindAll((i) => { return i.ItemHandle == value.ItemHandle; });
+                    affectItems.ForEach((i) => { i.AssignFrom(value); });
+                    if (kvItem.Value != getItems)
+                    {
+                        kvItem.Value.RemoveAll((i) => { return i.ItemHandle == value.ItemHandle; });
+                        getItems.AddRange(affectItems);
+                    }
+                }
             }
         }
 
