@@ -67,11 +67,14 @@ namespace Devices.ResourceAcquisition
         }
 
         /// <summary>
-        /// Unlike add, modify and delete, this clear runs without DataLock.
+        /// Like add, modify and delete, this clear runs under DataLock.
         /// </summary>
         protected override void Clear()
         {
-            items.Clear();
+            using (DataLock.AcquireLock())
+            {
+                items.Clear();
+            }
         }
 
 
