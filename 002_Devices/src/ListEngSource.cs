@@ -423,8 +423,6 @@ namespace Devices
         /// </summary>
         protected override void Clear()
         {
-            this.engSourceItemList.Clear();
-
             using (DataLock.AcquireLock())
             {
                 engSourceItemList.Clear();

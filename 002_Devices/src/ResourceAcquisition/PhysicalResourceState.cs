@@ -31,7 +31,6 @@ namespace Devices.ResourceAcquisition
 
       void CplList.IListObserver<CplClient.PhysicalResourceItem>.ProcessClearListEvent(CplClient.PhysicalResourceItem value)
       {
-         // Clear does not take DataLock.
          Clear();
       }
 
@@ -73,7 +72,10 @@ namespace Devices.ResourceAcquisition
 
       protected override void Clear()
       {
-         this.items.Clear();
+         using (DataLock.AcquireLock())
+         {
+            this.items.Clear();
+         }
       }
 
       public override IEnumerable<PhysicalResourceStateListItem> ItemList
