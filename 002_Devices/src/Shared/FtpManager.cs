@@ -171,9 +171,6 @@ namespace Devices.Shared
 
                 destPath = destPath + '\\' + temp[temp.Length - 1];
 
-                // FileMode.Create overwrites an existing file of the same name.
-                fileStream = new FileStream(destPath, FileMode.Create);
-
                 FtpWebRequest request = CreateWebRequest(WebRequestMethods.Ftp.DownloadFile, fileName);
 
                 // With no proxy, the request goes straight to the FTP server. CreateWebRequest
@@ -186,6 +183,9 @@ namespace Devices.Shared
                 response = request.GetResponse() as FtpWebResponse;
 
                 responseStream = response.GetResponseStream();
+
+                // FileMode.Create overwrites an existing file of the same name.
+                fileStream = new FileStream(destPath, FileMode.Create);
 
                 int buffersize = 2048;
                 byte[] buffer = new byte[buffersize];
@@ -441,6 +441,10 @@ namespace Devices.Shared
                             switch (_directoryListStyle)
                             {
                                 case FileListStyle.UnixStyle:
+                                    if (s.Trim().StartsWith("total", StringComparison.Ordinal))
+                                    {
+                                        break;
+                                    }
                                     f = ParseFileStructFromUnixStyleRecord(s);
                                     break;
                                 case FileListStyle.WindowsStyle:
