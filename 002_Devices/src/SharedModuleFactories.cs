@@ -55,25 +55,24 @@ namespace Devices
 
                     string strSearch = String.Empty;
                     strSearch = string.Format("{0:x8}", tempDID);
-                    // The hex text is matched by substring, not by position, so a pattern can hit
-                    // anywhere in the eight digits. The branch order decides which header wins
-                    // when more than one pattern appears, so keep "080" and "040" ahead of the
-                    // broader "30" and "f0" tests.
-                    if (strSearch.Contains("080"))        //Right shift by 27 bits gives the device id (as in Device Id Bit 27-31)
+                    // The header tests match the leading two hex digits, where the header sits.
+                    // The "55" test still matches anywhere in the eight digits, so keep the
+                    // header tests ahead of it.
+                    if (strSearch.StartsWith("08"))        //Right shift by 27 bits gives the device id (as in Device Id Bit 27-31)
                     {
-                        // Worked example: a did of 0x08000123 formats as "08000123", matches "080"
+                        // Worked example: a did of 0x08000123 formats as "08000123", starts with "08"
                         // and leaves UniqueID = 0x123.
                         UniqueID = tempDID - 0x8000000;
                     }
-                    else if (strSearch.Contains("040"))       //Right shift by 26 bits gives the Device Id 
+                    else if (strSearch.StartsWith("04"))       //Right shift by 26 bits gives the Device Id 
                     {
                         UniqueID = tempDID - 0x4000000;
                     }
-                    else if (strSearch.Contains("30"))        //Device Id Shift
+                    else if (strSearch.StartsWith("30"))        //Device Id Shift
                     {
                         UniqueID = tempDID - 0x30000000;
                     }
-                    else if (strSearch.Contains("f0"))        //Right shift by 28
+                    else if (strSearch.StartsWith("f0"))        //Right shift by 28
                     {
                         // The subtraction is done in long because 0xF0000000 does not fit in an
                         // int. The result is cast back, which is unchecked by default and keeps
@@ -385,17 +384,17 @@ namespace Devices
                 int PathID; //Look for the number of the path.
 
                 string strSearch = string.Format("{0:x8}", tempDID);
-                // Unlike Light, this test looks for "030" rather than "30", so it matches fewer
-                // ids. Only three header patterns are accepted, and any other pattern throws.
-                if (strSearch.Contains("080"))        //Right shift by 27 bits gives the device id (as in Device Id Bit 27-31)
+                // Unlike Light, this test looks for a leading "03" rather than "30". Only three
+                // header patterns are accepted, and any other pattern throws.
+                if (strSearch.StartsWith("08"))        //Right shift by 27 bits gives the device id (as in Device Id Bit 27-31)
                 {
                     UniqueID = tempDID - 0x8000000;
                 }
-                else if (strSearch.Contains("040"))       //Right shift by 26 bits gives the Device Id 
+                else if (strSearch.StartsWith("04"))       //Right shift by 26 bits gives the Device Id 
                 {
                     UniqueID = tempDID - 0x4000000;
                 }
-                else if (strSearch.Contains("030"))        //Device Id Shift
+                else if (strSearch.StartsWith("03"))        //Device Id Shift
                 {
                     UniqueID = tempDID - 0x3000000;
                 }
@@ -451,18 +450,18 @@ namespace Devices
                 uint DidHeader = (uint)e_DeviceDid.PATH_DID;
 
                 string strSearch = string.Format("{0:x8}", tempDID);
-                if (strSearch.Contains("080"))        //Right shift by 27 bits gives the device id (as in Device Id Bit 27-31)
+                if (strSearch.StartsWith("08"))        //Right shift by 27 bits gives the device id (as in Device Id Bit 27-31)
                 {
                     UniqueID = tempDID - 0x8000000;
                     DidHeader = (uint)e_DeviceDid.PATH_DID;
 
                 }
-                else if (strSearch.Contains("040"))       //Right shift by 26 bits gives the Device Id 
+                else if (strSearch.StartsWith("04"))       //Right shift by 26 bits gives the Device Id 
                 {
                     UniqueID = tempDID - 0x4000000;
                     DidHeader = (uint)e_DeviceDid.CNTRLPT_BUF_SIZE_DID;
                 }
-                else if (strSearch.Contains("030"))        //Device Id Shift
+                else if (strSearch.StartsWith("03"))        //Device Id Shift
                 {
                     UniqueID = tempDID - 0x3000000;
                     DidHeader = (uint)e_DeviceDid.PATH_VIEW_DID;
