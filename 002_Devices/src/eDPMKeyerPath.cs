@@ -261,6 +261,7 @@ namespace Devices
             // Type twice, and a matching number of Unassign calls is needed to remove them all.
             dpVideoProcPathType.PropertyChanged += new PropertyChangedEventHandler(OnTypePathChanged);
             dpKeyerWipePathType.PropertyChanged += new PropertyChangedEventHandler(OnTypePathChanged);
+            dpKeyerWipe2PathType.PropertyChanged += new PropertyChangedEventHandler(OnTypePathChanged);
             dpBoxGenPathType.PropertyChanged += new PropertyChangedEventHandler(OnTypePathChanged);
             dpMaskSetupPathType.PropertyChanged += new PropertyChangedEventHandler(OnTypePathChanged);
             dpOpacityPathType.PropertyChanged += new PropertyChangedEventHandler(OnTypePathChanged);
@@ -297,6 +298,7 @@ namespace Devices
             // Hold once per subscription.
             dpVideoProcPathHold.PropertyChanged += new PropertyChangedEventHandler(OnHoldPathChanged);
             dpKeyerWipePathHold.PropertyChanged += new PropertyChangedEventHandler(OnHoldPathChanged);
+            dpKeyerWipe2PathHold.PropertyChanged += new PropertyChangedEventHandler(OnHoldPathChanged);
             dpBoxGenPathHold.PropertyChanged += new PropertyChangedEventHandler(OnHoldPathChanged);
             dpMaskSetupPathHold.PropertyChanged += new PropertyChangedEventHandler(OnHoldPathChanged);
             dpOpacityPathHold.PropertyChanged += new PropertyChangedEventHandler(OnHoldPathChanged);
@@ -320,6 +322,7 @@ namespace Devices
         {
             dpVideoProcPathType.PropertyChanged -= new PropertyChangedEventHandler(OnTypePathChanged);
             dpKeyerWipePathType.PropertyChanged -= new PropertyChangedEventHandler(OnTypePathChanged);
+            dpKeyerWipe2PathType.PropertyChanged -= new PropertyChangedEventHandler(OnTypePathChanged);
             dpBoxGenPathType.PropertyChanged -= new PropertyChangedEventHandler(OnTypePathChanged);
             dpMaskSetupPathType.PropertyChanged -= new PropertyChangedEventHandler(OnTypePathChanged);
             dpOpacityPathType.PropertyChanged -= new PropertyChangedEventHandler(OnTypePathChanged);
@@ -342,6 +345,7 @@ namespace Devices
         {
             dpVideoProcPathHold.PropertyChanged -= new PropertyChangedEventHandler(OnHoldPathChanged);
             dpKeyerWipePathHold.PropertyChanged -= new PropertyChangedEventHandler(OnHoldPathChanged);
+            dpKeyerWipe2PathHold.PropertyChanged -= new PropertyChangedEventHandler(OnHoldPathChanged);
             dpBoxGenPathHold.PropertyChanged -= new PropertyChangedEventHandler(OnHoldPathChanged);
             dpMaskSetupPathHold.PropertyChanged -= new PropertyChangedEventHandler(OnHoldPathChanged);
             dpOpacityPathHold.PropertyChanged -= new PropertyChangedEventHandler(OnHoldPathChanged);

@@ -271,6 +271,23 @@ namespace Tests
         });
 
         [Fact]
+        public void EdpmKeyerPathTypeFollowsItsSecondKeyerWipe() => WithFrame((server, frame) =>
+        {
+            eDPMKeyerPath keyer = frame.EDPM[0].eDPMKeyerPath[0];
+            keyer.AssignTypePropertyChangedEventHandler();
+            IProperty[] types = { keyer.VideoProcPath.Type, keyer.KeyerWipePath.Type, keyer.KeyerWipe2Path.Type, keyer.BoxGenPath.Type,
+                keyer.MaskSetupPath[0].Type, keyer.OpacityPath.Type, keyer.SetupPath.Type, keyer.ChromaPath[0].Type, keyer.PstPtnSizePath.Type,
+                keyer.PstPtnBorderPath.Type, keyer.PstPtnWashPath.Type, keyer.MatFillColorPath[0].Type, keyer.MatFillWashPath.Type,
+                keyer.ShadowPath.Type, keyer.GlowPath.Type };
+            foreach (IProperty type in types)
+                FrameSets(server, type, 3);
+            FrameRig.WaitFor(() => Equals(keyer.Type.Property, 3), "the common type");
+
+            FrameSets(server, keyer.KeyerWipe2Path.Type, 2);
+            FrameRig.WaitFor(() => Equals(keyer.Type.Property, 0), "no common type");
+        });
+
+        [Fact]
         public void BackgroundPathHoldsWhenItsSixPictureSubPathsHoldWhateverTheMatteFill() => WithFrame((server, frame) =>
         {
             MEABUPath background = frame.ME[1].ABUPath[0];
