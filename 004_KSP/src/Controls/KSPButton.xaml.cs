@@ -14,6 +14,8 @@ namespace KSP.Controls
         public static readonly DependencyProperty ValueProperty =
    DependencyProperty.Register("Value", typeof(string), typeof(KSPButton));
 
+        private bool valueHooked;
+
         public KSPButton()
         {
             try {
@@ -21,7 +23,22 @@ namespace KSP.Controls
                 // notification comes from the property descriptor instead.
                 DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(KSPButton.ValueProperty, typeof(KSPButton));
                 dpd.AddValueChanged(this, new EventHandler(OnValuePropertyChanged));
+                valueHooked = true;
+                Loaded += (s, e) => SetValueHook(true);
+                Unloaded += (s, e) => SetValueHook(false);
             } catch (Exception ex) { Trace.WriteLine("KSP_Button(): " + ex.Message, "ERROR");  }
+        }
+        private void SetValueHook(bool hook) {
+            try {
+                if (hook == valueHooked)
+                    return;
+                DependencyPropertyDescriptor dpd = DependencyPropertyDescriptor.FromProperty(KSPButton.ValueProperty, typeof(KSPButton));
+                if (hook)
+                    dpd.AddValueChanged(this, new EventHandler(OnValuePropertyChanged));
+                else
+                    dpd.RemoveValueChanged(this, new EventHandler(OnValuePropertyChanged));
+                valueHooked = hook;
+            } catch (Exception ex) { Trace.WriteLine("SetValueHook(): " + ex.Message, "ERROR");  }
         }
         protected void OnValuePropertyChanged(object sender, EventArgs args) {
             try {
