@@ -143,9 +143,9 @@ namespace Devices.UcppDotNet
         public unsafe static ParameterList_t* ToParameterList(ParameterListDotNet value)
         {
             String valueStr = null;
-            // valueStr is still null here, so reading valueStr.Length throws
-            // NullReferenceException before any native work happens.
-            value.GetBinary(ref valueStr, valueStr.Length);
+            // A negative size asks for the byte count, and the second call fills valueStr.
+            Int32 size = value.GetBinary(ref valueStr, -1);
+            value.GetBinary(ref valueStr, size);
             ParameterList_t* plist;
             sbyte* chPtr = ToUnmanagedString(valueStr);
 
@@ -175,7 +175,7 @@ namespace Devices.UcppDotNet
             }
             // Fills the new list from the serialized text; when allocation failed, plist is null
             // at this call.
-            Module1.wq(plist, chPtr, valueStr.Length);
+            Module1.wq(plist, chPtr, size);
             // The temporary text is freed after parsing, so the list must not refer to it.
             Module1.delete((void*)chPtr);
             return plist;
