@@ -84,14 +84,23 @@ namespace Devices.UcppDotNet
         /// the number of bytes that need to be allocated for the stream (use a negative buffer size to retrieve the required number of bytes)</returns>
         public unsafe Int32 GetBinary(ref String buffer, Int32 bufferSize)
         {
-            // The native call is given a null buffer, so only the size result comes back; a
-            // negative bufferSize asks for the required byte count.
-            Int32 ret = Module1.wr(this.parameterList, null, bufferSize);
-            var intptr = new IntPtr(0);
-            // PtrToStringAnsi on a zero pointer returns null, so buffer always comes back null
-            // here.
-            buffer = Marshal.PtrToStringAnsi(intptr);
-            return ret;
+            // A native buffer is allocated only for a positive bufferSize; a negative bufferSize
+            // asks for the required byte count.
+            var intptr = bufferSize > 0 ? Marshal.AllocHGlobal(bufferSize) : IntPtr.Zero;
+            try
+            {
+                Int32 ret = Module1.wr(this.parameterList, (sbyte*)intptr.ToPointer(), bufferSize);
+                // Null when nothing was written into the buffer.
+                buffer = (intptr != IntPtr.Zero && ret > 0) ? Marshal.PtrToStringAnsi(intptr, ret) : null;
+                return ret;
+            }
+            finally
+            {
+                if (intptr != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(intptr);
+                }
+            }
         }
 
         /// <summary>
@@ -101,13 +110,20 @@ namespace Devices.UcppDotNet
         /// <returns>Number of bytes read from the buffer, 0 if there was a parsing error</returns>
         public unsafe Int32 CreateFromBinary(ref String data, Int32 size)
         {
-            // Passes a null data pointer, so the parse result depends only on how the native side
-            // handles null input with this size.
-            Int32 num = Module1.wq(this.parameterList, null, size);
-            var intptr = new IntPtr(0);
-            // Sets data to null, whatever was passed in.
-            data = Marshal.PtrToStringAnsi(intptr);
-            return num;
+            // Native copy of the data, read by the native parser up to the given size.
+            var intptr = Marshal.StringToHGlobalAnsi(data);
+            try
+            {
+                Int32 num = Module1.wq(this.parameterList, (sbyte*)intptr.ToPointer(), size);
+                return num;
+            }
+            finally
+            {
+                if (intptr != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(intptr);
+                }
+            }
         }
 
         /// <summary>

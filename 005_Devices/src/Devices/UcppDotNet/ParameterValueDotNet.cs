@@ -148,13 +148,23 @@ namespace Devices.UcppDotNet
         /// the number of bytes that need to be allocated for the stream (use a negative buffer size to retrieve the required number of bytes)</returns>
         public unsafe Int32 GetBinaryValue(ref String buffer, Int32 bufferSize)
         {
-            // Null buffer: only the size or status result is useful, and a negative bufferSize
+            // A native buffer is allocated only for a positive bufferSize; a negative bufferSize
             // asks for the required length.
-            Int32 ret = Module1.xe(this.parameterValue, null, bufferSize);
-            var intptr = new IntPtr(0);
-            // Always null, since the pointer is zero.
-            buffer = Marshal.PtrToStringAnsi(intptr);
-            return ret;
+            var intptr = bufferSize > 0 ? Marshal.AllocHGlobal(bufferSize) : IntPtr.Zero;
+            try
+            {
+                Int32 ret = Module1.xe(this.parameterValue, (sbyte*)intptr.ToPointer(), bufferSize);
+                // Null when nothing was written into the buffer.
+                buffer = (intptr != IntPtr.Zero && ret > 0) ? Marshal.PtrToStringAnsi(intptr, ret) : null;
+                return ret;
+            }
+            finally
+            {
+                if (intptr != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(intptr);
+                }
+            }
         }
 
         /// <summary>
@@ -164,11 +174,20 @@ namespace Devices.UcppDotNet
         /// <returns>Number of bytes read from the buffer, 0 if there was a parsing error</returns>
         public unsafe Int32 CreateFromBinary(ref String data, Int32 size)
         {
-            // Null data pointer; the native parser sees only the size.
-            Int32 num = Module1.xd(this.parameterValue, null, size);
-            var intptr = new IntPtr(0);
-            data = Marshal.PtrToStringAnsi(intptr);
-            return num;
+            // Native copy of the data, read by the native parser up to the given size.
+            var intptr = Marshal.StringToHGlobalAnsi(data);
+            try
+            {
+                Int32 num = Module1.xd(this.parameterValue, (sbyte*)intptr.ToPointer(), size);
+                return num;
+            }
+            finally
+            {
+                if (intptr != IntPtr.Zero)
+                {
+                    Marshal.FreeHGlobal(intptr);
+                }
+            }
         }
 
         /// <summary>
