@@ -152,22 +152,22 @@ public static unsafe partial class Module1
         return server;
     }
 
-    public static void rp(fi* slot, Delegate handler)
+    public static void rp(SubscribeSlot* slot, Delegate handler)
     {
         slot->Callback = Handles.AddCallback(handler);
     }
 
-    public static void rt(fj* slot, Delegate handler)
+    public static void rt(UnsubscribeSlot* slot, Delegate handler)
     {
         slot->Callback = Handles.AddCallback(handler);
     }
 
-    public static void rx(fk* slot, Delegate handler)
+    public static void rx(CallSlot* slot, Delegate handler)
     {
         slot->Callback = Handles.AddCallback(handler);
     }
 
-    public static void qu(ep* slot, Delegate handler)
+    public static void qu(ConnStatusSlot* slot, Delegate handler)
     {
         slot->Callback = Handles.AddCallback(handler);
     }

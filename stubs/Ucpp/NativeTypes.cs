@@ -56,16 +56,16 @@ public unsafe struct ParameterList
 }
 
 /// <summary>Callback slot: controller subscribed to a responder.</summary>
-public struct fi { public int Callback; }
+public struct SubscribeSlot { public int Callback; }
 
 /// <summary>Callback slot: controller unsubscribed.</summary>
-public struct fj { public int Callback; }
+public struct UnsubscribeSlot { public int Callback; }
 
 /// <summary>Callback slot: controller called a responder function.</summary>
-public struct fk { public int Callback; }
+public struct CallSlot { public int Callback; }
 
 /// <summary>Callback slot: connection status changed.</summary>
-public struct ep { public int Callback; }
+public struct ConnStatusSlot { public int Callback; }
 
 /// <summary>The interface part of a server that a connection hands requests to.</summary>
 public struct IUCPPServer { public int Server; }
@@ -75,10 +75,10 @@ public struct IUCPPServer { public int Server; }
 public struct UCPPServer
 {
     public IUCPPServer Interface;
-    public fi Subscribe;
-    public fj Unsubscribe;
-    public fk Call;
-    public ep ConnStatus;
+    public SubscribeSlot Subscribe;
+    public UnsubscribeSlot Unsubscribe;
+    public CallSlot Call;
+    public ConnStatusSlot ConnStatus;
 }
 
 /// <summary>Controller side: receives state values and the connection status.</summary>
@@ -86,7 +86,7 @@ public struct UCPPServer
 public struct UCPPClient
 {
     public int State;
-    public ep ConnStatus;
+    public ConnStatusSlot ConnStatus;
 }
 
 /// <summary>One connection; Link is the handle of its open link, 0 while not connected.</summary>
