@@ -49,9 +49,9 @@ namespace Stubs.Panel
 
         public ControlPanel(ushort port)
         {
-            server = Module1.rk((UCPPServer*)Module1.@new((uint)sizeof(UCPPServer)));
-            Module1.rp(&server->Subscribe, new SubscribeHandler(OnSubscribe));
-            Module1.rx(&server->Call, new CallHandler(OnCall));
+            server = Module1.UCPPServer_ctor((UCPPServer*)Module1.@new((uint)sizeof(UCPPServer)));
+            Module1.SubscribeSlot_SetHandler(&server->Subscribe, new SubscribeHandler(OnSubscribe));
+            Module1.CallSlot_SetHandler(&server->Call, new CallHandler(OnCall));
 
             UCPPConnector* connector = (UCPPConnector*)Module1.@new((uint)sizeof(UCPPConnector));
             Module1.UCPPConnector_SetConnectionHandler(connector, new ConnectionHandler(OnConnection));
@@ -81,7 +81,7 @@ namespace Stubs.Panel
 
         public void Start()
         {
-            Module1.ye(listener);
+            Module1.UCPPListener_Start(listener);
         }
 
         /// <summary>Keeps a state value (int, float, bool or string) and sends it to its subscribers.</summary>
@@ -101,7 +101,7 @@ namespace Stubs.Panel
             {
                 foreach (IntPtr connection in connections)
                 {
-                    Module1.xz((UCPPConnection*)connection);
+                    Module1.UCPPConnection_Disconnect((UCPPConnection*)connection);
                 }
             }
         }
@@ -164,9 +164,9 @@ namespace Stubs.Panel
             {
                 connections.Add((IntPtr)connection);
             }
-            Module1.xv(connection, (IUCPPServer*)server);
-            Module1.xm(connection);
-            Module1.xn(connection, EConnStatus.kConnected);
+            Module1.UCPPConnection_SetServer(connection, (IUCPPServer*)server);
+            Module1.UCPPConnection_Start(connection);
+            Module1.UCPPConnection_UpdateStatus(connection, EConnStatus.kConnected);
         }
 
         private void OnSubscribe(string id)
@@ -198,23 +198,23 @@ namespace Stubs.Panel
 
         private void SendState(string sid, object value)
         {
-            ParameterValue* native = Module1.xi((ParameterValue*)Module1.@new((uint)sizeof(ParameterValue)));
+            ParameterValue* native = Module1.ParameterValue_ctor((ParameterValue*)Module1.@new((uint)sizeof(ParameterValue)));
             if (value is int)
             {
-                Module1.xi(native, (int)value);
+                Module1.ParameterValue_ctor(native, (int)value);
             }
             else if (value is float)
             {
-                Module1.xi(native, (float)value);
+                Module1.ParameterValue_ctor(native, (float)value);
             }
             else if (value is bool)
             {
-                Module1.xi(native, (bool)value);
+                Module1.ParameterValue_ctor(native, (bool)value);
             }
             else if (value is string)
             {
                 IntPtr text = Marshal.StringToHGlobalAnsi((string)value);
-                Module1.xi(native, (sbyte*)text);
+                Module1.ParameterValue_ctor(native, (sbyte*)text);
                 Marshal.FreeHGlobal(text);
             }
             IntPtr id = Marshal.StringToHGlobalAnsi(sid);

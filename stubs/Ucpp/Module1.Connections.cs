@@ -31,7 +31,7 @@ public static unsafe partial class Module1
         {
             return false;
         }
-        xz(connection);
+        UCPPConnection_Disconnect(connection);
         TcpClient tcp = new TcpClient();
         try
         {
@@ -65,28 +65,28 @@ public static unsafe partial class Module1
     }
 
     /// <summary>UCPPConnection::SetWindowSize: kept; TCP does the reliable transmission.</summary>
-    public static bool ya(UCPPConnection* connection, uint size)
+    public static bool UCPPConnection_SetWindowSize(UCPPConnection* connection, uint size)
     {
         connection->WindowSize = size;
         return true;
     }
 
     /// <summary>UCPPConnection::Disconnect: closes the link; the client or server hears kDisconnected.</summary>
-    public static void xz(UCPPConnection* connection)
+    public static void UCPPConnection_Disconnect(UCPPConnection* connection)
     {
         (Handles.Get(connection->Link) as UcppLink)?.Close();
         connection->Link = 0;
     }
 
     /// <summary>UCPPConnection::GetPeerPort: 0 while not connected.</summary>
-    public static ushort xw(UCPPConnection* connection)
+    public static ushort UCPPConnection_GetPeerPort(UCPPConnection* connection)
     {
         UcppLink link = Handles.Get(connection->Link) as UcppLink;
         return link != null ? link.PeerPort : (ushort)0;
     }
 
     /// <summary>UCPPConnection::SetServer: the server receives this link's subscriptions, calls and status.</summary>
-    public static void xv(UCPPConnection* connection, IUCPPServer* server)
+    public static void UCPPConnection_SetServer(UCPPConnection* connection, IUCPPServer* server)
     {
         UcppLink link = Open(connection);
         link.Server = (UCPPServer*)server;
@@ -94,7 +94,7 @@ public static unsafe partial class Module1
     }
 
     /// <summary>UCPPConnection::SetSendMode: false for an unknown mode or one that mixes with the receive mode.</summary>
-    public static bool xs(UCPPConnection* connection, EConnMode mode)
+    public static bool UCPPConnection_SetSendMode(UCPPConnection* connection, EConnMode mode)
     {
         if (!Fits(mode, connection->ReceiveMode))
         {
@@ -105,7 +105,7 @@ public static unsafe partial class Module1
     }
 
     /// <summary>UCPPConnection::SetReceiveMode: false for an unknown mode or one that mixes with the send mode.</summary>
-    public static bool xr(UCPPConnection* connection, EConnMode mode)
+    public static bool UCPPConnection_SetReceiveMode(UCPPConnection* connection, EConnMode mode)
     {
         if (!Fits(mode, connection->SendMode))
         {
@@ -116,13 +116,13 @@ public static unsafe partial class Module1
     }
 
     /// <summary>UCPPConnection::UpdateStatus: tells the peer this side's status.</summary>
-    public static void xn(UCPPConnection* connection, EConnStatus status)
+    public static void UCPPConnection_UpdateStatus(UCPPConnection* connection, EConnStatus status)
     {
         Open(connection).Send('K', new byte[0], new[] { (byte)status });
     }
 
     /// <summary>UCPPConnection::Start: an accepted connection starts receiving.</summary>
-    public static void xm(UCPPConnection* connection)
+    public static void UCPPConnection_Start(UCPPConnection* connection)
     {
         Open(connection).Start();
     }
@@ -142,7 +142,7 @@ public static unsafe partial class Module1
     }
 
     /// <summary>UCPPServer(): a server with no callbacks and no connections.</summary>
-    public static UCPPServer* rk(UCPPServer* server)
+    public static UCPPServer* UCPPServer_ctor(UCPPServer* server)
     {
         server->Interface.Server = Handles.Add(new UcppServerCore());
         server->Subscribe.Callback = 0;
@@ -152,22 +152,22 @@ public static unsafe partial class Module1
         return server;
     }
 
-    public static void rp(SubscribeSlot* slot, Delegate handler)
+    public static void SubscribeSlot_SetHandler(SubscribeSlot* slot, Delegate handler)
     {
         slot->Callback = Handles.AddCallback(handler);
     }
 
-    public static void rt(UnsubscribeSlot* slot, Delegate handler)
+    public static void UnsubscribeSlot_SetHandler(UnsubscribeSlot* slot, Delegate handler)
     {
         slot->Callback = Handles.AddCallback(handler);
     }
 
-    public static void rx(CallSlot* slot, Delegate handler)
+    public static void CallSlot_SetHandler(CallSlot* slot, Delegate handler)
     {
         slot->Callback = Handles.AddCallback(handler);
     }
 
-    public static void qu(ConnStatusSlot* slot, Delegate handler)
+    public static void ConnStatusSlot_SetHandler(ConnStatusSlot* slot, Delegate handler)
     {
         slot->Callback = Handles.AddCallback(handler);
     }
@@ -193,7 +193,7 @@ public static unsafe partial class Module1
     }
 
     /// <summary>UCPPListener::Start: listens on 127.0.0.1 and writes the port it got back.</summary>
-    public static void ye(UCPPListener* listener)
+    public static void UCPPListener_Start(UCPPListener* listener)
     {
         TcpListener tcp = new TcpListener(IPAddress.Loopback, listener->Port);
         tcp.Start();

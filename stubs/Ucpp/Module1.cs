@@ -1,6 +1,5 @@
-// Stand-in for the native UCPP library: Module1 holds its global functions, under the names that the
-// decompiled wrapper 005_Devices calls (two-letter names) and, for the members its second files add, named
-// Type_Method after the native method they stand for. This file: memory, values and lists.
+// Stand-in for the native UCPP library: Module1 holds its global functions, named Type_Method after the
+// native method they stand for (Type_ctor for a constructor). This file: memory, values and lists.
 using System;
 using System.Globalization;
 using System.Net.Sockets;
@@ -42,7 +41,7 @@ public static unsafe partial class Module1
     }
 
     /// <summary>ParameterValue(): the invalid value ('N').</summary>
-    public static ParameterValue* xi(ParameterValue* value)
+    public static ParameterValue* ParameterValue_ctor(ParameterValue* value)
     {
         value->Type = (sbyte)'N';
         value->Int = 0;
@@ -52,41 +51,41 @@ public static unsafe partial class Module1
         return value;
     }
 
-    public static ParameterValue* xi(ParameterValue* value, float number)
+    public static ParameterValue* ParameterValue_ctor(ParameterValue* value, float number)
     {
-        xi(value);
+        ParameterValue_ctor(value);
         value->Type = (sbyte)'F';
         value->Float = number;
         return value;
     }
 
-    public static ParameterValue* xi(ParameterValue* value, bool flag)
+    public static ParameterValue* ParameterValue_ctor(ParameterValue* value, bool flag)
     {
-        xi(value);
+        ParameterValue_ctor(value);
         value->Type = (sbyte)'B';
         value->Boolean = flag;
         return value;
     }
 
-    public static ParameterValue* xi(ParameterValue* value, int number)
+    public static ParameterValue* ParameterValue_ctor(ParameterValue* value, int number)
     {
-        xi(value);
+        ParameterValue_ctor(value);
         value->Type = (sbyte)'I';
         value->Int = number;
         return value;
     }
 
     /// <summary>ParameterValue(const char*): keeps its own copy of the text (null is the empty text).</summary>
-    public static ParameterValue* xi(ParameterValue* value, sbyte* text)
+    public static ParameterValue* ParameterValue_ctor(ParameterValue* value, sbyte* text)
     {
-        xi(value);
+        ParameterValue_ctor(value);
         value->Type = (sbyte)'S';
         value->Text = Native.CopyText(Native.TextBytes(text));
         return value;
     }
 
     /// <summary>ParameterValue::GetType: the type tag.</summary>
-    public static sbyte xc(ParameterValue* value)
+    public static sbyte ParameterValue_GetType(ParameterValue* value)
     {
         return value->Type;
     }
@@ -95,13 +94,13 @@ public static unsafe partial class Module1
     /// ParameterValue::GetBinaryValue: bytes written; -1 when the buffer is missing or too small; a negative
     /// size asks for the number of bytes needed.
     /// </summary>
-    public static int xe(ParameterValue* value, sbyte* buffer, int size)
+    public static int ParameterValue_GetBinaryValue(ParameterValue* value, sbyte* buffer, int size)
     {
         return Native.CopyOut(Native.Encode(value), buffer, size);
     }
 
     /// <summary>ParameterValue::CreateFromBinary: bytes read, 0 on a parse error.</summary>
-    public static int xd(ParameterValue* value, sbyte* data, int size)
+    public static int ParameterValue_CreateFromBinary(ParameterValue* value, sbyte* data, int size)
     {
         return Native.Decode(value, (byte*)data, size);
     }
@@ -155,7 +154,7 @@ public static unsafe partial class Module1
     }
 
     /// <summary>ParameterList(): an empty list.</summary>
-    public static ParameterList* wx(ParameterList* list)
+    public static ParameterList* ParameterList_ctor(ParameterList* list)
     {
         list->Count = 0;
         list->Capacity = 0;
@@ -167,13 +166,13 @@ public static unsafe partial class Module1
     /// ParameterList::GetBinary: bytes written, 0 for an empty list; -1 when the buffer is missing or too
     /// small; a negative size asks for the number of bytes needed.
     /// </summary>
-    public static int wr(ParameterList* list, sbyte* buffer, int size)
+    public static int ParameterList_GetBinary(ParameterList* list, sbyte* buffer, int size)
     {
         return Native.CopyOut(Native.Encode(list), buffer, size);
     }
 
     /// <summary>ParameterList::CreateFromBinary: replaces the entries; bytes read, 0 on a parse error.</summary>
-    public static int wq(ParameterList* list, sbyte* data, int size)
+    public static int ParameterList_CreateFromBinary(ParameterList* list, sbyte* data, int size)
     {
         return Native.Decode(list, (byte*)data, size);
     }

@@ -119,7 +119,7 @@ namespace Stubs.Ucpp
 
         public static ParameterValue* NewValue()
         {
-            return Module1.xi((ParameterValue*)Alloc(sizeof(ParameterValue)));
+            return Module1.ParameterValue_ctor((ParameterValue*)Alloc(sizeof(ParameterValue)));
         }
 
         /// <summary>Frees a value together with its text.</summary>
@@ -272,7 +272,7 @@ namespace Stubs.Ucpp
             try
             {
                 Free(value->Text);
-                Module1.xi(value);
+                Module1.ParameterValue_ctor(value);
                 char type = (char)reader.ReadByte();
                 switch (type)
                 {

@@ -205,7 +205,7 @@ namespace Stubs.Ucpp
                         if (call != IntPtr.Zero)
                         {
                             // The receiver keeps the list.
-                            ParameterList* list = Module1.wx((ParameterList*)Native.Alloc(sizeof(ParameterList)));
+                            ParameterList* list = Module1.ParameterList_ctor((ParameterList*)Native.Alloc(sizeof(ParameterList)));
                             if (body.Length == 0 || Native.Decode(list, data, body.Length) > 0)
                             {
                                 ((delegate* unmanaged[Stdcall]<sbyte*, ParameterList*, void>)call)(text, list);

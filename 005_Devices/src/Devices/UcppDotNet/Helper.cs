@@ -33,7 +33,7 @@ namespace Devices.UcppDotNet
                         // is set so the finally block skips delete.
                         if (pValue1 != null)
                         {
-                            pvalue = Module1.xi(pValue1, booleanValue);
+                            pvalue = Module1.ParameterValue_ctor(pValue1, booleanValue);
                             flag = true;
                         }
                         else
@@ -60,7 +60,7 @@ namespace Devices.UcppDotNet
                     {
                         if (pValue2 != null)
                         {
-                            pvalue = Module1.xi(pValue2, floatValue);
+                            pvalue = Module1.ParameterValue_ctor(pValue2, floatValue);
                             flag2 = true;
                         }
                         else
@@ -86,7 +86,7 @@ namespace Devices.UcppDotNet
                     {
                         if (pValue3 != null)
                         {
-                            pvalue = Module1.xi(pValue3, numericValue);
+                            pvalue = Module1.ParameterValue_ctor(pValue3, numericValue);
                             flag3 = true;
                         }
                         else
@@ -112,7 +112,7 @@ namespace Devices.UcppDotNet
                     {
                         if (pValue4 != null)
                         {
-                            pvalue = Module1.xi(pValue4, chPtr);
+                            pvalue = Module1.ParameterValue_ctor(pValue4, chPtr);
                             flag4 = true;
                         }
                         else
@@ -149,7 +149,7 @@ namespace Devices.UcppDotNet
             ParameterList_t* plist;
             sbyte* chPtr = ToUnmanagedString(valueStr);
 
-            // New 16-byte native list, built in place by Module1.wx; the caller owns the returned
+            // New 16-byte native list, built in place by Module1.ParameterList_ctor; the caller owns the returned
             // list.
             ParameterList_t* memory = (ParameterList_t*)Module1.@new(16u);
             bool flag = false;
@@ -157,7 +157,7 @@ namespace Devices.UcppDotNet
             {
                 if (memory != null)
                 {
-                    plist = Module1.wx(memory);
+                    plist = Module1.ParameterList_ctor(memory);
                     flag = true;
                 }
                 else
@@ -175,7 +175,7 @@ namespace Devices.UcppDotNet
             }
             // Fills the new list from the serialized text; when allocation failed, plist is null
             // at this call.
-            Module1.wq(plist, chPtr, size);
+            Module1.ParameterList_CreateFromBinary(plist, chPtr, size);
             // The temporary text is freed after parsing, so the list must not refer to it.
             Module1.delete((void*)chPtr);
             return plist;

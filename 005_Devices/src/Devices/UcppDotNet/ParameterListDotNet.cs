@@ -26,13 +26,13 @@ namespace Devices.UcppDotNet
         /// </summary>
         public unsafe ParameterListDotNet()
         {
-            // Raw 16-byte native allocation that Module1.wx then constructs in place; both sizes
+            // Raw 16-byte native allocation that Module1.ParameterList_ctor then constructs in place; both sizes
             // must match the native type.
             ParameterList_t* memory = (ParameterList_t*)Module1.@new(16u);
             bool constructed = false;
             try
             {
-                this.parameterList = memory != null ? Module1.wx(memory) : null;
+                this.parameterList = memory != null ? Module1.ParameterList_ctor(memory) : null;
                 constructed = true;
             }
             finally
@@ -89,7 +89,7 @@ namespace Devices.UcppDotNet
             var intptr = bufferSize > 0 ? Marshal.AllocHGlobal(bufferSize) : IntPtr.Zero;
             try
             {
-                Int32 ret = Module1.wr(this.parameterList, (sbyte*)intptr.ToPointer(), bufferSize);
+                Int32 ret = Module1.ParameterList_GetBinary(this.parameterList, (sbyte*)intptr.ToPointer(), bufferSize);
                 // Null when nothing was written into the buffer.
                 buffer = (intptr != IntPtr.Zero && ret > 0) ? Marshal.PtrToStringAnsi(intptr, ret) : null;
                 return ret;
@@ -114,7 +114,7 @@ namespace Devices.UcppDotNet
             var intptr = Marshal.StringToHGlobalAnsi(data);
             try
             {
-                Int32 num = Module1.wq(this.parameterList, (sbyte*)intptr.ToPointer(), size);
+                Int32 num = Module1.ParameterList_CreateFromBinary(this.parameterList, (sbyte*)intptr.ToPointer(), size);
                 return num;
             }
             finally

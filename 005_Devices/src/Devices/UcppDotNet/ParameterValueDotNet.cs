@@ -31,12 +31,12 @@ namespace Devices.UcppDotNet
         public unsafe ParameterValueDotNet(Single value)
         {
             // Each constructor allocates 44 bytes and constructs in place with the overload of
-            // Module1.xi that matches the argument type.
+            // Module1.ParameterValue_ctor that matches the argument type.
             ParameterValue_t* memory = (ParameterValue_t*)Module1.@new(44u);
             bool constructed = false;
             try
             {
-                this.parameterValue = memory != null ? Module1.xi(memory, value) : null;
+                this.parameterValue = memory != null ? Module1.ParameterValue_ctor(memory, value) : null;
                 constructed = true;
             }
             finally
@@ -59,7 +59,7 @@ namespace Devices.UcppDotNet
             bool constructed = false;
             try
             {
-                this.parameterValue = memory != null ? Module1.xi(memory, value) : null;
+                this.parameterValue = memory != null ? Module1.ParameterValue_ctor(memory, value) : null;
                 constructed = true;
             }
             finally
@@ -80,7 +80,7 @@ namespace Devices.UcppDotNet
             bool constructed = false;
             try
             {
-                this.parameterValue = memory != null ? Module1.xi(memory, value) : null;
+                this.parameterValue = memory != null ? Module1.ParameterValue_ctor(memory, value) : null;
                 constructed = true;
             }
             finally
@@ -97,13 +97,13 @@ namespace Devices.UcppDotNet
         /// </summary>
         public unsafe ParameterValueDotNet(String value)
         {
-            // Native copy of the string, which Module1.xi reads during construction.
+            // Native copy of the string, which Module1.ParameterValue_ctor reads during construction.
             sbyte* ptr = Helper.ToUnmanagedString(value);
             ParameterValue_t* memory = (ParameterValue_t*)Module1.@new(44u);
             bool constructed = false;
             try
             {
-                this.parameterValue = memory != null ? Module1.xi(memory, ptr) : null;
+                this.parameterValue = memory != null ? Module1.ParameterValue_ctor(memory, ptr) : null;
                 constructed = true;
             }
             finally
@@ -128,7 +128,7 @@ namespace Devices.UcppDotNet
             bool constructed = false;
             try
             {
-                this.parameterValue = memory != null ? Module1.xi(memory) : null;
+                this.parameterValue = memory != null ? Module1.ParameterValue_ctor(memory) : null;
                 constructed = true;
             }
             finally
@@ -153,7 +153,7 @@ namespace Devices.UcppDotNet
             var intptr = bufferSize > 0 ? Marshal.AllocHGlobal(bufferSize) : IntPtr.Zero;
             try
             {
-                Int32 ret = Module1.xe(this.parameterValue, (sbyte*)intptr.ToPointer(), bufferSize);
+                Int32 ret = Module1.ParameterValue_GetBinaryValue(this.parameterValue, (sbyte*)intptr.ToPointer(), bufferSize);
                 // Null when nothing was written into the buffer.
                 buffer = (intptr != IntPtr.Zero && ret > 0) ? Marshal.PtrToStringAnsi(intptr, ret) : null;
                 return ret;
@@ -178,7 +178,7 @@ namespace Devices.UcppDotNet
             var intptr = Marshal.StringToHGlobalAnsi(data);
             try
             {
-                Int32 num = Module1.xd(this.parameterValue, (sbyte*)intptr.ToPointer(), size);
+                Int32 num = Module1.ParameterValue_CreateFromBinary(this.parameterValue, (sbyte*)intptr.ToPointer(), size);
                 return num;
             }
             finally
@@ -253,7 +253,7 @@ namespace Devices.UcppDotNet
         {
             // Returns the type code as a signed byte; compare it with the Type enum after casting,
             // for example (SByte)Type.kFloat, which is 'F'.
-            return Module1.xc(this.parameterValue);
+            return Module1.ParameterValue_GetType(this.parameterValue);
         }
     }
 }

@@ -36,7 +36,7 @@ namespace Devices.UcppDotNet
             this.receiveStateHandler = new ReceiveStateHandler(this.OnReceiveState);
             this.receiveConnStatusHandler = new ReceiveConnStatusHandler(this.OnReceiveConnStatus);
             Module1.UCPPClient_SetStateHandler(this.ucppClient, this.receiveStateHandler);
-            Module1.qu(&this.ucppClient->ConnStatus, this.receiveConnStatusHandler);
+            Module1.ConnStatusSlot_SetHandler(&this.ucppClient->ConnStatus, this.receiveConnStatusHandler);
         }
 
         /// <summary>

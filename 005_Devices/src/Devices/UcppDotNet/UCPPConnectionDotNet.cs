@@ -27,7 +27,7 @@ namespace Devices.UcppDotNet
         [return: MarshalAs(UnmanagedType.U1)]
         public unsafe bool SetWindowSize(UInt32 size) {
             // Bool return is marshalled as a one-byte native bool.
-            return Module1.ya(this.ucppConnection, size); 
+            return Module1.UCPPConnection_SetWindowSize(this.ucppConnection, size); 
         }
 
 
@@ -37,7 +37,7 @@ namespace Devices.UcppDotNet
         /// </summary>
         public unsafe void Disconnect() {
             // The native destructor already disconnects, so call this only to change state early.
-            Module1.xz(this.ucppConnection); 
+            Module1.UCPPConnection_Disconnect(this.ucppConnection); 
         }
 
 
@@ -47,7 +47,7 @@ namespace Devices.UcppDotNet
         /// <returns>The port number of a peer.</returns>
         public unsafe UInt16 GetPeerPort() {
             // Returns the peer's port as reported by the native connection.
-            return Module1.xw(this.ucppConnection); 
+            return Module1.UCPPConnection_GetPeerPort(this.ucppConnection); 
         }
 
 
@@ -69,7 +69,7 @@ namespace Devices.UcppDotNet
         public unsafe void SetServer(UCPPServerDotNet serverDotNet) {
             // The server's native pointer is cast to the IUCPPServer interface; the server must
             // outlive this connection.
-            Module1.xv(this.ucppConnection, (IUCPPServer*)serverDotNet.GetUCPPServer()); 
+            Module1.UCPPConnection_SetServer(this.ucppConnection, (IUCPPServer*)serverDotNet.GetUCPPServer()); 
         }
 
 
@@ -93,7 +93,7 @@ namespace Devices.UcppDotNet
             // Cast by value: EConnModeDotNet and EConnMode must share the character codes 'T', 'R'
             // and 'D'.
             EConnMode eConnMode = (EConnMode)mode;
-            return Module1.xs(this.ucppConnection, eConnMode);
+            return Module1.UCPPConnection_SetSendMode(this.ucppConnection, eConnMode);
         }
 
 
@@ -116,7 +116,7 @@ namespace Devices.UcppDotNet
         {
             // Same by-value enum cast as SetSendMode; this one sets the receive direction.
             EConnMode eConnMode = (EConnMode)mode;
-            return Module1.xr(this.ucppConnection, eConnMode);
+            return Module1.UCPPConnection_SetReceiveMode(this.ucppConnection, eConnMode);
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace Devices.UcppDotNet
         public unsafe void UpdateStatus(EConnStatusDotNet status) {
             // By-value cast: kConnected is 0 and kDisconnected is 1 in both enums.
             EConnStatus eConnStatus = (EConnStatus)status;
-            Module1.xn(this.ucppConnection, eConnStatus);
+            Module1.UCPPConnection_UpdateStatus(this.ucppConnection, eConnStatus);
         }
 
 
@@ -136,7 +136,7 @@ namespace Devices.UcppDotNet
         /// </summary>
         public unsafe void Start() {
             // After Start, no other method of this object should be called.
-            Module1.xm(this.ucppConnection); 
+            Module1.UCPPConnection_Start(this.ucppConnection); 
         }
 
         internal unsafe UCPPConnection_t* GetUCPPConnection() {

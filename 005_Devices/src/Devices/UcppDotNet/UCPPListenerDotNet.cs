@@ -22,7 +22,7 @@ namespace Devices.UcppDotNet
         /// </summary>
         public unsafe void Start() {
             // Start this last; no other method of this object should be called afterwards.
-            Module1.ye(this.ucppListener); 
+            Module1.UCPPListener_Start(this.ucppListener); 
         }
     }
 }

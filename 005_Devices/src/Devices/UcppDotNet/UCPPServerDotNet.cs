@@ -197,7 +197,7 @@ namespace Devices.UcppDotNet
             {
                 if (memory != null)
                 {
-                    server = Module1.rk(memory);
+                    server = Module1.UCPPServer_ctor(memory);
                     flag = true;
                 }
                 else
@@ -230,10 +230,10 @@ namespace Devices.UcppDotNet
             receiveConnStatusHandler = new ReceiveConnStatusHandler(this.OnReceiveConnStatus);
             // Offsets 4, 8, 12 and 16 are the subscribe, unsubscribe, call and connection-status
             // slots; each binder takes the matching slot type.
-            Module1.rp((SubscribeSlot*)((byte*)this.ucppServer + 4), receiveSubscribeHandler);
-            Module1.rt((UnsubscribeSlot*)((byte*)this.ucppServer + 8), receiveUnsubscribeHandler);
-            Module1.rx((CallSlot*)((byte*)this.ucppServer + 12), receiveCallHandler);
-            Module1.qu((ConnStatusSlot*)((byte*)this.ucppServer + 16), receiveConnStatusHandler);
+            Module1.SubscribeSlot_SetHandler((SubscribeSlot*)((byte*)this.ucppServer + 4), receiveSubscribeHandler);
+            Module1.UnsubscribeSlot_SetHandler((UnsubscribeSlot*)((byte*)this.ucppServer + 8), receiveUnsubscribeHandler);
+            Module1.CallSlot_SetHandler((CallSlot*)((byte*)this.ucppServer + 12), receiveCallHandler);
+            Module1.ConnStatusSlot_SetHandler((ConnStatusSlot*)((byte*)this.ucppServer + 16), receiveConnStatusHandler);
         }
 
         internal unsafe UCPPServer_t* GetUCPPServer() {
