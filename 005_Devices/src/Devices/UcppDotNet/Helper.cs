@@ -25,113 +25,113 @@ namespace Devices.UcppDotNet
                     value.GetBooleanValue(ref booleanValue);
                     // Each case makes a new native 44-byte value from the extracted value; the
                     // caller owns the result.
-                    ParameterValue_t* pValue1 = (ParameterValue_t*)Module1.@new(44u);
-                    bool flag = false;
+                    ParameterValue_t* booleanMemory = (ParameterValue_t*)Module1.@new(44u);
+                    bool booleanConstructed = false;
                     try
                     {
                         // A null allocation gives a null result instead of an exception; the flag
                         // is set so the finally block skips delete.
-                        if (pValue1 != null)
+                        if (booleanMemory != null)
                         {
-                            pvalue = Module1.ParameterValue_ctor(pValue1, booleanValue);
-                            flag = true;
+                            pvalue = Module1.ParameterValue_ctor(booleanMemory, booleanValue);
+                            booleanConstructed = true;
                         }
                         else
                         {
                             pvalue = null;
-                            flag = true;
+                            booleanConstructed = true;
                         }
                     }
                     finally
                     {
                         // Frees the block only when construction threw before the flag was set.
-                        if (!flag)
+                        if (!booleanConstructed)
                         {
-                            Module1.delete((void*)pValue1);
+                            Module1.delete((void*)booleanMemory);
                         }
                     }
                     break;
                 case (SByte)ParameterValueDotNet.Type.kFloat:
                     Single floatValue = 0.0f;
                     value.GetFloatValue(ref floatValue);
-                    ParameterValue_t* pValue2 = (ParameterValue_t*)Module1.@new(44u);
-                    bool flag2 = false;
+                    ParameterValue_t* floatMemory = (ParameterValue_t*)Module1.@new(44u);
+                    bool floatConstructed = false;
                     try
                     {
-                        if (pValue2 != null)
+                        if (floatMemory != null)
                         {
-                            pvalue = Module1.ParameterValue_ctor(pValue2, floatValue);
-                            flag2 = true;
+                            pvalue = Module1.ParameterValue_ctor(floatMemory, floatValue);
+                            floatConstructed = true;
                         }
                         else
                         {
                             pvalue = null;
-                            flag2 = true;
+                            floatConstructed = true;
                         }
                     }
                     finally
                     {
-                        if (!flag2)
+                        if (!floatConstructed)
                         {
-                            Module1.delete((void*)pValue2);
+                            Module1.delete((void*)floatMemory);
                         }
                     }
                     break;
                 case (SByte)ParameterValueDotNet.Type.kNumeric:
                     Int32 numericValue = 0;
                     value.GetIntValue(ref numericValue);
-                    ParameterValue_t* pValue3 = (ParameterValue_t*)Module1.@new(44u);
-                    bool flag3 = false;
+                    ParameterValue_t* numericMemory = (ParameterValue_t*)Module1.@new(44u);
+                    bool numericConstructed = false;
                     try
                     {
-                        if (pValue3 != null)
+                        if (numericMemory != null)
                         {
-                            pvalue = Module1.ParameterValue_ctor(pValue3, numericValue);
-                            flag3 = true;
+                            pvalue = Module1.ParameterValue_ctor(numericMemory, numericValue);
+                            numericConstructed = true;
                         }
                         else
                         {
                             pvalue = null;
-                            flag3 = true;
+                            numericConstructed = true;
                         }
                     }
                     finally
                     {
-                        if (!flag3)
+                        if (!numericConstructed)
                         {
-                            Module1.delete((void*)pValue3);
+                            Module1.delete((void*)numericMemory);
                         }
                     }
                     break;
                 case (SByte)ParameterValueDotNet.Type.kString:
                     // Temporary native copy of the text, freed once construction ends.
-                    sbyte* chPtr = ToUnmanagedString(value.GetAsString());
-                    ParameterValue_t* pValue4 = (ParameterValue_t*)Module1.@new(44u);
-                    bool flag4 = false;
+                    sbyte* textPtr = ToUnmanagedString(value.GetAsString());
+                    ParameterValue_t* stringMemory = (ParameterValue_t*)Module1.@new(44u);
+                    bool stringConstructed = false;
                     try
                     {
-                        if (pValue4 != null)
+                        if (stringMemory != null)
                         {
-                            pvalue = Module1.ParameterValue_ctor(pValue4, chPtr);
-                            flag4 = true;
+                            pvalue = Module1.ParameterValue_ctor(stringMemory, textPtr);
+                            stringConstructed = true;
                         }
                         else
                         {
                             pvalue = null;
-                            flag4 = true;
+                            stringConstructed = true;
                         }
                     }
                     finally
                     {
-                        if (!flag4)
+                        if (!stringConstructed)
                         {
-                            Module1.delete((void*)pValue4);
+                            Module1.delete((void*)stringMemory);
                         }
                     }
 
                     // Freed after construction, so the new native value must hold its own copy of
                     // the text.
-                    Module1.delete((void*)chPtr);
+                    Module1.delete((void*)textPtr);
                     break;
             }
             return pvalue;
@@ -147,37 +147,37 @@ namespace Devices.UcppDotNet
             Int32 size = value.GetBinary(ref valueStr, -1);
             value.GetBinary(ref valueStr, size);
             ParameterList_t* plist;
-            sbyte* chPtr = ToUnmanagedString(valueStr);
+            sbyte* textPtr = ToUnmanagedString(valueStr);
 
             // New 16-byte native list, built in place by Module1.ParameterList_ctor; the caller owns the returned
             // list.
             ParameterList_t* memory = (ParameterList_t*)Module1.@new(16u);
-            bool flag = false;
+            bool constructed = false;
             try
             {
                 if (memory != null)
                 {
                     plist = Module1.ParameterList_ctor(memory);
-                    flag = true;
+                    constructed = true;
                 }
                 else
                 {
                     plist = null;
-                    flag = true;
+                    constructed = true;
                 }
             }
             finally
             {
-                if (!flag)
+                if (!constructed)
                 {
                     Module1.delete((void*)memory);
                 }
             }
             // Fills the new list from the serialized text; when allocation failed, plist is null
             // at this call.
-            Module1.ParameterList_CreateFromBinary(plist, chPtr, size);
+            Module1.ParameterList_CreateFromBinary(plist, textPtr, size);
             // The temporary text is freed after parsing, so the list must not refer to it.
-            Module1.delete((void*)chPtr);
+            Module1.delete((void*)textPtr);
             return plist;
         }
     }

@@ -192,25 +192,25 @@ namespace Devices.UcppDotNet
             // The 20-byte size must match the native server layout that the offsets below depend
             // on.
             UCPPServer_t* memory = (UCPPServer_t*)Module1.@new(20u);
-            bool flag = false;
+            bool constructed = false;
             try
             {
                 if (memory != null)
                 {
                     server = Module1.UCPPServer_ctor(memory);
-                    flag = true;
+                    constructed = true;
                 }
                 else
                 {
                     server = null;
-                    flag = true;
+                    constructed = true;
                 }
             }
             finally
             {
                 // Frees the block only when construction threw; the null-allocation path already
                 // set the flag.
-                if (!flag)
+                if (!constructed)
                 {
                     Module1.delete((void*)memory);
                 }
