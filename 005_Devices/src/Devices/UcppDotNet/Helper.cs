@@ -47,7 +47,7 @@ namespace Devices.UcppDotNet
                         // Frees the block only when construction threw before the flag was set.
                         if (!booleanConstructed)
                         {
-                            Module1.delete((void*)booleanMemory);
+                            Module1.delete(booleanMemory);
                         }
                     }
                     break;
@@ -73,7 +73,7 @@ namespace Devices.UcppDotNet
                     {
                         if (!floatConstructed)
                         {
-                            Module1.delete((void*)floatMemory);
+                            Module1.delete(floatMemory);
                         }
                     }
                     break;
@@ -99,7 +99,7 @@ namespace Devices.UcppDotNet
                     {
                         if (!numericConstructed)
                         {
-                            Module1.delete((void*)numericMemory);
+                            Module1.delete(numericMemory);
                         }
                     }
                     break;
@@ -125,13 +125,13 @@ namespace Devices.UcppDotNet
                     {
                         if (!stringConstructed)
                         {
-                            Module1.delete((void*)stringMemory);
+                            Module1.delete(stringMemory);
                         }
                     }
 
                     // Freed after construction, so the new native value must hold its own copy of
                     // the text.
-                    Module1.delete((void*)textPtr);
+                    Module1.delete(textPtr);
                     break;
             }
             return pvalue;
@@ -170,14 +170,14 @@ namespace Devices.UcppDotNet
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
             // Fills the new list from the serialized text; when allocation failed, plist is null
             // at this call.
             Module1.ParameterList_CreateFromBinary(plist, textPtr, size);
             // The temporary text is freed after parsing, so the list must not refer to it.
-            Module1.delete((void*)textPtr);
+            Module1.delete(textPtr);
             return plist;
         }
     }

@@ -45,7 +45,7 @@ namespace Devices.UcppDotNet
         {
             sbyte* namePtr = Helper.ToUnmanagedString(name);
             Module1.ParameterList_Add(this.parameterList, namePtr, value.GetParameterValue());
-            Module1.delete((void*)namePtr);
+            Module1.delete(namePtr);
         }
     }
 }

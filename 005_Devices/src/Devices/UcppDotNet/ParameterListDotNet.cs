@@ -41,7 +41,7 @@ namespace Devices.UcppDotNet
                 // object owns the memory.
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
         }
@@ -114,8 +114,7 @@ namespace Devices.UcppDotNet
             var intptr = Marshal.StringToHGlobalAnsi(data);
             try
             {
-                Int32 num = Module1.ParameterList_CreateFromBinary(this.parameterList, (sbyte*)intptr.ToPointer(), size);
-                return num;
+                return Module1.ParameterList_CreateFromBinary(this.parameterList, (sbyte*)intptr.ToPointer(), size);
             }
             finally
             {

@@ -80,7 +80,7 @@ namespace Devices.UcppDotNet
         {
             sbyte* text = Module1.ParameterValue_GetAsString(this.parameterValue);
             String result = Marshal.PtrToStringAnsi(new IntPtr(text));
-            Module1.delete((void*)text);
+            Module1.delete(text);
             return result;
         }
     }

@@ -45,7 +45,7 @@ namespace Devices.UcppDotNet
                 // value owns it.
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
         }
@@ -66,7 +66,7 @@ namespace Devices.UcppDotNet
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
         }
@@ -87,7 +87,7 @@ namespace Devices.UcppDotNet
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
         }
@@ -110,12 +110,12 @@ namespace Devices.UcppDotNet
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
             // Frees the temporary string copy after construction, so the native value must not
             // keep this pointer.
-            Module1.delete((void*)ptr);
+            Module1.delete(ptr);
         }
 
         /// <summary>
@@ -135,7 +135,7 @@ namespace Devices.UcppDotNet
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
         }
@@ -178,8 +178,7 @@ namespace Devices.UcppDotNet
             var intptr = Marshal.StringToHGlobalAnsi(data);
             try
             {
-                Int32 num = Module1.ParameterValue_CreateFromBinary(this.parameterValue, (sbyte*)intptr.ToPointer(), size);
-                return num;
+                return Module1.ParameterValue_CreateFromBinary(this.parameterValue, (sbyte*)intptr.ToPointer(), size);
             }
             finally
             {

@@ -30,7 +30,7 @@ namespace Devices.UcppDotNet
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
             this.receiveStateHandler = new ReceiveStateHandler(this.OnReceiveState);

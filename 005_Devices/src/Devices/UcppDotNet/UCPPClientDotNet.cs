@@ -30,12 +30,12 @@ namespace Devices.UcppDotNet
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                this.triggerHandler = (TriggerHandler)(object)Delegate.Combine((Delegate)this.triggerHandler, (Delegate)value);
+                this.triggerHandler = (TriggerHandler)Delegate.Combine(this.triggerHandler, value);
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                this.triggerHandler = (TriggerHandler)(object)Delegate.Remove((Delegate)this.triggerHandler, (Delegate)value);
+                this.triggerHandler = (TriggerHandler)Delegate.Remove(this.triggerHandler, value);
             }
         }
 
@@ -70,12 +70,12 @@ namespace Devices.UcppDotNet
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                this.updateStateHandler = (UpdateStateHandler)(object)Delegate.Combine((Delegate)this.updateStateHandler, (Delegate)value);
+                this.updateStateHandler = (UpdateStateHandler)Delegate.Combine(this.updateStateHandler, value);
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                this.updateStateHandler = (UpdateStateHandler)(object)Delegate.Remove((Delegate)this.updateStateHandler, (Delegate)value);
+                this.updateStateHandler = (UpdateStateHandler)Delegate.Remove(this.updateStateHandler, value);
             }
         }
 
@@ -110,12 +110,12 @@ namespace Devices.UcppDotNet
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                this.connStatusHandler = (ConnStatusHandler)(object)Delegate.Combine((Delegate)this.connStatusHandler, (Delegate)value);
+                this.connStatusHandler = (ConnStatusHandler)Delegate.Combine(this.connStatusHandler, value);
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                this.connStatusHandler = (ConnStatusHandler)(object)Delegate.Remove((Delegate)this.connStatusHandler, (Delegate)value);
+                this.connStatusHandler = (ConnStatusHandler)Delegate.Remove(this.connStatusHandler, value);
             }
         }
 

@@ -24,7 +24,7 @@ namespace Devices.UcppDotNet
             {
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
         }
@@ -46,7 +46,7 @@ namespace Devices.UcppDotNet
             }
             finally
             {
-                Module1.delete((void*)hostPtr);
+                Module1.delete(hostPtr);
             }
         }
 
@@ -63,7 +63,7 @@ namespace Devices.UcppDotNet
             }
             finally
             {
-                Module1.delete((void*)idPtr);
+                Module1.delete(idPtr);
             }
         }
 
@@ -80,7 +80,7 @@ namespace Devices.UcppDotNet
             }
             finally
             {
-                Module1.delete((void*)idPtr);
+                Module1.delete(idPtr);
             }
         }
 
@@ -98,7 +98,7 @@ namespace Devices.UcppDotNet
             }
             finally
             {
-                Module1.delete((void*)idPtr);
+                Module1.delete(idPtr);
             }
         }
     }

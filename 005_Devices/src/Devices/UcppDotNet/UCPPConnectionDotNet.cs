@@ -92,8 +92,7 @@ namespace Devices.UcppDotNet
         public unsafe bool SetSendMode(EConnModeDotNet mode) {
             // Cast by value: EConnModeDotNet and EConnMode must share the character codes 'T', 'R'
             // and 'D'.
-            EConnMode eConnMode = (EConnMode)mode;
-            return Module1.UCPPConnection_SetSendMode(this.ucppConnection, eConnMode);
+            return Module1.UCPPConnection_SetSendMode(this.ucppConnection, (EConnMode)mode);
         }
 
 
@@ -115,8 +114,7 @@ namespace Devices.UcppDotNet
         public unsafe bool SetReceiveMode(EConnModeDotNet mode)
         {
             // Same by-value enum cast as SetSendMode; this one sets the receive direction.
-            EConnMode eConnMode = (EConnMode)mode;
-            return Module1.UCPPConnection_SetReceiveMode(this.ucppConnection, eConnMode);
+            return Module1.UCPPConnection_SetReceiveMode(this.ucppConnection, (EConnMode)mode);
         }
 
         /// <summary>
@@ -125,8 +123,7 @@ namespace Devices.UcppDotNet
         /// </summary>
         public unsafe void UpdateStatus(EConnStatusDotNet status) {
             // By-value cast: kConnected is 0 and kDisconnected is 1 in both enums.
-            EConnStatus eConnStatus = (EConnStatus)status;
-            Module1.UCPPConnection_UpdateStatus(this.ucppConnection, eConnStatus);
+            Module1.UCPPConnection_UpdateStatus(this.ucppConnection, (EConnStatus)status);
         }
 
 

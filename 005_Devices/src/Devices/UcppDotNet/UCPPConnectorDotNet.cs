@@ -25,12 +25,12 @@ namespace Devices.UcppDotNet
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                this.connectionHandler = (ConnectionHandler)(object)Delegate.Combine((Delegate)this.connectionHandler, (Delegate)value);
+                this.connectionHandler = (ConnectionHandler)Delegate.Combine(this.connectionHandler, value);
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                this.connectionHandler = (ConnectionHandler)(object)Delegate.Remove((Delegate)this.connectionHandler, (Delegate)value);
+                this.connectionHandler = (ConnectionHandler)Delegate.Remove(this.connectionHandler, value);
             }
         }
 

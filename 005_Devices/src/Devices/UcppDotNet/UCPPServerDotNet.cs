@@ -32,12 +32,12 @@ namespace Devices.UcppDotNet
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                this.subscribeHandler = (SubscribeHandler)(object)Delegate.Combine((Delegate)this.subscribeHandler, (Delegate)value);
+                this.subscribeHandler = (SubscribeHandler)Delegate.Combine(this.subscribeHandler, value);
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                this.subscribeHandler = (SubscribeHandler)(object)Delegate.Remove((Delegate)this.subscribeHandler, (Delegate)value);
+                this.subscribeHandler = (SubscribeHandler)Delegate.Remove(this.subscribeHandler, value);
             }
         }
 
@@ -71,12 +71,12 @@ namespace Devices.UcppDotNet
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                this.unsubscribeHandler = (UnsubscribeHandler)(object)Delegate.Combine((Delegate)this.unsubscribeHandler, (Delegate)value);
+                this.unsubscribeHandler = (UnsubscribeHandler)Delegate.Combine(this.unsubscribeHandler, value);
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                this.unsubscribeHandler = (UnsubscribeHandler)(object)Delegate.Remove((Delegate)this.unsubscribeHandler, (Delegate)value);
+                this.unsubscribeHandler = (UnsubscribeHandler)Delegate.Remove(this.unsubscribeHandler, value);
             }
         }
 
@@ -111,12 +111,12 @@ namespace Devices.UcppDotNet
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                this.callHandler = (CallHandler)(object)Delegate.Combine((Delegate)this.callHandler, (Delegate)value);
+                this.callHandler = (CallHandler)Delegate.Combine(this.callHandler, value);
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                this.callHandler = (CallHandler)(object)Delegate.Remove((Delegate)this.callHandler, (Delegate)value);
+                this.callHandler = (CallHandler)Delegate.Remove(this.callHandler, value);
             }
         }
 
@@ -151,12 +151,12 @@ namespace Devices.UcppDotNet
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             add
             {
-                this.connStatusHandler = (ConnStatusHandler)(object)Delegate.Combine((Delegate)this.connStatusHandler, (Delegate)value);
+                this.connStatusHandler = (ConnStatusHandler)Delegate.Combine(this.connStatusHandler, value);
             }
             [MethodImplAttribute(MethodImplOptions.Synchronized)]
             remove
             {
-                this.connStatusHandler = (ConnStatusHandler)(object)Delegate.Remove((Delegate)this.connStatusHandler, (Delegate)value);
+                this.connStatusHandler = (ConnStatusHandler)Delegate.Remove(this.connStatusHandler, value);
             }
         }
 
@@ -212,7 +212,7 @@ namespace Devices.UcppDotNet
                 // set the flag.
                 if (!constructed)
                 {
-                    Module1.delete((void*)memory);
+                    Module1.delete(memory);
                 }
             }
 
