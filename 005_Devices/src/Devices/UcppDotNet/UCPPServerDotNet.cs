@@ -219,15 +219,12 @@ namespace Devices.UcppDotNet
             // If allocation returned null, this is null and the offset writes below would go
             // through a null-based address.
             this.ucppServer = server;
-            ReceiveConnStatusHandler receiveConnStatusHandler;
-            ReceiveCallHandler receiveCallHandler;
-            ReceiveUnsubscribeHandler receiveUnsubscribeHandler;
             // These delegates are held only in locals; nothing shown keeps them alive after the
             // constructor returns.
             ReceiveSubscribeHandler receiveSubscribeHandler = new ReceiveSubscribeHandler(this.OnReceiveSubscribe);
-            receiveUnsubscribeHandler = new ReceiveUnsubscribeHandler(this.OnReceiveUnsubscribe);
-            receiveCallHandler = new ReceiveCallHandler(this.OnReceiveCall);
-            receiveConnStatusHandler = new ReceiveConnStatusHandler(this.OnReceiveConnStatus);
+            ReceiveUnsubscribeHandler receiveUnsubscribeHandler = new ReceiveUnsubscribeHandler(this.OnReceiveUnsubscribe);
+            ReceiveCallHandler receiveCallHandler = new ReceiveCallHandler(this.OnReceiveCall);
+            ReceiveConnStatusHandler receiveConnStatusHandler = new ReceiveConnStatusHandler(this.OnReceiveConnStatus);
             // Offsets 4, 8, 12 and 16 are the subscribe, unsubscribe, call and connection-status
             // slots; each binder takes the matching slot type.
             Module1.SubscribeSlot_SetHandler((SubscribeSlot*)((byte*)this.ucppServer + 4), receiveSubscribeHandler);
