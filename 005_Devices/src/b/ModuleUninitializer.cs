@@ -7,7 +7,7 @@ using System.Security;
 using System.Security.Policy;
 using System.Threading;
 
-namespace b
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Stack of cleanup handlers, run newest-first when the domain unloads or the process exits.

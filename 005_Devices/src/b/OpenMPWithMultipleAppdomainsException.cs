@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 using System.Security;
 using System.Security.Permissions;
 
-namespace b
+namespace CrtImplementationDetails
 {
     /// <summary>
     /// Serializable, with the (info, context) constructor the runtime uses to deserialize it.
