@@ -1,5 +1,5 @@
 // Stand-in for the switcher frame (CPL server): its wire format, the same as the client core's
-// (003_DevicesCPLClientDotNet/src/CplWire.cs). Every message is an Int32 length and a body; the body
+// (Devices/CPLClientDotNet/CplWire.cs). Every message is an Int32 length and a body; the body
 // starts with an op byte, then little-endian fields. A value is a type tag and its data; an item is
 // a count of (name, value) fields. The frame keeps values and items as these bytes.
 using System;

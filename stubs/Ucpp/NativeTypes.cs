@@ -1,4 +1,4 @@
-// Stand-in for the native UCPP library (the control-panel link) that 005_Devices wraps: its native types.
+// Stand-in for the native UCPP library (the control-panel link) that Devices.UcppDotNet wraps: its native types.
 // They live in the global namespace, as the wrapper names them (global::ParameterValue, ...), and are plain
 // unmanaged structs in memory from Module1.@new. A callback slot holds a handle of Stubs.Ucpp.Callbacks;
 // UCPPConnection, IUCPPServer and UCPPListener hold a handle of the managed object that does their work.

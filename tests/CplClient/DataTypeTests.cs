@@ -7,7 +7,7 @@ using Lib = Devices.CPLClientDotNet;
 namespace Tests.CplClient
 {
     /// <summary>
-    /// The value types of 001_CplClient/src/DataTypeClass.cs: their text and field/second conversions
+    /// The value types of CplClient/DataTypeClass.cs: their text and field/second conversions
     /// at a given field rate, their bridges to the library twins, and their arithmetic.
     /// </summary>
     public class DataTypeTests
