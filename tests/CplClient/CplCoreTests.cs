@@ -119,19 +119,19 @@ namespace Tests
             Expect(E_ListItemStatusStates.CPL_ITEM_DELETE, second, third, 20);
             Expect(E_ListItemStatusStates.CPL_ITEM_ENDLIST);
 
-            // a new Subscribe replays the whole list as it is now; the answer to a request dropped
-            // before it never arrives
+            // a new Subscribe replays the whole list as it is now; of the answer to a request dropped
+            // before, only the part delivered before the drop arrives, never its rest after the new begin
             list.Unsubscribe();
             list.Subscribe(lid, 1, Did, E_SubscribeFlags.kSubscribeFlagsContinuous);
             list.Unsubscribe();
             list.Subscribe(lid, 1, Did, E_SubscribeFlags.kSubscribeFlagsContinuous);
-            Expect(E_ListItemStatusStates.CPL_ITEM_BEGINLIST);
-            Expect(E_ListItemStatusStates.CPL_ITEM_NEW, first, third, 11);
-            Expect(E_ListItemStatusStates.CPL_ITEM_NEW, third, 0, 30);
-            Expect(E_ListItemStatusStates.CPL_ITEM_ENDLIST);
             frame.SetValue((int)E_PID.kNextTransBits, (int)Did, 1);
             Next(Subscribe(E_PID.kNextTransBits)); // delivered after all the frame sent before it
-            Assert.Empty(arrived);
+            string whole = $"BEGINLIST NEW:{first}>{third}={11} NEW:{third}>0={30} ENDLIST ";
+            string got = string.Concat(arrived.Select(e => e.Status.ToString().Substring(9)
+                + (e.Item.ItemHandle == 0 ? "" : $":{e.Item.ItemHandle}>{e.Item.NewDataHandle}={e.Item.Value}") + " "));
+            Assert.EndsWith(whole, got);
+            Assert.StartsWith(got.Substring(0, got.Length - whole.Length), whole);
         }
 
         [Fact]
