@@ -139,8 +139,8 @@ namespace CplClient
             // and any higher bits are dropped. For example, 0x2A gives EDPM 10 and Channel 2, and
             // 0x12A gives the same result.
             int data = (int)did;
-            EDPM = (int)(data & 0x0F);
-            Channel = (int)((data & 0xF0) >> 4);
+            EDPM = data & 0x0F;
+            Channel = (data & 0xF0) >> 4;
         }
 
         #endregion
@@ -384,7 +384,7 @@ namespace CplClient
                 // The design-time boolean is true, not false, so code that branches on it runs its
                 // "enabled" path inside the designer.
                 returnValue = true;
-                return (short)0;
+                return 0;
             }
         }
 
@@ -395,7 +395,7 @@ namespace CplClient
             else
             {
                 returnValue = 0.0f;
-                return (short)0;
+                return 0;
             }
         }
 
@@ -406,7 +406,7 @@ namespace CplClient
             else
             {
                 returnValue = 0;
-                return (short)0;
+                return 0;
             }
         }
 
@@ -417,7 +417,7 @@ namespace CplClient
             else
             {
                 returnValue = 0;
-                return (short)0;
+                return 0;
             }
         }
 
@@ -430,7 +430,7 @@ namespace CplClient
                 // This returns an empty string rather than null, so callers can use the value
                 // without a null check in design mode.
                 returnValue = String.Empty;
-                return (short)0;
+                return 0;
             }
         }
 
@@ -441,7 +441,7 @@ namespace CplClient
             else
             {
                 returnValue = 0;
-                return (short)0;
+                return 0;
             }
         }
 
@@ -451,8 +451,8 @@ namespace CplClient
                 return mCplCommand.GetUInt32(PID, DID, out returnValue);
             else
             {
-                returnValue = (uint)0;
-                return (short)0;
+                returnValue = 0;
+                return 0;
             }
         }
 
@@ -461,7 +461,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetBool(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
 
         public short SetEvent(E_EID EID, E_DID DID, object data, Int16 nSize)
@@ -469,7 +469,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetEvent(EID, DID, data, nSize);
             else
-                return (short)0;
+                return 0;
         }
 
         public short SetEventCopySwap(E_EID EID, E_DID DID, CopySwapItem data, Int16 nSize)
@@ -494,7 +494,7 @@ namespace CplClient
                 return mCplCommand.SetEventCopySwap(EID, DID, cs, nSize);
             }
             else
-                return (short)0;
+                return 0;
         }
 
         public short SetFloat(E_PID PID, E_DID DID, E_Cpl2SetType SetType, float Value)
@@ -502,7 +502,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetFloat(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
 
         public short SetInt16(E_PID PID, E_DID DID, E_Cpl2SetType SetType, Int16 Value)
@@ -510,7 +510,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetInt16(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
 
         public short SetInt32(E_PID PID, E_DID DID, E_Cpl2SetType SetType, Int32 Value)
@@ -518,7 +518,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetInt32(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
 
         public short SetpChar(E_PID PID, E_DID DID, E_Cpl2SetType SetType, String Value)
@@ -526,7 +526,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetpChar(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
 
         /// <summary>
@@ -539,7 +539,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetUInt16(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
 
         public short SetUInt16(E_PID PID, E_DID DID, E_Cpl2SetType SetType, UInt16 Value)
@@ -547,7 +547,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetUInt16(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
 
         /// <summary>
@@ -559,7 +559,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetUInt32(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
 
         public short SetUInt32(E_PID PID, E_DID DID, E_Cpl2SetType SetType, UInt32 Value)
@@ -567,7 +567,7 @@ namespace CplClient
             if (!_isDesignTime)
                 return mCplCommand.SetUInt32(PID, DID, SetType, Value);
             else
-                return (short)0;
+                return 0;
         }
     }
 

@@ -38,7 +38,7 @@ namespace CplClient
         public static explicit operator Degree(Devices.CPLClientDotNet.Degree val) { return (new Degree((float)val)); }
         public static explicit operator Devices.CPLClientDotNet.Degree(Degree val) { return (new Devices.CPLClientDotNet.Degree((float)val)); }
 
-        public static explicit operator float(Degree val) { return (float)(val._value); }
+        public static explicit operator float(Degree val) { return (val._value); }
         public static explicit operator double(Degree val) { return (val._value); }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace CplClient
             }
             // For a lineRate of 60 and the input "1.05.1", the result is 1*60 + 5*2 + 1 = 71. The
             // int multiplications can overflow on very large inputs.
-            int newCycleSecFrame = (int)(((h * 60 * (int)lineRate) + (mf * (int)lineRate) + (sf * 2) + f));
+            int newCycleSecFrame = ((h * 60 * (int)lineRate) + (mf * (int)lineRate) + (sf * 2) + f);
             if (negative)
             {
                 newCycleSecFrame *= -1;
@@ -417,11 +417,7 @@ namespace CplClient
         public static explicit operator Devices.CPLClientDotNet.IRE(IRE val) { return (new Devices.CPLClientDotNet.IRE((float)val)); }
 
         public static explicit operator float(IRE val) { return (val._value); }
-        /// <summary>
-        /// Narrows to float before widening to double, which gives the same value as the stored
-        /// float.
-        /// </summary>
-        public static explicit operator double(IRE val) { return ((float)val._value); }
+        public static explicit operator double(IRE val) { return (val._value); }
 
         public static IRE operator +(IRE val1, IRE val2)
         {
@@ -563,7 +559,7 @@ namespace CplClient
         {
             this._videoFrameRate = E_VideoFrameRate.kHzDefault;
             this._isInput = false;
-            _value = (float)0;
+            _value = 0;
 
             // Every field must be assigned before StringToSec can be called on this struct, which
             // is why _value is cleared first.
@@ -574,7 +570,7 @@ namespace CplClient
         {
             this._videoFrameRate = lineRate;
             this._isInput = false;
-            _value = (float)0;
+            _value = 0;
 
             _value = StringToSec(v);
         }
@@ -704,14 +700,14 @@ namespace CplClient
             }
 
             //Convert to seconds
-            float returnSeconds = (float)(Hour * 60.0f) + Minutes + (Seconds / fieldsPerSecond) + (Milliseconds / (fieldsPerSecond * fieldsPerFrame));
+            float returnSeconds = (Hour * 60.0f) + Minutes + (Seconds / fieldsPerSecond) + (Milliseconds / (fieldsPerSecond * fieldsPerFrame));
 
             if (negative)
             {
                 returnSeconds *= -1;
             }
 
-            return (float)returnSeconds;
+            return returnSeconds;
         }
         #endregion
 
@@ -721,7 +717,7 @@ namespace CplClient
         public static explicit operator SecFrame(Devices.CPLClientDotNet.SecFrame val) { return (new SecFrame((float)val, val.LineRate)); }
         public static explicit operator Devices.CPLClientDotNet.SecFrame(SecFrame val) { return (new Devices.CPLClientDotNet.SecFrame((float)val, val.LineRate)); }
 
-        public static explicit operator float(SecFrame val) { return ((float)val._value); }
+        public static explicit operator float(SecFrame val) { return (val._value); }
         public static explicit operator double(SecFrame val) { return (val._value); }
 
         public static SecFrame operator +(SecFrame val1, SecFrame val2)
