@@ -1,7 +1,7 @@
 namespace CplClient
 {
     /// <summary>
-    /// Application copies of the library's list items (Devices.CPLClientDotNet, 003). The field
+    /// Application copies of the library's list items (Devices.CPLClientDotNet). The field
     /// types match the library's, so CPLListSubscription copies them field by field.
     /// </summary>
     public class KeyChainItem

@@ -1242,7 +1242,7 @@ namespace CplClient
         VpQuantizerSolarizeLevels = 1334,
         VpQuantizerSolarizeOn = 1335,
         WipeSplitAssign = 1336,
-        // Keys of the device property classes (002 PropertyKeys.cs), from 3000 on.
+        // Keys of the device property classes (PropertyKeys.cs), from 3000 on.
         AnalyzerSourceInputNumber = 3000,
         C2ipGatewayAddress = 3001,
         C2ipGatewayEnable = 3002,
