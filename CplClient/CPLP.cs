@@ -198,47 +198,47 @@ namespace CplClient
             Type t = value.GetType();
             if (t == typeof(Devices.CPLClientDotNet.Float))
             {
-                Devices.CPLClientDotNet.Float aAPIValue1 = (Devices.CPLClientDotNet.Float)value;
+                Devices.CPLClientDotNet.Float libraryValue = (Devices.CPLClientDotNet.Float)value;
                 
                 // The unqualified target type is resolved outside the library namespace. The cast
                 // compiles only while an explicit conversion from the library type exists.
-                newValue = (Float)aAPIValue1;
+                newValue = (Float)libraryValue;
             }
             else if (t == typeof(Devices.CPLClientDotNet.IRE))
             {
-                Devices.CPLClientDotNet.IRE aAPIValue1 = (Devices.CPLClientDotNet.IRE)value;
+                Devices.CPLClientDotNet.IRE libraryValue = (Devices.CPLClientDotNet.IRE)value;
                 
-                newValue = (IRE)aAPIValue1;
+                newValue = (IRE)libraryValue;
             }
             else if (t == typeof(Devices.CPLClientDotNet.Percent))
             {
-                Devices.CPLClientDotNet.Percent aAPIValue1 = (Devices.CPLClientDotNet.Percent)value;
+                Devices.CPLClientDotNet.Percent libraryValue = (Devices.CPLClientDotNet.Percent)value;
                 
-                newValue = (Percent)aAPIValue1;
+                newValue = (Percent)libraryValue;
             }
             else if (t == typeof(Devices.CPLClientDotNet.CycleSecFrame))
             {
-                Devices.CPLClientDotNet.CycleSecFrame aAPIValue1 = (Devices.CPLClientDotNet.CycleSecFrame)value;
+                Devices.CPLClientDotNet.CycleSecFrame libraryValue = (Devices.CPLClientDotNet.CycleSecFrame)value;
 
-                newValue = (CycleSecFrame)aAPIValue1;
+                newValue = (CycleSecFrame)libraryValue;
             }
             else if (t == typeof(Devices.CPLClientDotNet.SPercent))
             {
-                Devices.CPLClientDotNet.SPercent aAPIValue1 = (Devices.CPLClientDotNet.SPercent)value;
+                Devices.CPLClientDotNet.SPercent libraryValue = (Devices.CPLClientDotNet.SPercent)value;
                
-                newValue = (SPercent)aAPIValue1;
+                newValue = (SPercent)libraryValue;
             }
             else if (t == typeof(Devices.CPLClientDotNet.SecFrame))
             {
-                Devices.CPLClientDotNet.SecFrame aAPIValue1 = (Devices.CPLClientDotNet.SecFrame)value;
+                Devices.CPLClientDotNet.SecFrame libraryValue = (Devices.CPLClientDotNet.SecFrame)value;
                 
-                newValue = (SecFrame)aAPIValue1;
+                newValue = (SecFrame)libraryValue;
             }
             else if (t == typeof(Devices.CPLClientDotNet.Degree))
             {
-                Devices.CPLClientDotNet.Degree aAPIValue1 = (Devices.CPLClientDotNet.Degree)value;
+                Devices.CPLClientDotNet.Degree libraryValue = (Devices.CPLClientDotNet.Degree)value;
                 
-                newValue = (Degree)aAPIValue1;
+                newValue = (Degree)libraryValue;
             }
             else
                 newValue = value;
