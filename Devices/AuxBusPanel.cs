@@ -32,7 +32,7 @@ namespace Devices
                     string name = string.Format("AuxBusDelegation{0}", i);
                     // 2<<11 is 4096 (0x1000). Slot i therefore gets the panel ID plus i × 0x1000,
                     // so slot 15 is the panel ID + 0xF000.
-                    AuxBusDelegation aux = new AuxBusDelegation(name, (E_DID)(Convert.ToInt32(DID) + i*(int)(2<<11)));
+                    AuxBusDelegation aux = new AuxBusDelegation(name, (E_DID)(Convert.ToInt32(DID) + i*(2<<11)));
                     auxBusDelegation.Add(aux);
 
                     name = null;

@@ -31,8 +31,8 @@ namespace Devices
                 nOption = IPAddress.HostToNetworkOrder(Convert.ToInt16(option)),
                 SrcAction = IPAddress.HostToNetworkOrder(Convert.ToInt16(srcAction)),
                 DestAction = IPAddress.HostToNetworkOrder(Convert.ToInt16(destAction)),
-                lSrcDID = (int)IPAddress.HostToNetworkOrder(Convert.ToInt32(srcDevice)),
-                lDestDID = (int)IPAddress.HostToNetworkOrder(Convert.ToInt32(destDevice)),
+                lSrcDID = IPAddress.HostToNetworkOrder(Convert.ToInt32(srcDevice)),
+                lDestDID = IPAddress.HostToNetworkOrder(Convert.ToInt32(destDevice)),
                 SrcSourceID = 0x00000000,
                 DestSourceID = 0x00000000
             };

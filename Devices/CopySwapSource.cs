@@ -98,13 +98,13 @@ namespace Devices
             {
                 nFormat = Convert.ToByte(format),
                 nCommand = Convert.ToByte(action),
-                nOption = (int)IPAddress.HostToNetworkOrder(Convert.ToInt16(option)),
-                lSrcDID = (int)IPAddress.HostToNetworkOrder(Convert.ToInt32(srcDevice)),
-                lDestDID = (int)IPAddress.HostToNetworkOrder(Convert.ToInt32(destDevice)),
-                SrcSourceID = (int)IPAddress.HostToNetworkOrder(Convert.ToInt32(srcSourceID)),
-                DestSourceID = (int)IPAddress.HostToNetworkOrder(Convert.ToInt32(destSourceID)),
-                SrcAction = (int)IPAddress.HostToNetworkOrder(Convert.ToInt16(srcAction)),
-                DestAction = (int)IPAddress.HostToNetworkOrder(Convert.ToInt16(destAction)),
+                nOption = IPAddress.HostToNetworkOrder(Convert.ToInt16(option)),
+                lSrcDID = IPAddress.HostToNetworkOrder(Convert.ToInt32(srcDevice)),
+                lDestDID = IPAddress.HostToNetworkOrder(Convert.ToInt32(destDevice)),
+                SrcSourceID = IPAddress.HostToNetworkOrder(Convert.ToInt32(srcSourceID)),
+                DestSourceID = IPAddress.HostToNetworkOrder(Convert.ToInt32(destSourceID)),
+                SrcAction = IPAddress.HostToNetworkOrder(Convert.ToInt16(srcAction)),
+                DestAction = IPAddress.HostToNetworkOrder(Convert.ToInt16(destAction)),
                 SrcMemDelimeter = Convert.ToByte(srcMemDelimeter)
             };
         }

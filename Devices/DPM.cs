@@ -498,8 +498,8 @@ namespace Devices
                     // further 0x1000 above that. Example: DIDTE 0x79000000 gives a colour id of
                     // 0x7A000000 and a flare id of 0x7A001000.
                     int addr = (int)DIDTE + 0x1000000;
-                    m_lightcolor = new Light(string.Format("Light {0} Color", lightSource + 1), m_did, (int)addr, lightSource);
-                    m_flarecolor = new Light(string.Format("Light {0} Flare Color", lightSource + 1), m_did, (int)addr + 0x1000, lightSource);
+                    m_lightcolor = new Light(string.Format("Light {0} Color", lightSource + 1), m_did, addr, lightSource);
+                    m_flarecolor = new Light(string.Format("Light {0} Flare Color", lightSource + 1), m_did, addr + 0x1000, lightSource);
                     
                 }
             }

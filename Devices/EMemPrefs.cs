@@ -124,7 +124,7 @@ namespace Devices
             int ImageStoreDID = (int)imageStoreDID / (1 << 8);
             var offset = 0x100;
             // A count of zero outputs leaves the list empty.
-            for (var i = 1; i <= (int)Frame.Instance.ImageStore.NumberOfImageStoreOutput; i++)
+            for (var i = 1; i <= Frame.Instance.ImageStore.NumberOfImageStoreOutput; i++)
             {
                 int didOutputNumber = 0x000000;
                 // Outputs alternate between two groups: odd outputs take 0x11–0x13 and even
@@ -162,7 +162,7 @@ namespace Devices
         {
             int ImageStoreDID = (int)imageStoreDID / (1 << 8);
             var offset = 0x100;
-            for (var i = 1; i <= (int)Frame.Instance.ImageStore.NumberOfImageStoreOutput; i++)
+            for (var i = 1; i <= Frame.Instance.ImageStore.NumberOfImageStoreOutput; i++)
             {
                 int didOutputNumber = 0x000000;
                 // Outputs 1–10 take consecutive codes 0x11–0x1A; any later output keeps 0.
@@ -227,7 +227,7 @@ namespace Devices
             // This is first encoded as a suite-level MatchDef EMEM, then reinterpreted as a suite
             // profile type and encoded again. Enum.ToObject accepts values the enum does not name,
             // so any result passes through. baseDID is not added here.
-            uint deviceid = (uint)CPLDeviceIdEncoder.Encode(eMatchDefEmem.MatchDef, eEMemLevel.Suite);
+            uint deviceid = CPLDeviceIdEncoder.Encode(eMatchDefEmem.MatchDef, eEMemLevel.Suite);
             var DID = (E_DID)CPLDeviceIdEncoder.Encode((SuiteProfileDeviceIDType)Enum.ToObject(typeof(SuiteProfileDeviceIDType), deviceid));
             var name = String.Format("EMEM_MatchDef");
             matchDef.Add(new EMemHolder(name, DID));
@@ -237,7 +237,7 @@ namespace Devices
         {
             setDef.Clear();
             // This uses the same two-step encoding as MatchDef, with the SetDef EMEM.
-            uint deviceid = (uint)CPLDeviceIdEncoder.Encode(eSetDefEmem.SetDef, eEMemLevel.Suite);
+            uint deviceid = CPLDeviceIdEncoder.Encode(eSetDefEmem.SetDef, eEMemLevel.Suite);
             var DID = (E_DID)CPLDeviceIdEncoder.Encode((SuiteProfileDeviceIDType)Enum.ToObject(typeof(SuiteProfileDeviceIDType), deviceid));
             var name = String.Format("EMEM_SetDef");
             setDef.Add(new EMemHolder(name, DID));

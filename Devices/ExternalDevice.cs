@@ -18,7 +18,7 @@ namespace Devices
         /// example, id 1 gives kDIDExtDevDomainMsg + 0x10.
         /// </summary>
         public ExternalDevice(string Name, int id)
-            : base(Name, (E_DID)(E_DID.kDIDExtDevDomainMsg + (id * 0x10)), true)
+            : base(Name, E_DID.kDIDExtDevDomainMsg + (id * 0x10), true)
         {
             try
             {

@@ -933,8 +933,8 @@ namespace Devices
                             // after this point either stays unbuilt or keeps its previous
                             // instance.
                             E_DID kDID = (E_DID)Enum.Parse(typeof(E_DID), string.Format("kDIDME{0}", i));
-                            ME[(int)i - 1] = new MixEffect(name, kDID);
-                            ME_Global[(int)i - 1] = new MixEffect_Global(name, kDID);
+                            ME[i - 1] = new MixEffect(name, kDID);
+                            ME_Global[i - 1] = new MixEffect_Global(name, kDID);
                         }
                     }
                     else
@@ -1143,7 +1143,7 @@ namespace Devices
                     this.SurfaceCtlPoint = new Devices.SurfaceCtlPoint("SuiteSurfaceCtlPoint", CPLHelper.EncodeDIDSuitePreference());
                     this.SurfaceCtlPoints = new List<SurfaceCtlPoint>();
                     this.SurfaceCtlPoints.Add(this.SurfaceCtlPoint);
-                    SurfaceCtlPoint psurfaceCtlPts = new Devices.SurfaceCtlPoint("SuiteSurfaceCtlPoint1", (E_DID)(CPLHelper.EncodeDIDSuitePreference()+1));
+                    SurfaceCtlPoint psurfaceCtlPts = new Devices.SurfaceCtlPoint("SuiteSurfaceCtlPoint1", CPLHelper.EncodeDIDSuitePreference()+1);
                     this.SurfaceCtlPoints.Add(psurfaceCtlPts);
                     this.FileIO = new Devices.FileIO("FileIO", (E_DID)((int)Devices.CPLClientDotNet.CPLDeviceIdEncoder.Encode(E_SystemComponents.kSystemFileIO, Devices.CPLClientDotNet.eCopySwapObjID.kCopySwapObj)));
                     this.FileIO_Global = new FileIO_Global();

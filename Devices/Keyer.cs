@@ -129,7 +129,7 @@ namespace Devices
             // Convert CPL-based DID to an MERelativeIndex.
             int meIndex;
             int keyerIndex;
-            CPLHelper.GetKeyerID((E_DID)DID, out meIndex, out keyerIndex);
+            CPLHelper.GetKeyerID(DID, out meIndex, out keyerIndex);
 
             // The indices become 1-based so they match the enum names and labels. For example, ME
             // 0 and keyer 1 give "kDIDME1Keyer2".

@@ -529,7 +529,7 @@ namespace Devices
 
 		public object ItemList
 		{
-			get { return (object)(this._itemList); }
+			get { return this._itemList; }
 		}
 
 

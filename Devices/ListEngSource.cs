@@ -337,7 +337,7 @@ namespace Devices
         /// Subscribes to list 16 of the system config suite device, list number 1, with asserts on.
         /// </summary>
         public ListEngSource()
-            : base((CplClient.E_LID)EngSourceListId, CPLHelper.EncodeDIDSystemConfigSuite(0), 1, (CplClient.E_SubscribeFlags)CplClient.E_SubscribeFlags.SBF_ASSERTS_ON)
+            : base((CplClient.E_LID)EngSourceListId, CPLHelper.EncodeDIDSystemConfigSuite(0), 1, CplClient.E_SubscribeFlags.SBF_ASSERTS_ON)
         {
             this.listSub.ReceiveEngSourceEvent += new CplClient.CPLListSubscription.ReceiveEngSourceEventHandler(OnReceivedEngSourceEvent);
         }

@@ -1338,7 +1338,7 @@ namespace Devices
         /// <param name="imageID"></param>
         public void UpdateThumbnail(uint imageID)
         {
-            ImageDispItem imageItem = this.GetImageDispItem(imageID) as ImageDispItem;
+            ImageDispItem imageItem = this.GetImageDispItem(imageID);
 
             // Change MarkThumb from 0, so that the pipe can detect the change.
             if (imageItem.MarkThumb == 0)

@@ -35,7 +35,7 @@ namespace Devices
 
 					// A change of suite re-subscribes the list, so that inputs for the new suite
 					// are fetched.
-					DeviceProperty suite = (object)Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
+					DeviceProperty suite = Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
 					suite.PropertyChanged += new PropertyChangedEventHandler(OnWhatSuiteAmIChanged);
 
                ListReady += OnMuViewerInputItemListReady;

@@ -152,24 +152,24 @@ namespace Devices
 
 				// Every hard cast here throws if the property is not a DeviceProperty. Any later
 				// subscriptions in the loop are then skipped.
-				addr = (DeviceProperty)(Frame.Instance.SystemConfig.FrameName) as DeviceProperty;		
+				addr = (DeviceProperty)(Frame.Instance.SystemConfig.FrameName);		
 				addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 
-				addr = (DeviceProperty)(Frame.Instance.SystemConfig.ImageStoreName) as DeviceProperty;
+				addr = (DeviceProperty)(Frame.Instance.SystemConfig.ImageStoreName);
 				addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 
 				foreach (SystemNode i in Frame.Instance.SystemNodes)
 				{
-					addr = (DeviceProperty)(i.NodeName) as DeviceProperty;
+					addr = (DeviceProperty)(i.NodeName);
 					addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 
-					addr = (DeviceProperty)(i.ControlSurfaceNumber) as DeviceProperty;
+					addr = (DeviceProperty)(i.ControlSurfaceNumber);
 					addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 
-					addr = (DeviceProperty)(i.SuiteNumber) as DeviceProperty;
+					addr = (DeviceProperty)(i.SuiteNumber);
 					addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 					
-					addr = (DeviceProperty)(i.IPAddress) as DeviceProperty;
+					addr = (DeviceProperty)(i.IPAddress);
 					addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 				}
 

@@ -248,9 +248,9 @@ namespace Devices
                     ra.ItemSize = rai.ItemSize;
                     ra.ItemStatus = rai.ItemStatus;
                     // Swapping ME 2 and 3 here.
-                    ra.MEID = (int)(rai.MeId);
-                    ra.Part = (int)rai.Part;
-                    ra.Allocation = (int)rai.Allocation;
+                    ra.MEID = rai.MeId;
+                    ra.Part = rai.Part;
+                    ra.Allocation = rai.Allocation;
                     // Any nonzero byte converts to true.
                     ra.IsAssigned = Convert.ToBoolean(rai.Assigned);
                     ra.IsME50 = Convert.ToBoolean(rai.IsME50);

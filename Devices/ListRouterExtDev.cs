@@ -312,7 +312,7 @@ namespace Devices
 			DeviceProperty pid;
 			foreach (ExternalDevice i in Frame.Instance.ExternalDevices)
 			{
-				pid = (DeviceProperty)(i.DeviceName) as DeviceProperty;
+				pid = (DeviceProperty)(i.DeviceName);
 				pid.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 			}
 		}

@@ -73,7 +73,7 @@ namespace Devices
             {
                 // Status values arrive as a raw number and are cast to E_ListItemStatusStates.
                 // Values outside the cases below are ignored.
-                switch ((E_ListItemStatusStates)e.Status)
+                switch (e.Status)
                 {
                     case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // Starts a fresh list for a new full transfer. Any rows already shown stay

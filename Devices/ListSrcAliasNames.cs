@@ -101,7 +101,7 @@ namespace Devices
         {
             try
             {
-                switch ((E_ListItemStatusStates)e.Status)
+                switch (e.Status)
                 {
                     case E_ListItemStatusStates.CPL_ITEM_BEGINLIST:
                         // Clears both the raw list and the display rows, so that the next run of

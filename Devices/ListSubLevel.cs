@@ -289,7 +289,7 @@ namespace Devices
                     // Subscribe runs before the DictionaryList lookup for the same did. did is 0
                     // for types EncodeSubLevelDID does not handle, and the parameter subscription
                     // still happens with 0.
-                    Frame.Instance.SubLevelParam.Subscribe((E_DID)did);
+                    Frame.Instance.SubLevelParam.Subscribe(did);
                     item.SubLevel = Frame.Instance.SubLevelParam.DictionaryList[did];
 
                     // Keyframe data is set up only for a non-zero DID, so KfData stays null for
@@ -299,14 +299,14 @@ namespace Devices
                     {
                         Frame.Instance.KFTimelineMgr.CreateKF(E_LID.LID_KEYFRAME_DATA, did, E_SubscribeFlags.CPL_SUBSCRIBE_FLAG_SYNC | E_SubscribeFlags.CPL_SUBSCRIBE_FLAG_ASYNC);
                         item.KfData = Frame.Instance.KFTimelineMgr.KfTimeDictionary[did].KFTimelineList;
-                        Frame.Instance.KFTimelineMgr.Subscribe((E_DID)did);
+                        Frame.Instance.KFTimelineMgr.Subscribe(did);
                     }
 
                     // The enable DID always has bit 0 set and so is never 0. The enable
                     // subscription happens for every accepted item, including those whose did is
                     // 0.
                     E_DID did1 = EncodeSubLevelEnableDID(subLevelItem.SubLevelID, subLevelItem.SubLevelType);
-                    Frame.Instance.SubLevelEnableParam.Subscribe((E_DID)did1);
+                    Frame.Instance.SubLevelEnableParam.Subscribe(did1);
                     item.SubLevelEnable = Frame.Instance.SubLevelEnableParam.DictionaryList[did1];
 
                     item.IsDummy = false;
@@ -861,7 +861,7 @@ namespace Devices
                     sortedSublevelList[arrayIndex].SubLevelEnable = sublevelList[j].SubLevelEnable;
                     sortedSublevelList[arrayIndex].KfData = sublevelList[j].KfData;
 
-                    switch ((E_EMemSubLevelType)subLevelType)
+                    switch (subLevelType)
                     {
                         case E_EMemSubLevelType.E_EMEM_TYPE_ME_BKGD_BUS_1_ME_1:
                         case E_EMemSubLevelType.E_EMEM_TYPE_ME_BKGD_BUS_1_ME_2:

@@ -40,7 +40,7 @@ namespace Devices
         {
             try
             {
-                switch ((E_ListItemStatusStates)e.Status)
+                switch (e.Status)
                 {
                     // A reset starts a fresh list; events that arrive before the first reset find
                     // the list null and throw, which is logged by the catch below.
