@@ -10,7 +10,7 @@ namespace Devices
         /// <summary>
         /// Every copy, swap and undo request is sent with this event ID and timeout.
         /// </summary>
-        protected const E_EID CopySwapEventID = (E_EID)325;
+        protected const E_EID CopySwapEventID = E_EID.kCopySwap;
         protected const short CopySwapTimeout = 25;
 
         public CopySwapBase(string Name, CplClient.E_DID DID) : base(Name, DID){}	

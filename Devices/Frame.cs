@@ -1946,7 +1946,7 @@ namespace Devices
         /// <summary>
         /// The key frame list ID passed to every CreateKF below.
         /// </summary>
-        private const E_LID KeyFrameListID = (E_LID)3;
+        private const E_LID KeyFrameListID = E_LID.LID_KEYFRAME_DATA;
 
         public MasterEMemLevel MasterEMEMLevel
         {

@@ -438,7 +438,7 @@ namespace Devices
             try
             {
                 //MODIFY
-                itm.ItemStatus = 2;
+                itm.ItemStatus = (ushort)CplClient.E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 this.listSub.SetEngSourceItem(this.DID, this.LID, this.ListNumber, itm);
             }
             catch(Exception exc)

@@ -256,7 +256,7 @@ namespace Devices
             // Status 1 asks the device to add the job. Handle, size and next-data handle start at
             // 0 because the device assigns them; the new job appears here only when a later notice
             // arrives.
-            ji.ItemStatus = 1;
+            ji.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_NEW;
             ji.ItemHandle = 0;
             ji.ItemSize = 0;
             ji.NewDataHandle = 0;
@@ -289,7 +289,7 @@ namespace Devices
                 // Status 3 asks the device to remove the job. The item's Progress is left as it
                 // is, so the resulting CLEAR reports it as completed unless Progress is already
                 // -1.
-                ji.ItemStatus = 3;
+                ji.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
 
                 listSub.SetJobItem(this.DID, this.LID, 1, ji);
             }
@@ -308,7 +308,7 @@ namespace Devices
             JobItem ji = GetItem(imageID);
             // Status 2 asks the device to change the job. Only the ID, activity, path and
             // credentials are replaced; every other field keeps its mirrored value.
-            ji.ItemStatus = 2;
+            ji.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
 
             ji.ImageID = imageID;
             ji.Activity = activity;
@@ -329,7 +329,7 @@ namespace Devices
             List<JobItem> lji = new List<JobItem>();
             foreach (JobItem ji in jobList)
             {
-                ji.ItemStatus = 3;
+                ji.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_DELETE;
                 ji.Progress = -1.0f;
                 listSub.SetJobItem(this.DID, this.LID, 1, ji);
                 lji.Add(ji);

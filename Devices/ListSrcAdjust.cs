@@ -259,7 +259,7 @@ namespace Devices
             try
             {
                 // A status value of 2 is sent with every outgoing set request.
-                itm.ItemStatus = 2;
+                itm.ItemStatus = (ushort)E_ListItemStatusStates.CPL_ITEM_MODIFY;
                 listSub.SetSourceAdjustItem(DID, LID, 1, itm);
 
             }
