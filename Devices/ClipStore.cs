@@ -1552,9 +1552,9 @@ namespace Devices
 
         public bool GetChannelOfflineStatus(int chanIndex)
         {
-            bool ccu = false;
-            _controller.GetChannelOfflineStatus(chanIndex, out ccu);
-            return ccu;
+            bool offline = false;
+            _controller.GetChannelOfflineStatus(chanIndex, out offline);
+            return offline;
         }
 
         public bool AbortClipTransfer(int token)

@@ -17,8 +17,8 @@ namespace Devices
 
                 // If WhatSuiteAmI is not a DeviceProperty the cast gives null, the subscription
                 // throws, and the error is only logged.
-                var temp = Frame.Instance.Surface_Global.WhatSuiteAmI as Devices.CplParameters.DeviceProperty;
-                temp.PropertyChanged += OnWhatSuiteAmIPropertyChanged;
+                var suite = Frame.Instance.Surface_Global.WhatSuiteAmI as Devices.CplParameters.DeviceProperty;
+                suite.PropertyChanged += OnWhatSuiteAmIPropertyChanged;
             }
             catch (System.Exception e)
             {

@@ -18,8 +18,8 @@ namespace Devices
             {
                 // As in CueDevice, a failed cast or subscription is logged and construction goes
                 // on.
-                var temp = Frame.Instance.Surface_Global.WhatSuiteAmI as Devices.CplParameters.DeviceProperty;
-                temp.PropertyChanged += OnWhatSuiteAmIPropertyChanged;
+                var suite = Frame.Instance.Surface_Global.WhatSuiteAmI as Devices.CplParameters.DeviceProperty;
+                suite.PropertyChanged += OnWhatSuiteAmIPropertyChanged;
             }
             catch (System.Exception e)
             {

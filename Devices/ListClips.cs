@@ -204,8 +204,8 @@ namespace Devices
             IProperty ip = sender as IProperty;
             if (ip.Property != null)
             {
-                CplClient.E_MachineDeviceType edd = (CplClient.E_MachineDeviceType)Enum.Parse(typeof(CplClient.E_MachineDeviceType), ip.Property.ToString());
-                if (edd == CplClient.E_MachineDeviceType.clipDT_SummitSoloMachine)
+                CplClient.E_MachineDeviceType deviceType = (CplClient.E_MachineDeviceType)Enum.Parse(typeof(CplClient.E_MachineDeviceType), ip.Property.ToString());
+                if (deviceType == CplClient.E_MachineDeviceType.clipDT_SummitSoloMachine)
                 {
                     this.IsSummitSolo = true;
                 }

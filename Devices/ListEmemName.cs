@@ -60,8 +60,8 @@ namespace Devices
                     ListReady += new EventHandler(OnEMEMNameItemListReady);
                     // Changing the suite resubscribes the list, so names come from the new
                     // context.
-                    Devices.CplParameters.DeviceProperty ri = Frame.Instance.Surface_Global.WhatSuiteAmI as Devices.CplParameters.DeviceProperty;
-                    ri.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.OnWhatSuiteAmIChanged);
+                    Devices.CplParameters.DeviceProperty suite = Frame.Instance.Surface_Global.WhatSuiteAmI as Devices.CplParameters.DeviceProperty;
+                    suite.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(this.OnWhatSuiteAmIChanged);
                 }
             }
             catch (System.Exception e)

@@ -36,8 +36,8 @@ namespace Devices
           listSub.ReceiveSourceAliasSourceColorEvent += OnSourceAliasSourceColorReceived;
           // A change of WhatSuiteAmI triggers a fresh subscription so the list is reloaded for the
           // new suite.
-          DeviceProperty tx = Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
-          tx.PropertyChanged += OnWhatSuiteAmIChanged;
+          DeviceProperty suite = Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
+          suite.PropertyChanged += OnWhatSuiteAmIChanged;
           this.ListReady += OnSourceAliasItemListReady;
         }
       }
