@@ -521,8 +521,8 @@ namespace Devices
         {
             try
             {
-                DeviceProperty greenRoomDP = Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
-                greenRoomDP.PropertyChanged += new PropertyChangedEventHandler(OnWhatSuiteAmIPropertyChanged);
+                DeviceProperty suite = Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
+                suite.PropertyChanged += new PropertyChangedEventHandler(OnWhatSuiteAmIPropertyChanged);
                 SubscribeToBackgroundGenAcquireList();
                 // This matte shares the generator's own DID; the numbered mattes come from
                 // CreatePartitions.

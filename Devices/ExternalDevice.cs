@@ -30,8 +30,8 @@ namespace Devices
 
                 // The as-cast yields null if WhatSuiteAmI is not a DeviceProperty. The next line
                 // would then throw, and the catch would only log it.
-                DeviceProperty DIDProperty = Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
-                DIDProperty.PropertyChanged += new PropertyChangedEventHandler(OnWhatSuiteAmIPropertyChanged);
+                DeviceProperty suite = Frame.Instance.Surface_Global.WhatSuiteAmI as DeviceProperty;
+                suite.PropertyChanged += new PropertyChangedEventHandler(OnWhatSuiteAmIPropertyChanged);
 
             }
             catch (Exception ex)

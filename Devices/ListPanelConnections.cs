@@ -148,29 +148,29 @@ namespace Devices
 		{
 			try
 			{
-				DeviceProperty addr;
+				DeviceProperty property;
 
 				// Every hard cast here throws if the property is not a DeviceProperty. Any later
 				// subscriptions in the loop are then skipped.
-				addr = (DeviceProperty)(Frame.Instance.SystemConfig.FrameName);		
-				addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
+				property = (DeviceProperty)(Frame.Instance.SystemConfig.FrameName);		
+				property.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 
-				addr = (DeviceProperty)(Frame.Instance.SystemConfig.ImageStoreName);
-				addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
+				property = (DeviceProperty)(Frame.Instance.SystemConfig.ImageStoreName);
+				property.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 
 				foreach (SystemNode i in Frame.Instance.SystemNodes)
 				{
-					addr = (DeviceProperty)(i.NodeName);
-					addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
+					property = (DeviceProperty)(i.NodeName);
+					property.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 
-					addr = (DeviceProperty)(i.ControlSurfaceNumber);
-					addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
+					property = (DeviceProperty)(i.ControlSurfaceNumber);
+					property.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 
-					addr = (DeviceProperty)(i.SuiteNumber);
-					addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
+					property = (DeviceProperty)(i.SuiteNumber);
+					property.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 					
-					addr = (DeviceProperty)(i.IPAddress);
-					addr.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
+					property = (DeviceProperty)(i.IPAddress);
+					property.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 				}
 
 			}
@@ -185,16 +185,16 @@ namespace Devices
 		{
 			try
 			{
-				DeviceProperty addr = (DeviceProperty)sender;
+				DeviceProperty property = (DeviceProperty)sender;
 
-				switch (addr.PID)
+				switch (property.PID)
 				{
 					case E_PID.PID_MPE_SYSTEM_CONFIG_UNIT_NAME:
-						sysConfig.FrameName = addr.Property.ToString();
+						sysConfig.FrameName = property.Property.ToString();
 						break;
 
 					case E_PID.PID_MPE_SYSTEM_CONFIG_STORE_NAME:
-						sysConfig.StillStoreName = addr.Property.ToString();
+						sysConfig.StillStoreName = property.Property.ToString();
 						break;
 
 					// The four per-node cases update only sysNodes. The displayed rows are
@@ -202,34 +202,34 @@ namespace Devices
 					case E_PID.PID_MPE_SYSTEM_NODE_NAME:
 						{
 							int i = 0;
-							CPLHelper.GetSystemNodeID(addr.DID, out i);
-							sysNodes[i].NodeName = addr.Property.ToString();
+							CPLHelper.GetSystemNodeID(property.DID, out i);
+							sysNodes[i].NodeName = property.Property.ToString();
 						}
 						break;
 
 					case E_PID.PID_MPE_SYSTEM_NODE_CS_NO:
 						{
 							int i = 0;
-							CPLHelper.GetSystemNodeID(addr.DID, out i);
+							CPLHelper.GetSystemNodeID(property.DID, out i);
 							// Convert.ToInt16 throws on values outside -32768..32767. The node
 							// then keeps its old number.
-							sysNodes[i].ControlSurfaceNumber = Convert.ToInt16(addr.Property);
+							sysNodes[i].ControlSurfaceNumber = Convert.ToInt16(property.Property);
 						}
 						break;
 
 					case E_PID.PID_MPE_SYSTEM_NODE_SUITE_NO:
 						{
 							int i = 0;
-							CPLHelper.GetSystemNodeID(addr.DID, out i);
-							sysNodes[i].SuiteNumber = Convert.ToInt16(addr.Property);
+							CPLHelper.GetSystemNodeID(property.DID, out i);
+							sysNodes[i].SuiteNumber = Convert.ToInt16(property.Property);
 						}
 						break;
 
 					case E_PID.PID_MPE_SYSTEM_NODE_IP:
 						{
 							int i = 0;
-							CPLHelper.GetSystemNodeID(addr.DID, out i);
-							sysNodes[i].IPAddress = Convert.ToUInt32(addr.Property);
+							CPLHelper.GetSystemNodeID(property.DID, out i);
+							sysNodes[i].IPAddress = Convert.ToUInt32(property.Property);
 						}
 						break;
                     

@@ -309,11 +309,11 @@ namespace Devices
 
 		public void SubscribePIDs()
 		{
-			DeviceProperty pid;
+			DeviceProperty property;
 			foreach (ExternalDevice i in Frame.Instance.ExternalDevices)
 			{
-				pid = (DeviceProperty)(i.DeviceName);
-				pid.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
+				property = (DeviceProperty)(i.DeviceName);
+				property.PropertyChanged += new System.ComponentModel.PropertyChangedEventHandler(OnPropertyChanged);
 			}
 		}
 
