@@ -257,7 +257,7 @@ namespace Devices
         #region Member Variables
 
         private static RAMP ramp;
-        private static DISPLAY_DEVICE d;
+        private static DISPLAY_DEVICE displayDevice;
 
         #endregion
 
@@ -333,21 +333,21 @@ namespace Devices
             try
             {
                 //look for the video device
-                d.cb = Marshal.SizeOf(d);
+                displayDevice.cb = Marshal.SizeOf(displayDevice);
                 string match = string.Empty;
                 // Enumeration stops when EnumDisplayDevices returns false, that is, past the last
                 // adapter.
-                for (uint devId = 0; EnumDisplayDevices(null, devId, ref d, 0); devId++)
+                for (uint devId = 0; EnumDisplayDevices(null, devId, ref displayDevice, 0); devId++)
                 {
-                    DisplayDeviceStateFlags flags = d.StateFlags;
+                    DisplayDeviceStateFlags flags = displayDevice.StateFlags;
                     DisplayDeviceStateFlags mask = DisplayDeviceStateFlags.DISPLAY_DEVICE_PRIMARY_DEVICE;
                     if ((flags & mask) != 0)
                     {
-                        match = d.DeviceKey;
+                        match = displayDevice.DeviceKey;
                         break;
                     }
                     // Resets cb before the next call, since the function reads it on every call.
-                    d.cb = Marshal.SizeOf(d);
+                    displayDevice.cb = Marshal.SizeOf(displayDevice);
                 }
 
                 if (!string.IsNullOrEmpty(match))
