@@ -479,13 +479,13 @@ namespace Devices
 		{
 			string name;
             
-            long num1 = 0x72000000 + (Int32)DID;
+            long did1Value = 0x72000000 + (Int32)DID;
             // Enum.Parse accepts a numeric string even when no named E_DID member has that value,
             // so a bad offset is not rejected here.
-            E_DID did1 = (E_DID)Enum.Parse(typeof(E_DID), num1.ToString());
+            E_DID did1 = (E_DID)Enum.Parse(typeof(E_DID), did1Value.ToString());
 
-            long num2 = 0x72000000 + (Int32)DID + 0x100;
-            E_DID did2 = (E_DID)Enum.Parse(typeof(E_DID), num2.ToString());
+            long did2Value = 0x72000000 + (Int32)DID + 0x100;
+            E_DID did2 = (E_DID)Enum.Parse(typeof(E_DID), did2Value.ToString());
 
 			name = String.Format("{0}BorderTransWipe1", this.Name);
 			_borderPath.Add(new Border(name, did1));
@@ -502,11 +502,11 @@ namespace Devices
 
             // For DID 0x10 the first id is 0x37001010 and the second adds a further 0x10100,
             // giving 0x37011110.
-            long num1 = 0x37000000 + (Int32)DID + 0x1000;
-            E_DID did1 = (E_DID)Enum.Parse(typeof(E_DID), num1.ToString());
+            long did1Value = 0x37000000 + (Int32)DID + 0x1000;
+            E_DID did1 = (E_DID)Enum.Parse(typeof(E_DID), did1Value.ToString());
 
-            long num2 = 0x37000000 + (Int32)DID + 0x100 + 0x1000 + 0x10000;
-            E_DID did2 = (E_DID)Enum.Parse(typeof(E_DID), num2.ToString());
+            long did2Value = 0x37000000 + (Int32)DID + 0x100 + 0x1000 + 0x10000;
+            E_DID did2 = (E_DID)Enum.Parse(typeof(E_DID), did2Value.ToString());
 
 			name = String.Format("{0}MatteColorTransWipe1", this.Name);
 			_matteColorPath.Add(new MatteColor(name, did1));
@@ -522,11 +522,11 @@ namespace Devices
 			string name;
 
             // For DID 0x10 this gives 0x56000010 and 0x56000110.
-            long num1 = 0x56000000 + (Int32)DID;
-            E_DID did1 = (E_DID)Enum.Parse(typeof(E_DID), num1.ToString());
+            long did1Value = 0x56000000 + (Int32)DID;
+            E_DID did1 = (E_DID)Enum.Parse(typeof(E_DID), did1Value.ToString());
 
-            long num2 = 0x56000000 + (Int32)DID + 0x100;
-            E_DID did2 = (E_DID)Enum.Parse(typeof(E_DID), num2.ToString());
+            long did2Value = 0x56000000 + (Int32)DID + 0x100;
+            E_DID did2 = (E_DID)Enum.Parse(typeof(E_DID), did2Value.ToString());
 
 			name = String.Format("{0}MatteWashTransWipe1", this.Name);
 			_matteWashPath.Add(new MatteWash(name, did1));
@@ -543,8 +543,8 @@ namespace Devices
 
             // The ramp is a single entry rather than a collection, so the Update methods read it
             // directly. For DID 0x10 its id is 0x4E000010.
-            long num1 = 0x4E000000 + (Int32)DID;
-            E_DID did1 = (E_DID)Enum.Parse(typeof(E_DID), num1.ToString());
+            long did1Value = 0x4E000000 + (Int32)DID;
+            E_DID did1 = (E_DID)Enum.Parse(typeof(E_DID), did1Value.ToString());
 
 			name = String.Format("{0}TransRamp", this.Name);
 			_transRampPath = new TransRamp(name, did1);
