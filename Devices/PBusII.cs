@@ -55,7 +55,7 @@ namespace Devices
                 CplClient.E_DID triggerDevId = (CplClient.E_DID)CPLDeviceIdEncoder.Encode(
                         (ePBus2DeviceConfigNumberType)(ID - 1),
                         (ePBus2Trigger)(i - 1),
-                        default(eEMemLevel));
+                        eEMemLevel.kEMemLevelMasterPattern);
 
                 Trigger t = new Trigger(triggerName, triggerDevId);
 

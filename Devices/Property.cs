@@ -181,7 +181,7 @@ namespace Devices
 
         public E_PID PID
         {
-            get { return default(E_PID); }
+            get { return E_PID.PID_NONE; }
         }
 
         public E_DID DID
