@@ -14,7 +14,7 @@ namespace Devices
             /// Selection state is kept locally on each entry, separate from the device State table.
             /// It starts false in the constructor.
             /// </summary>
-            protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (object)(E_SuiteIDType)(-1)); 
+            protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (E_SuiteIDType)(-1)); 
 			public Border(string Name, E_DID DID)
 				: base(Name, DID)
 			{
@@ -62,7 +62,7 @@ namespace Devices
 
 		public class MatteColor : DeviceBase
 		{
-            protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (object)(E_SuiteIDType)(-1)); 
+            protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (E_SuiteIDType)(-1)); 
 			public MatteColor(string Name, E_DID DID)
 				: base(Name, DID)
 			{
@@ -109,7 +109,7 @@ namespace Devices
 
 		public class MatteWash : DeviceBase
 		{
-            protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (object)(E_SuiteIDType)(-1)); 
+            protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (E_SuiteIDType)(-1)); 
 			public MatteWash(string Name, E_DID DID)
 				: base(Name, DID)
 			{
@@ -156,7 +156,7 @@ namespace Devices
 
 		public class TransRamp : DeviceBase
 		{
-            protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (object)(E_SuiteIDType)(-1)); 
+            protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (E_SuiteIDType)(-1)); 
 			public TransRamp(string Name, E_DID DID)
 				: base(Name, DID)
 			{
@@ -215,16 +215,16 @@ namespace Devices
         /// Holds the merged type written by UpdateMETranPathType and is not read back from the
         /// device.
         /// </summary>
-        protected DeviceProperty _Type = new DeviceProperty("Type", (object)(E_SuiteIDType)(-1));
+        protected DeviceProperty _Type = new DeviceProperty("Type", (E_SuiteIDType)(-1));
         public IProperty Type { get { return _Type; } }
 
         /// <summary>
         /// Holds the merged hold flag written by UpdateMETranPathHold.
         /// </summary>
-        protected DeviceProperty _Hold = new DeviceProperty("Hold", (object)(E_SuiteIDType)(-1));
+        protected DeviceProperty _Hold = new DeviceProperty("Hold", (E_SuiteIDType)(-1));
         public IProperty Hold { get { return _Hold; } }
 
-        protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (object)(E_SuiteIDType)(-1)); 
+        protected DeviceProperty _IsChecked = new DeviceProperty("IsChecked", (E_SuiteIDType)(-1)); 
         public IProperty IsChecked
         {
             get { return _IsChecked; }

@@ -23,10 +23,10 @@ namespace Devices
             System.ComponentModel.PropertyChangedEventHandler onWhatSuiteAmIChanged =
                 new System.ComponentModel.PropertyChangedEventHandler( OnWhatSuiteAmIPropertyChanged );
 
-            // The cast goes through object, so if WhatSuiteAmI is not a DeviceProperty devProp is
-            // null and the next line throws a NullReferenceException.
+            // If WhatSuiteAmI is not a DeviceProperty, devProp is null and the next line throws a
+            // NullReferenceException.
             DeviceProperty devProp = 
-                (object)Frame.Instance.Surface_Global.WhatSuiteAmI as Devices.CplParameters.DeviceProperty;
+                Frame.Instance.Surface_Global.WhatSuiteAmI as Devices.CplParameters.DeviceProperty;
 
             // The handler stays subscribed to the global property, which keeps this instance
             // reachable for as long as that property exists.

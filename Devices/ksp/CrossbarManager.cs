@@ -543,7 +543,7 @@ namespace Devices.ksp
                 // The mask keeps bits 12 to 19 of the DID and shifts them down to a zero-based
                 // button index. For example, a DID whose bits 12 to 19 hold 3 gives index 3,
                 // whatever its other bits are.
-                int indexble = ((int)DID & (int)1044480) >> 12; // trick to remove the bits that always stay the same and count from 0.
+                int indexble = ((int)DID & 1044480) >> 12; // trick to remove the bits that always stay the same and count from 0.
 
                 // Adding a new key or overwriting an existing one keeps exactly one source per
                 // button index. The latest assignment wins.
