@@ -603,7 +603,7 @@ namespace Devices.Shared
         /// </summary>
         private FtpWebRequest CreateWebRequest(string method, string url)
         {
-            FtpWebResponse response1 = null;
+            FtpWebResponse pwdResponse = null;
             try
             {
                 FtpWebRequest request;
@@ -623,23 +623,23 @@ namespace Devices.Shared
                     string[] getRootServerArray = url.Split('/');
                     string getRootServer = getRootServerArray[0];
                     string path = "";
-                    int flag = 0;
+                    int segmentIndex = 0;
                     if (getRootServerArray != null)
                     {
                         foreach (string item in getRootServerArray)
                         {
-                            if (flag != 0)
+                            if (segmentIndex != 0)
                             {
-                                if (flag < getRootServerArray.Length - 1)
+                                if (segmentIndex < getRootServerArray.Length - 1)
                                 {
                                     path = path + item + "/";
                                 }
-                                else if (flag == getRootServerArray.Length - 1)
+                                else if (segmentIndex == getRootServerArray.Length - 1)
                                 {
                                     path = path + item;
                                 }
                             }
-                            flag = flag + 1;
+                            segmentIndex = segmentIndex + 1;
                         }
                     }
 
@@ -655,10 +655,10 @@ namespace Devices.Shared
                     pwdRequest.Method = WebRequestMethods.Ftp.PrintWorkingDirectory;
                     pwdRequest.Proxy = null;
 
-                    response1 = pwdRequest.GetResponse() as FtpWebResponse;
+                    pwdResponse = pwdRequest.GetResponse() as FtpWebResponse;
                     // The reply quotes the directory, so the text between the first pair of '"' is
                     // taken.
-                    string[] getItemString = response1.StatusDescription.Split('"');
+                    string[] getItemString = pwdResponse.StatusDescription.Split('"');
                     string getStrings = "";
                     if (getItemString.Length > 1)
                     {
@@ -708,9 +708,9 @@ namespace Devices.Shared
             {
                 try
                 {
-                    if (response1 != null)
+                    if (pwdResponse != null)
                     {
-                        response1.Close();
+                        pwdResponse.Close();
                     }
                 }
                 catch
