@@ -14,7 +14,7 @@ namespace Tests
     /// <summary>The device model's jobs from Frame.Instance, against the frame stand-in.</summary>
     public class FrameJobsTests
     {
-        const int SystemDid = 0x01000001, FaultDid = 0x01000002, EMemNamesDid = 0x35000001;
+        const int SystemDid = (int)E_DID.kDIDSystemSwitcher1, FaultDid = 0x01000002, EMemNamesDid = 0x35000001;
 
         static void ReportModel(FrameServer server, E_SystemModel model)
         {

@@ -145,7 +145,7 @@ namespace Tests
             using (var rig = new FrameRig(server =>
             {
                 foreach ((ushort type, uint ip) in new[] { ((ushort)8, 0x0100000Au), ((ushort)E_CPUType.E_IMAGESTORE, 0x0200000Au) })
-                    server.AddItem((int)E_LID.kLIDPanelConnections, 0x01000001, 1, ("ControlPointType", type), ("ControlPointIPAddress", ip),
+                    server.AddItem((int)E_LID.kLIDPanelConnections, (int)E_DID.kDIDSystemSwitcher1, 1, ("ControlPointType", type), ("ControlPointIPAddress", ip),
                         ("ControlPointName", ""), ("SWVersion", "1.0"), ("BuildDate", ""), ("BuildTimeStamp", ""));
             }))
             {
