@@ -138,9 +138,7 @@ namespace KSP.Controls {
 
     //Dumb function to change the + - sign next to the TextBox
     private void OnPosNegClick(object sender, RoutedEventArgs e) {
-      String result = Text_Input.Text;
       int selSt = Text_Input.SelectionStart;
-      int negInd = Text_Input.Text.IndexOf('-');
       
       // Expects the '-' to be the first character, since Substring(1) drops index 0.
       if (Text_Input.Text.IndexOf('-') >= 0) {

@@ -225,8 +225,6 @@ namespace KSP.Utility
                         TaskBar.HrInit();
                         TaskBar.AddTab(menuHandle);
 
-                        int titleBar = (int)SystemParameters.WindowCaptionHeight;
-
                         // SWP_NOMOVE keeps the current position; only the size is reset to 1275 x
                         // 795.
                         SetWindowPos(menuHandle, HWND_NOTOPMOST.ToInt32(),
