@@ -73,7 +73,7 @@ namespace KSP.Controls {
           int index = s.IndexOfAny(new char[] { '%', '°' });
           if (index >= 0)
             s = s.Remove(index);
-          Text_Input.Text = Convert.ToString(s);
+          Text_Input.Text = s;
           Text_Input.SelectAll();
         }
         Text_Input.Focus();
@@ -129,7 +129,7 @@ namespace KSP.Controls {
         return;
       }
       // Add the value from button to the current value
-      Text_Input.Text = Text_Input.Text.Insert(Text_Input.SelectionStart, Convert.ToString((sender as KSPButton).Value));
+      Text_Input.Text = Text_Input.Text.Insert(Text_Input.SelectionStart, (sender as KSPButton).Value);
       // The caret goes to the end after every digit, even one inserted mid-text.
       Text_Input.SelectionStart = Text_Input.Text.Length;
       Text_Input.Select(Text_Input.SelectionStart, Text_Input.SelectionStart);
@@ -188,7 +188,7 @@ namespace KSP.Controls {
       // Find whether the button is a move backward button
       // or move forward button.
       // Action for move backward button.
-      if (Convert.ToString((sender as KSPButton).Value) == "Back") {
+      if ((sender as KSPButton).Value == "Back") {
         // If a selection is present, set Selection Start to the
         // start of the selection.
         if (Text_Input.SelectionLength != 0) {
@@ -198,7 +198,7 @@ namespace KSP.Controls {
           Text_Input.CaretIndex = Text_Input.CaretIndex - 1;
         }
       } // Actions for move forward button
-      else if (Convert.ToString((sender as KSPButton).Value) == "Forward") {
+      else if ((sender as KSPButton).Value == "Forward") {
 
         if (Text_Input.SelectionLength != 0) {
             Text_Input.CaretIndex = Text_Input.SelectionStart + Text_Input.SelectionLength;
@@ -269,7 +269,7 @@ namespace KSP.Controls {
         int index = s.IndexOfAny(new char[] { '%', '°' });
         if (index >= 0)
           s = s.Remove(index);
-        Text_Input.Text = Convert.ToString(s);
+        Text_Input.Text = s;
         Text_Input.SelectAll();
       }
       Text_Input.Focus();

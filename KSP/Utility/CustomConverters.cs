@@ -218,8 +218,8 @@ namespace KSP.Utility
                         // This is the intersection of the hue ray V = U * tan(h) with the sector
                         // line: U = b / (tan h - a). At 0 degrees in sector 1 that is 1256.2 /
                         // 2.967 ≈ 423.4, with V = 0.
-                        UComp = b / (System.Math.Tan(System.Convert.ToDouble(AngleHue * pi / 180.0)) - a);
-                        VComp = UComp * System.Math.Tan(System.Convert.ToDouble(AngleHue * pi / 180.0));
+                        UComp = b / (System.Math.Tan(AngleHue * pi / 180.0) - a);
+                        VComp = UComp * System.Math.Tan(AngleHue * pi / 180.0);
                     }
 
                     V = VComp / 896.0;
