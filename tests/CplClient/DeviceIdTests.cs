@@ -61,9 +61,9 @@ namespace Tests
         public void GpiOutputDecodesFromItsSystemConfigDid()
         {
             uint gpiDid = CPLDeviceIdEncoder.Encode((eGPIOutType)31, eEMemLevel.IProcessed);
-            uint configDid = CPLDeviceIdEncoder.Encode((SystemConfigDeviceIDType)Enum.ToObject(typeof(SystemConfigDeviceIDType), gpiDid));
+            uint configDid = CPLDeviceIdEncoder.Encode((SystemConfigDeviceIDType)gpiDid);
 
-            SystemConfigDeviceIDType device = (SystemConfigDeviceIDType)Enum.ToObject(typeof(SystemConfigDeviceIDType), 0);
+            SystemConfigDeviceIDType device = (SystemConfigDeviceIDType)0;
             CPLDeviceIdEncoder.Decode(configDid, ref device);
             eGPIOutType output = eGPIOutType.Out1;
             eEMemLevel level = eEMemLevel.kEMemLevelMasterPattern;
