@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests
 {
-    /// <summary>The CPL client core, through CPLProvider.Instance as 002 uses it, against the frame stand-in.</summary>
+    /// <summary>The CPL client core, through CPLProvider.Instance as the device model uses it, against the frame stand-in.</summary>
     public class CplCoreTests : IDisposable
     {
         const E_DID Did = E_DID.kDIDMasterEffects;

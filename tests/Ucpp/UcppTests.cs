@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Ucpp
 {
-    /// <summary>005's connection, client and lists against the control panel stand-in on a free loopback port.</summary>
+    /// <summary>The UCPP wrapper's connection, client and lists against the control panel stand-in on a free loopback port.</summary>
     public class UcppTests : IDisposable
     {
         private readonly ControlPanel panel = new ControlPanel(0);
