@@ -792,7 +792,7 @@ namespace Devices
 		/// </summary>
 		public void CreateCrop()
 		{
-            int StartAddress = StartAddress = unchecked((int)0x4D000000);
+            int StartAddress = unchecked((int)0x4D000000);
 			string Label;
 
 			int PathAddress = StartAddress + (int)DID + 0x400;
