@@ -214,16 +214,9 @@ namespace Devices
         {
             try
             {
-                if (dispatcherUIThread != null)
+                if (dispatcherUIThread != null && !dispatcherUIThread.CheckAccess())
                 {
-                    if (!dispatcherUIThread.CheckAccess())
-                    {
-                        dispatcherUIThread.BeginInvoke(DispatcherPriority.Send, new ReconnectCallBack(CallReconnectThread));
-                    }
-                    else
-                    {
-                        CallReconnectThread();
-                    }
+                    dispatcherUIThread.BeginInvoke(DispatcherPriority.Send, new ReconnectCallBack(CallReconnectThread));
                 }
                 else
                 {
