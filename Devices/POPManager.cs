@@ -240,7 +240,7 @@ namespace Devices
 
         /// <summary>
         /// Adds three knob-rotation entries straight into the live map and subscribes each. They
-        /// are not in any per-surface map, so a later ResetTIDs to MISS1 or MISS2 clears them.
+        /// are not in any per-surface map, so a later ResetTIDs to another workplace clears them.
         /// Calling this twice throws on the duplicate keys.
         /// </summary>
         public void PopulatePanelKnobEvents()
@@ -402,8 +402,7 @@ namespace Devices
                         }
                     }
 
-                    // Only MISS1 and MISS2 replace the live contents. For MISS the existing
-                    // entries stay in place and are resubscribed below.
+                    // The live contents are replaced by the new workplace's entries.
                     if (whatWorkplaceAmI == E_Workplace.MISS1)
                     {
                         popDelegations.Clear();
@@ -417,6 +416,14 @@ namespace Devices
                     {
                         popDelegations.Clear();
                         foreach (KeyValuePair<string, POPDelegation> delegation in popDelegationsMISS2)
+                        {
+                            popDelegations.Add(delegation.Key, delegation.Value);
+                        }
+                    }
+                    else if (whatWorkplaceAmI == E_Workplace.MISS)
+                    {
+                        popDelegations.Clear();
+                        foreach (KeyValuePair<string, POPDelegation> delegation in popDelegationsMISS)
                         {
                             popDelegations.Add(delegation.Key, delegation.Value);
                         }
@@ -1043,14 +1050,16 @@ namespace Devices
         }
 
         /// <summary>
-        /// Panel ME 0 maps to device index 4, and every other index passes through unchanged. For
-        /// example, 0 gives 4 and 3 gives 3.
+        /// Panel ME 0 maps to device index 4 and panel ME 4 to 5; 1 to 3 pass through unchanged. For
+        /// example, 0 gives 4, 3 gives 3 and 4 gives 5.
         /// </summary>
         private int GetMEDIDIndex(int meIndex)
         {
             //PGM is at index 0 and, in DIDs, is 4
             if (meIndex == 0)
                 return 4;
+            else if (meIndex == 4)
+                return 5;
 
             return meIndex;
         }

@@ -175,6 +175,14 @@ namespace Tests.Panel
             panel.SetState("MISS2.MENUOPEN.AUX", 2);
             FrameRig.WaitFor(() => Equals(miss2.Property, 2), "the MISS2 change");
             Assert.Equal(1, miss1.Property);
+
+            // the MISS workplace takes its own entries: panel ME 4 is the device's ME 5, as ME 0 is its ME 4
+            panel.SetState("MISS.MENUOPEN.AUX", 1);
+            PanelDeviceProperty miss = Devices.Panel.Instance.StateList["MISS.MENUOPEN.AUX"];
+            pop.ResetTIDs(POPManager.E_Workplace.MISS);
+            FrameRig.WaitFor(() => Equals(miss.Property, 1), "the MISS trigger");
+            Assert.Equal(new[] { 4, 5 }, new[] { "ME0", "ME4" }.Select(me => pop.POPDelegations["MISS.MENUOPEN.IDPM." + me + ".KEY1.SPIN"].SubDelegation.ME));
+            Assert.DoesNotContain("MISS2.MENUOPEN.AUX", pop.POPDelegations.Keys);
         }
 
         [Fact]
