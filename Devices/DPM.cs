@@ -1726,7 +1726,7 @@ namespace Devices
             {
                 get
                 {
-                    return m_state[E_PID.PID_DPM_FREEZE_ON];
+                    return m_state[E_PID.PID_DPM_KURL_ON];
                 }
             }
             public IProperty Mode

@@ -316,13 +316,9 @@ namespace Devices
                 get { return this.state[E_PID.eSwitcherWipe_Texture_Source_PID]; }
             }
 
-            /// <summary>
-            /// Looks up the same parameter ID as PatternMix.Ratio, so a change through either
-            /// property shows in both.
-            /// </summary>
             public IProperty MixRatio
             {
-                get { return this.state[E_PID.eSwitcherWipe_PatternMix_Ratio_PID]; }
+                get { return this.state[E_PID.eSwitcherWipe_Texture_MixRatio_PID]; }
             }
 
             #endregion

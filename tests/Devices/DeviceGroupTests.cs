@@ -288,6 +288,19 @@ namespace Tests
         });
 
         [Fact]
+        public void KeyerCurlStateAndWipeTextureRatioSetTheirOwnParameters() => WithFrame((server, frame) =>
+        {
+            KeyerBase keyer = (KeyerBase)frame.ME[0].Keyers[0];
+            keyer.DPM.Kurl.State.Property = true;
+            keyer.Wipe.Texture.MixRatio.Property = 0.5f;
+            FrameRig.WaitFor(() => Equals(keyer.DPM.Kurl.State.Property, true) && Equals(keyer.Wipe.Texture.MixRatio.Property, 0.5f), "the echoes");
+
+            // the freeze and the pattern mix ratio are other parameters, left as they were
+            Assert.Null(server.GetValue((int)keyer.DPM.Freeze.State.PID, (int)keyer.DPM.Freeze.State.DID));
+            Assert.Null(server.GetValue((int)keyer.Wipe.PatternMix.Ratio.PID, (int)keyer.Wipe.PatternMix.Ratio.DID));
+        });
+
+        [Fact]
         public void BackgroundPathHoldsWhenItsSixPictureSubPathsHoldWhateverTheMatteFill() => WithFrame((server, frame) =>
         {
             MEABUPath background = frame.ME[1].ABUPath[0];
